@@ -1,0 +1,7 @@
+namespace AxNETVIEWXLib
+{
+    /// <summary>
+    /// event handler for ChannelEncParam
+    /// </summary>
+    public delegate void _DNetViewXEvents_ChannelEncParamEventHandler(object sender, _DNetViewXEvents_ChannelEncParamEvent e);
+}

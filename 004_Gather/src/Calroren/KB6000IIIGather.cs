@@ -1,0 +1,116 @@
+using System;
+using Transmission;
+
+namespace Gather.Calroren
+{
+    /// <summary>
+    /// Polls one sensor per cycle, in round-robin order, at a fixed interval.
+    /// </summary>
+    public class KB6000IIIGather : GatherBase
+    {
+        protected override void SendReceive(object state)
+        {
+            int lastTargetIndex = -1;
+            var protocol = (KB6000IIIProtocol)this.Protocol;
+            while (isRunning)
+            {
+                if (Targets.Count > 0)
+                {
+                    // 从下一个开始进行检测 可自动排除掉之后或之前存在的空值项
+                    lastTargetIndex = (lastTargetIndex + 1) % Targets.Count;
+                    ITarget sensor = Targets[lastTargetIndex];
+                    // 1.发送
+                    sentBytes = protocol.GetCommand(sensor.ControllerAddress, sensor.LineNumber);
+                    DateTime startReadTime = DateTime.Now; // 请求时间
+                    bool hasResponse = false;
+                    int sendCount = 0; // 发送次数
+                    // Search mode allows two sends, normal polling allows six, because the loop
+                    // runs while the send count is at most the retry count.
+                    var retryCount = IsSearch ? 1 : 5;
+                    var message = new ProtocolMessage() { SendDiagram = sentBytes };
+                    while (!hasResponse && sendCount <= retryCount)
+                    {
+                        Transmitter.Send(sentBytes);  // 发送
+                        message.MessageTime = DateTime.Now;
+                        message.MessageType = MessageType.Send;
+                        // Every send is reported as not yet answered, so observers see each retry.
+                        this.Notify(sensor, false, message);
+
+                        // Each wait lasts one full interval, so a silent sensor can hold the loop
+                        // for up to six intervals.
+                        hasResponse = this.receiveEvent.WaitOne(this.SendInterval);
+                        sendCount++;
+                    }
+
+                    // 3.传感器上报
+                    message.MessageTime = DateTime.Now;
+                    message.MessageType = MessageType.Received;
+                    // Replies of ten bytes or fewer are reported as answered but without parsed
+                    // fields, because the parsers read up to byte 14.
+                    if (hasResponse && receivedMessage.Diagram.Length > 10)
+                    {
+                        var diagram = receivedMessage.Diagram;
+                        message.ReceiveDiagram = diagram;
+                        message.Concentration = protocol.GetConcentration(diagram);
+                        message.GasName = protocol.GetGas(diagram);
+                        message.SensorState = protocol.GetState(diagram);
+                        message.GasUnit = protocol.GetUnit(diagram);
+                        message.SensorAddress = protocol.GetAddress(diagram);
+                    }
+                    this.Notify(sensor, hasResponse, message);
+
+                    // 保持与接收频率一致
+                    var sleepTime = this.SendInterval - DateTime.Now.Subtract(startReadTime).TotalMilliseconds;
+                    if (sleepTime > 0)
+                    {
+                        System.Threading.Thread.Sleep((int)sleepTime);
+                    }
+                }
+                else
+                {
+                    System.Threading.Thread.Sleep(this.SendInterval);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A one-off read of a single sensor with a fixed 500 ms wait and up to six sends; it does
+        /// nothing unless polling is running.
+        /// </summary>
+        public override void DiagnoseSendCommand(ITarget sensor)
+        {
+            var protocol = (KB6000IIIProtocol)this.Protocol;
+            if (sensor != null && isRunning)
+            {
+                byte[] diagram = protocol.GetCommand(sensor.ControllerAddress, sensor.LineNumber);
+                DateTime startReadTime = DateTime.Now; // 请求时间
+                bool hasResponse = false;
+                int sendCount = 0; // 发送次数
+                var message = new ProtocolMessage() { SendDiagram = diagram };
+                while (!hasResponse && sendCount <= 5)
+                {
+                    Transmitter.Send(diagram);  // 发送
+                    message.MessageTime = DateTime.Now;
+                    message.MessageType = MessageType.Send;
+                    this.Notify(sensor, false, message);
+
+                    hasResponse = this.receiveEvent.WaitOne(500);
+                    sendCount++;
+                }
+                message.MessageTime = DateTime.Now;
+                message.MessageType = MessageType.Received;
+                if (hasResponse)
+                {
+                    var receiveDiagram = receivedMessage.Diagram;
+                    message.ReceiveDiagram = receiveDiagram;
+                    message.Concentration = protocol.GetConcentration(receiveDiagram);
+                    message.GasName = protocol.GetGas(receiveDiagram);
+                    message.SensorState = protocol.GetState(receiveDiagram);
+                    message.GasUnit = protocol.GetUnit(receiveDiagram);
+                    message.SensorAddress = protocol.GetAddress(receiveDiagram);
+                }
+                this.Notify(sensor, hasResponse, message);
+            }
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using Module.Camera.Models;
+
+namespace Module.Camera.Repository
+{
+    /// <summary>
+    /// Data store contract for cameras, grid layouts and sensors; each write method returns an int
+    /// result.
+    /// </summary>
+    public interface IRepository
+    {
+        int DeleteCameraGridView(int cameraGridViewId);
+        IEnumerable<CameraGridView> GetCameraGridViews();
+        int InsertCameraGridView(CameraGridView cameraGridView);
+        int UpdateCameraGridView(CameraGridView cameraGridView);
+
+        int DeleteCamera(int cameraId);
+        IEnumerable<Models.Camera> GetCameras();
+        int InsertCamera(Models.Camera camera);
+        int UpdateCamera(Models.Camera camera);
+
+        /// <summary>
+        /// Keyed by camera id, not by a sensor id.
+        /// </summary>
+        int DeleteCameraSensor(int cameraId);
+        IEnumerable<CameraSensor> GetCameraSensors();
+        int InsertCameraSensor(CameraSensor cameraSensor);
+        int UpdateCameraSensor(CameraSensor cameraSensor);
+
+        int SelectLastPresetIndexQuery(int cameraId);
+
+    }
+}

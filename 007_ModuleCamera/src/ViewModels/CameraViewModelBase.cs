@@ -1,0 +1,41 @@
+using Infrastructure;
+using Infrastructure.Event;
+using Microsoft.Practices.Prism.Events;
+using Module.Camera.Brands;
+using Module.Camera.Models;
+using Module.Camera.Views;
+
+namespace Module.Camera.ViewModels
+{
+    /// <summary>
+    /// Shared base for camera view models: exposes the single configuration and language instances
+    /// so views can bind to them.
+    /// </summary>
+    public class CameraViewModelBase : Infrastructure.ViewModels.ViewModelBase
+    {
+        public Models.Configuration CameraConfig { get; set; }
+
+        private Models.CameraLang langConfig;
+        public Models.CameraLang LangConfig
+        {
+            get { return langConfig; }
+            set
+            {
+                langConfig = value;
+                RaisePropertyChanged("LangConfig");
+            }
+        }
+
+        public CameraViewModelBase()
+        {
+            CameraConfig = Models.Configuration.Instance;
+            LangConfig = Models.CameraLang.Instance;
+            // Re-reads the instance on each language change, so bindings to LangConfig are
+            // refreshed.
+            Models.CameraLang.LanguageChanged += delegate
+            {
+                LangConfig = Models.CameraLang.Instance;
+            };
+        }
+    }
+}

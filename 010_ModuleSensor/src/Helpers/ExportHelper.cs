@@ -1,0 +1,16 @@
+using System.Reflection;
+using System.Windows;
+
+using DevExpress.Xpf.Core;
+
+using Infrastructure.Helpers;
+
+namespace Module.Sensor.Helpers
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class ExportHelper
+    {
+    }
+}

@@ -1,0 +1,40 @@
+using System.Windows;
+using System.Windows.Controls;
+using Module.Sensor.ViewModels;
+using DbAccess;
+using Infrastructure;
+using Microsoft.Practices.Prism.Regions;
+using Infrastructure.Base;
+
+namespace Module.Sensor.Views
+{
+    public partial class SafeProductHistoryWindow : WindowBase
+    {
+        public SafeProductHistoryWindow()
+        {
+            InitializeComponent();
+        }
+
+        public void ShowWindow(Window parentWindow)
+        {
+            this.ParentWindow = parentWindow;
+            this.Loaded += (param0, param1) =>
+            {
+                this.LoadDataContext<SafeProductHistoryViewModel>(vm =>
+                {
+                    vm.CurrentWindow = this;
+                    // Closing ends the modal loop, so ShowWindow returns.
+                    this.btnClose.Click += (b, e) =>
+                        {
+                            this.Close();
+                        };
+                    // Grid headers are built only after the view model is loaded, because the call
+                    // goes through it.
+                    vm.InitDGListHeader(this.dgList);
+                });
+            };
+
+            this.ShowDialog();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Transmission
+{
+    /// <summary>
+    /// 通信方式
+    /// </summary>
+    public enum TransmissionMode
+    {
+        /// <summary>
+        /// Also selects the log file name in TransmissionUtility.WriteLog.
+        /// </summary>
+        UDP,
+        SerialPort,
+        GPRS
+    }
+}
