@@ -11,7 +11,7 @@ using Infrastructure.Helpers;
 
 namespace Infrastructure
 {
-    public class InfUtility
+    public static class InfUtility
     {
         /// <summary>
         /// Returns at once; the insert runs on a pool thread, so a failed insert is never seen by
@@ -68,10 +68,9 @@ namespace Infrastructure
         public static void Serialize(object source, string path)
         {
             XmlSerializer serializer = new XmlSerializer(source.GetType());
-            // The old file is deleted first because OpenWrite does not truncate; a shorter
-            // document would otherwise leave trailing bytes from the previous one.
-            File.Delete(path);
-            using (Stream file = File.OpenWrite(path))
+            // Create truncates the old file, so a shorter document leaves no trailing bytes from
+            // the previous one.
+            using (Stream file = File.Create(path))
             {
                 serializer.Serialize(file, source);
             }
@@ -101,7 +100,7 @@ namespace Infrastructure
         /// Copies by matching property name only; a null source value leaves the target's value
         /// unchanged, and a same-named property of another type throws on SetValue.
         /// </summary>
-        public static void SetProperties(object source, object target)
+        public static void SetProperties(this object source, object target)
         {
             var tplType = source.GetType();
             var targetType = target.GetType();

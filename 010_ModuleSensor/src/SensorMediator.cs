@@ -811,6 +811,7 @@ namespace Module.Sensor
             }
             // Timers start only after links, sensors and areas are loaded, so the first statistics
             // pass sees complete data.
+            ReStatisticsReport();
             InitTimer();
         }
 

@@ -1,8 +1,8 @@
 using Microsoft.Practices.Prism.Modularity;
 using Module.Sensor.Views;
-using Microsoft.Practices.ServiceLocation;
 using Module.Sensor.ViewModels;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Injection;
 
 namespace Module.Sensor
 {

@@ -16,8 +16,33 @@ namespace Transmission
         Operate,
 
         /// <summary>
+        /// 命令发送
+        /// </summary>
+        Send,
+
+        /// <summary>
+        /// 命令回复
+        /// </summary>
+        Receive,
+
+        /// <summary>
+        /// 命令回复
+        /// </summary>
+        Received = Receive,
+
+        /// <summary>
         /// 异常
         /// </summary>
-        Exception
+        Exception,
+
+        /// <summary>
+        /// 异常
+        /// </summary>
+        ExceptionReceive = Exception,
+
+        /// <summary>
+        /// 异常
+        /// </summary>
+        Error = Exception
     }
 }

@@ -10,6 +10,9 @@ namespace Transmission
         /// </summary>
         UDP,
         SerialPort,
-        GPRS
+        GPRS,
+        Udp = UDP,
+        Serial = SerialPort,
+        TCP = GPRS
     }
 }

@@ -3,299 +3,352 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Text;
 using System.Threading;
 
 namespace Transmission
 {
     /// <summary>
-    /// Shares one UDP socket per local endpoint. Receives from any sender, and sends only to the
-    /// fixed address in TransmissionUtility.
+    /// Shared UDP channel: one socket per instance, a background receive loop that fans datagrams
+    /// out to observers, and reference counting so the socket is closed only by the last Dispose.
     /// </summary>
-    public class UDPTransmitter : ITransmitter
+    public sealed class UDPTransmitter : ITransmitter
     {
-        #region 变量
-
-        internal readonly Socket listener;
-        internal static Dictionary<UDPTransmitter, int> Counter { get; private set; }
-        private List<IObserver<TransmissionMessage>> observers;
-
-        #endregion
-
-        #region 构造函数
-
-        static UDPTransmitter()
+        public UDPTransmitter(Socket socket, IPEndPoint localEP)
         {
-            Counter = new Dictionary<UDPTransmitter, int>();
+            observers = new List<IObserver<TransmissionMessage>>();
+            this.socket = socket;
+            LocalEP = localEP;
+            // Every instance starts with a count of one; Dispose decrements it and only tears down
+            // the socket when it reaches zero. Whoever reuses an instance must raise the count to
+            // match.
+            Counter.Add(this, 1);
         }
 
         /// <summary>
-        /// 初始化<see cref="UDPTransmitter"/>类的新实例。
+        /// 引用计数器
         /// </summary>
-        /// <param name="listener">The listener.</param>
-        /// <param name="localEP">The local ep.</param>
-        public UDPTransmitter(Socket listener, IPEndPoint localEP)
+        internal static Dictionary<UDPTransmitter, int> Counter
         {
-            observers = new List<IObserver<TransmissionMessage>>();
-            this.listener = listener;
-            this.LocalEP = localEP;
-            // Registration lets TransmitterPool return this instance for the same port. Adding the
-            // same instance twice throws.
-            UDPTransmitter.Counter.Add(this, 1);
+            get;
+            private set;
         }
 
-        #endregion
-
-        #region 属性
-
-        public IPEndPoint LocalEP { get; private set; }
-
-        #endregion
-
-        #region 释放
-
-        public void Dispose()
+        static UDPTransmitter()
         {
-            var counter = UDPTransmitter.Counter;
-            // The socket is closed only when the last reference is released. Later Receive calls
-            // then fail and are reported via OnError.
-            if ((--counter[this]) == 0)
-            {
-                UDPTransmitter.Counter.Remove(this);
-                listener.Shutdown(SocketShutdown.Both);
-                listener.Dispose();
-            }
-
-            //报文状态及时、尽快告知观察者
-            foreach (var observer in observers.ToList())
-            {
-                observer.OnCompleted();
-            }
+            // The dictionary is not synchronized, so adding and disposing instances from several
+            // threads at once can corrupt it.
+            Counter = new Dictionary<UDPTransmitter, int>();
         }
 
-        private void NotifyError(Exception error)
-        {
-            //报文状态及时、尽快告知观察者
-            foreach (var observer in observers.ToList())
-            {
-                observer.OnError(error);
-            }
-        }
-        #endregion
+        public event EventHandler<DiganoseEventArgs> Tick;
 
-        #region ITransmitter 成员
+        /// <summary>
+        /// 最后的异常
+        /// </summary>
+        private Exception lastException;
+
+        /// <summary>
+        /// 本地通信节点
+        /// </summary>
+        public IPEndPoint LocalEP
+        {
+            get;
+            private set;
+        }
+
+        /// <summary>
+        /// 目标终端节点
+        /// </summary>
+        public IPEndPoint TargetEP
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// UDP;通信间隔
+        /// </summary>
+        public int UDPInterval = 100;
+
+        /// <summary>
+        /// 通信实体
+        /// </summary>
+        internal readonly Socket socket;
+
+        /// <summary>
+        /// 标记；是否在接收数据
+        /// </summary>
+		private volatile bool isReceive;
+
+        #region 订阅器模式
+        /// <summary>
+        /// 订阅者
+        /// </summary>
+        private readonly List<IObserver<TransmissionMessage>> observers;
 
         public IDisposable Subscribe(IObserver<TransmissionMessage> observer)
         {
-            if (!this.observers.Contains(observer))
+            // A duplicate subscribe is ignored but still returns an unsubscriber, so disposing
+            // either handle removes the single registration.
+            if (!observers.Contains(observer))
             {
                 observers.Add(observer);
             }
             return new Unsubscriber<IObserver<TransmissionMessage>>(observers, observer);
         }
 
+        /// <summary>
+        /// 绑定本地节点；开启接收数据
+        /// </summary>
         public void Open()
         {
-            try
-            {
-                // The socket is bound only if it is not yet on LocalEP, so reopening a shared
-                // transmitter does not rebind it.
-                if (!LocalEP.Equals(listener.LocalEndPoint))
-                {
-                    TransmissionUtility.WriteLog(TransmissionMode.UDP,
-                                                 String.Format("localEP:{0}, listenerEP:{1}", LocalEP,
-                                                               listener.LocalEndPoint));
-
-                    listener.Bind(LocalEP);
-                    TransmissionUtility.WriteLog(TransmissionMode.UDP, String.Format("Bind end "));
-                }
-                // Starting only one receive loop per instance keeps two threads from competing for
-                // the same datagrams.
-                if (!isReceive)
-                {
-                    TransmissionUtility.WriteLog(TransmissionMode.UDP, String.Format("listener start "));
-                    isReceive = true;
-                    ThreadPool.QueueUserWorkItem(s => Receive());
-                }
-            }
-            catch (Exception e)
-            {
-                this.NotifyError(e);
-            }
-        }
-
-        public void Send(byte[] data)
-        {
-            var messsageInfo = new MessageInfo
-                                   {
-                                       MsgTime = DateTime.Now,
-                                       MsgType = MessageType.Diagram
-                                   };
-            // An empty frame returns early. Nothing is sent, and Tick is not raised.
-            if (data.Length==0)
-            {
-                return;
-            }
-            // Send can be called before Open. Binding here makes replies arrive on LocalEP.
-            if (!LocalEP.Equals(listener.LocalEndPoint))
-            {
-                listener.Bind(LocalEP);
-            }
-            // The destination address is parsed on every call, so a malformed UdpIp throws here,
-            // to the caller. Send has no catch.
-            var clientEP = new IPEndPoint(IPAddress.Parse(TransmissionUtility.UdpIp), TransmissionUtility.UdpPort);
-           
-            var s = listener.SendTo(data, 0, data.Length, SocketFlags.None, clientEP);
-            var sendStr = string.Join(string.Empty, data.Select(b => b.ToString("X2")));
-            TransmissionUtility.WriteLog(TransmissionMode.UDP, "发送数据" + sendStr);
-            // Tick reports the frame that was sent, with LocalEP as the source. Received frames go
-            // to observers instead.
-            Notify(messsageInfo, new TransmissionMessage { Source = this.LocalEP, Diagram = data });
-        }
-
-        #endregion
-
-        #region Private Method
-
-        private void Receive()
-        {
-            // This loop never exits. It polls every 100 ms while nothing is queued, instead of
-            // blocking in ReceiveFrom.
-            while (true)
+            // Skipping Bind when the socket already reports LocalEP lets Open be called again on a
+            // shared instance without a second bind error.
+            if (!object.Equals(socket.LocalEndPoint, LocalEP))
             {
                 try
                 {
-                    byte[] recBuffer;
-                    if (listener.Available > 0)
+                    TransmissionUtility.WriteLog(TransmissionMode.UDP, "UDP开始绑定：" + LocalEP.Address + ":" + LocalEP.Port);
+                    socket.Bind(LocalEP);//绑定IP
+                    TransmissionUtility.WriteLog(TransmissionMode.UDP, "UDP绑定成功");
+                }
+                catch (Exception e)
+                {
+                    NotifyError(e);
+                }
+            }
+
+            // The flag keeps repeated Open calls to one receive thread; it is set before the
+            // thread starts, so a failed start leaves it true and later Opens will not retry.
+            if (!isReceive)
+            {
+                isReceive = true;
+                try
+                {
+                    new Thread(Receive).Start();//开启接收线程
+                }
+                catch (Exception e)
+                {
+                    NotifyError(e);
+                }
+            }
+        }
+
+        /// <summary>
+        /// 发送数据
+        /// </summary>
+        /// <param name="data"></param>
+        public void Send(byte[] data)
+        {
+            try
+            {
+                socket.SendTo(data, TargetEP);
+                string strPackage = string.Join(string.Empty, data.Select(b => b.ToString("X2")));
+                TransmissionUtility.WriteLog(TransmissionMode.UDP, "发送数据：" + strPackage + ";长度：" + data.Length);
+            }
+            catch (SocketException e)
+            {
+                TransmissionUtility.WriteLog(TransmissionMode.UDP, "发送异常 SocketException:" + e.Message);
+                // Only the first SocketException, or one whose error code differs from the
+                // previous one, reaches observers. A send that keeps failing the same way is
+                // logged every time but reported once.
+                bool isNewEx = false;
+                if (lastException == null)
+                {
+                    isNewEx = true;
+                }
+                else
+                {
+                    SocketException sktEx = lastException as SocketException;
+                    if (sktEx == null)
                     {
-                        // Available covers what is currently queued. A datagram larger than the
-                        // buffer would make ReceiveFrom throw instead of returning part of it.
-                        recBuffer = new byte[listener.Available];
+                        isNewEx = true;
+                    }
+                    else if (sktEx.ErrorCode != e.ErrorCode)
+                    {
+                        isNewEx = true;
+                    }
+                }
+                if (isNewEx)
+                {
+                    NotifyError(e);
+                }
+                // lastException is never cleared on a successful send, so the same error code
+                // recurring after recovery stays silent.
+                lastException = e;
+            }
+            catch (Exception e)
+            {
+                TransmissionUtility.WriteLog(TransmissionMode.UDP, "发送异常 Exception:" + e.Message);
+                NotifyError(e);
+            }
+        }
+
+        /// <summary>
+        /// 接收数据
+        /// </summary>
+        private void Receive()
+        {
+            // ReceiveFrom overwrites remote with the sender of each datagram; a fresh variable per
+            // loop is not needed.
+            EndPoint remote = new IPEndPoint(IPAddress.Any, 0);
+            while (isReceive)
+            {
+                try
+                {
+                    //队列可用数量
+                    if (socket.Available > 0)
+                    {
+                        // Available can exceed one datagram when several are queued; ReceiveFrom
+                        // still reads only the first, leaving the rest for later iterations.
+                        byte[] data = new byte[socket.Available];
+                        socket.ReceiveFrom(data, ref remote);
+
+                        TransmissionMessage msg = new TransmissionMessage
+                        {
+                            Source = remote,
+                            Diagram = data
+                        };
+
+                        string strPackage = string.Join(string.Empty, data.Select(b => b.ToString("X2")));
+                        TransmissionUtility.WriteLog(TransmissionMode.UDP, "接收数据：" + strPackage + ";长度：" + data.Length);
+
+                        // ToList snapshots the observers so a subscriber can unsubscribe inside
+                        // OnNext without breaking the enumeration.
+                        foreach (var item in observers.ToList())
+                        {
+                            item.OnNext(msg);
+                        }
                     }
                     else
                     {
-                        Thread.Sleep(100);
-                        continue;
+                        Thread.Sleep(UDPInterval);
                     }
-
-                    EndPoint clientEP = new IPEndPoint(IPAddress.Any, 0);
-                    var s = listener.ReceiveFrom(recBuffer, ref clientEP);
-
-                    // The log line shows both the hex bytes and the same bytes decoded with the
-                    // system's default code page.
-                    string recStr = string.Join(string.Empty, recBuffer.Select(b => b.ToString("X2")))+"，"+Encoding.Default.GetString(recBuffer);
-                    TransmissionUtility.WriteLog(TransmissionMode.UDP, "接收数据" + recStr);
-                    string k = s.ToString();
-                    TransmissionUtility.WriteLog(TransmissionMode.UDP, string.Format("数据长度为：{0}", k));
-                    // Source is the sender's endpoint, so observers can tell devices apart when
-                    // several share the port.
-                    var message = new TransmissionMessage { Diagram = recBuffer, Source = clientEP };
-
-                    //报文状态及时、尽快告知观察者
-                    foreach (var observer in observers.ToList())
+                }
+                catch (SocketException e)
+                {
+                    TransmissionUtility.WriteLog(TransmissionMode.UDP, "接收异常 SocketException:" + e.Message);
+                    // Other socket errors are only logged; ConnectionReset, which arrives when an
+                    // earlier send hit a closed port, is passed to observers.
+                    if (e.SocketErrorCode == SocketError.ConnectionReset)
                     {
-                        observer.OnNext(message);
+                        NotifyError(e);
                     }
                 }
                 catch (Exception e)
                 {
-                    this.NotifyError(e);
+                    TransmissionUtility.WriteLog(TransmissionMode.UDP, "接收异常 Exception:" + e.Message);
+                    NotifyError(e);
                 }
             }
         }
-     
 
+        public void Dispose()
+        {
+            // Calling Dispose again after the count hits zero throws, because the entry has been
+            // removed from Counter.
+            if (--Counter[this] == 0)
+            {
+                // Clearing the flag before closing lets the receive loop exit; if it is
+                // mid-iteration it may still hit the disposed socket and report an error.
+                isReceive = false;//停止接收
+                Counter.Remove(this);
+                socket.Shutdown(SocketShutdown.Both);
+                socket.Dispose();
+                TransmissionUtility.WriteLog(TransmissionMode.UDP, "关闭UDP：" + LocalEP.Address + ":" + LocalEP.Port);
+            }
+            // Observers get OnCompleted on every Dispose, even when other holders keep the socket
+            // open.
+            foreach (var item in observers.ToList())
+            {
+                item.OnCompleted();
+            }
+        }
+
+        /// <summary>
+        /// 抛出错误
+        /// </summary>
+        /// <param name="error"></param>
+        private void NotifyError(Exception error)
+        {
+            foreach (var item in observers.ToList())
+            {
+                item.OnError(error);
+            }
+        }
         #endregion
 
-        #region 事件通知
-
-        private volatile bool isReceive; 
-        private EventHandler<DiganoseEventArgs> tick;
-
         /// <summary>
-        /// 信息更新事件。
-        /// </summary>
-        public event EventHandler<DiganoseEventArgs> Tick
-        {
-            add
-            {
-                EventHandler<DiganoseEventArgs> handler = this.tick;
-                EventHandler<DiganoseEventArgs> comparand;
-                do
-                {
-                    comparand = handler;
-                    EventHandler<DiganoseEventArgs> value2 = (EventHandler<DiganoseEventArgs>)Delegate.Combine(comparand, value);
-                    handler = Interlocked.CompareExchange<EventHandler<DiganoseEventArgs>>(ref this.tick, value2, comparand);
-                }
-                while (!object.ReferenceEquals(handler, comparand));
-            }
-            remove
-            {
-                EventHandler<DiganoseEventArgs> handler = this.tick;
-                EventHandler<DiganoseEventArgs> comparand;
-                do
-                {
-                    comparand = handler;
-                    EventHandler<DiganoseEventArgs> value2 = (EventHandler<DiganoseEventArgs>)Delegate.Remove(comparand, value);
-                    handler = Interlocked.CompareExchange<EventHandler<DiganoseEventArgs>>(ref this.tick, value2, comparand);
-                }
-                while (!object.ReferenceEquals(handler, comparand));
-            }
-        }
-
-        /// <summary>
-        /// 报文处理过程事件通知
+        /// 引发事件
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
         public void RaiseTick(object sender, DiganoseEventArgs e)
         {
-            EventHandler<DiganoseEventArgs> temp = this.tick;
-            if (temp != null)
+            if (Tick != null)
             {
-                temp(sender, e);
+                Tick(sender, e);
             }
         }
 
-        /// <summary>
-        /// 报文处理过程事件通知
-        /// </summary>
-        /// <param name="msgInfo"></param>
-        /// <param name="transmissionMessage"></param>
         public void Notify(MessageInfo msgInfo, TransmissionMessage transmissionMessage)
         {
-            RaiseTick(this, new DiganoseEventArgs { MsgInfo = msgInfo, TransmissionMessage = transmissionMessage });
+            RaiseTick(this, new DiganoseEventArgs()
+            {
+                MsgInfo = msgInfo,
+                TransmissionMessage = transmissionMessage
+            });
         }
 
-        /// <summary>
-        /// 错误信息 事件通知
-        /// </summary>
-        /// <param name="err"></param>
         public void NotifyErr(string err)
         {
-            var msgInfo = new MessageInfo
-                              {
-                                  MsgTime = DateTime.Now,
-                                  MsgType = MessageType.Exception,
-                                  MessageContent = err
-                              };
-            RaiseTick(this, new DiganoseEventArgs {MsgInfo = msgInfo});
+            RaiseTick(this, new DiganoseEventArgs()
+            {
+                MsgInfo = new MessageInfo()
+                {
+                    MsgTime = DateTime.Now,
+                    MsgType = MessageType.Exception,
+                    MessageContent = err
+                }
+            });
         }
 
-        /// <summary>
-        /// 用户提示 事件通知
-        /// </summary>
-        /// <param name="msg"></param>
         public void NotifyOp(string msg)
         {
-            var msgInfo = new MessageInfo
-                              {
-                                  MsgTime = DateTime.Now,
-                                  MsgType = MessageType.Operate,
-                                  MessageContent = msg
-                              };
-            RaiseTick(this, new DiganoseEventArgs { MsgInfo = msgInfo });
+            RaiseTick(this, new DiganoseEventArgs()
+            {
+                MsgInfo = new MessageInfo()
+                {
+                    MsgTime = System.DateTime.Now,
+                    MsgType = MessageType.Operate,
+                    MessageContent = msg
+                }
+            });
         }
-        #endregion
+    }
+
+    /// <summary>
+    /// Removes one observer from the shared list when disposed; disposing more than once has no
+    /// further effect.
+    /// </summary>
+    public sealed class Unsubscriber<TObserver> : IDisposable
+    {
+        private readonly List<TObserver> _observers;
+
+        private TObserver _observer;
+
+        public Unsubscriber(List<TObserver> observers, TObserver observer)
+        {
+            this._observers = observers;
+            this._observer = observer;
+        }
+
+        public void Dispose()
+        {
+            if (_observer != null && _observers.Contains(_observer))
+            {
+                _observers.Remove(_observer);
+            }
+        }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using Gather.Log;
 using Transmission;
 
 namespace Gather.Calroren

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Linq;
-using Gather.Log;
 using Transmission;
 
 namespace Gather.Calroren

@@ -1,4 +1,3 @@
-using Gather.Log;
 using System;
 using System.Threading;
 using Transmission;

@@ -21,7 +21,7 @@ namespace Gather.ZenraVik
 			var index = -1;
 			while (isRunning)
 			{
-				var timeSpan = SendInterval;
+				double timeSpan = SendInterval;
 				if (Targets.Count > 0)
 				{
 					index = ++index % Targets.Count;

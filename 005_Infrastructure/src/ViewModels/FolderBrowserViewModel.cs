@@ -41,7 +41,7 @@ namespace Infrastructure.ViewModels
             LoadInitItemsBgWorker = new BackgroundWorker();
             LoadInitItemsBgWorker.DoWork += new DoWorkEventHandler(LoadInitItemsBgWorker_DoWork);
             LoadInitItemsBgWorker.RunWorkerAsync();
-            WindowTitle = InfLang.ExportButton.IconName;
+            WindowTitle = InfLang.ExportButton.Name;
         }
 
         /// <summary>

@@ -74,6 +74,7 @@ namespace Infrastructure.ViewModels
 
             this.LogoIconUri = Configuration.Instance.LogoIconUri;
             this.VersionNumber = Configuration.Instance.VersionNumber;
+            CalculateSafeDay();
         }
 
         private string windowTitle;

@@ -4,6 +4,10 @@ using System.IO.Ports;
 
 namespace Module.Portable.Transmission
 {
+    /// <summary>
+    /// Every DataReceived subscriber gets all incoming text and must ignore replies meant for
+    /// others.
+    /// </summary>
     public interface ISerialPort
     {
         int BaudRate { get; set; }

@@ -5,7 +5,7 @@ namespace Module.Portable.ViewModels
     using System.Linq;
     using Commands;
     using Infrastructure;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using Transmission;
 
     /// <summary>

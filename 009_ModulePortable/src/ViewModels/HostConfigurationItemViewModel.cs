@@ -3,7 +3,7 @@ namespace Module.Portable.ViewModels
     using System;
     using System.Linq;
     using Commands;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using Transmission;
 
     /// <summary>

@@ -1,9 +1,8 @@
 using Infrastructure.Helpers;
-using Infrastructure.Interface;
 using Infrastructure.ViewModels;
 using Infrastructure.Views;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Module.Portable.Commands;
 using Module.Portable.FileHelper;
 using Module.Portable.Transmission;

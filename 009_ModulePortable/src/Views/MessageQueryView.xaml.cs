@@ -24,6 +24,8 @@ namespace Module.Portable.Views
                                        this.LoadDataContext<MessageQueryViewModel>(vm =>
                                        {
                                            vm.InitDGListHeader(dgList);
+                                           btnExport.Click += (v, @as) => vm.ExportMessage();
+                                           btnDelete.Click += (v, @as) => vm.DeleteMessage();
                                            // Headers are re-applied after a language switch
                                            // because column headers are set in code, not bound.
                                            PortableLang.LanguageChanged += (a, b) =>

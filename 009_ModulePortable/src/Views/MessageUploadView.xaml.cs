@@ -24,6 +24,10 @@ namespace Module.Portable.Views
                                        this.LoadDataContext<MessageUploadViewModel>(vm =>
                                        {
                                            vm.InitDGListHeader(dgList);
+                                           btnUpload.Click += (v, @as) => vm.PortableUprecord();
+                                           btnSave.Click += (v, @as) => vm.PortableSave();
+                                           btnExport.Click += (v, @as) => vm.PortableExport();
+                                           btnDelete.Click += (v, @as) => vm.DeleteMessage();
                                            // Headers are re-applied after a language switch
                                            // because column headers are set in code, not bound.
                                            PortableLang.LanguageChanged += (a, b) =>

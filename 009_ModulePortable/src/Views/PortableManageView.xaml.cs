@@ -17,6 +17,11 @@ namespace Module.Portable.Views
                 {
                     this.LoadDataContext<PortableManageViewModel>(vm =>
                     {
+                        btnPortableRead.Click += (v, @as) => vm.PortableRead();
+                        btnPortableSave.Click += (v, @as) => vm.PortableSave();
+                        btnChannelRead.Click += (v, @as) => vm.ChannelRead();
+                        btnChannelUserSave.Click += (v, @as) => vm.ChannelUserSave();
+                        btnChannelAdminSave.Click += (v, @as) => vm.ChannelAdminSave();
                     });
                 }
             };

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Media;
 using System.Threading;
 using Gather;
+using Infrastructure;
 using Infrastructure.Helpers;
 using Module.Sensor.Models;
 using System;
@@ -83,6 +84,7 @@ namespace Module.Sensor.Handlers
                     {
                         //是新来的
                         CollectionHelper.BeginInvokeAdd(SensorMediator.Instance.AlarmSensors, s);
+                        CameraGoToPreset(s, true);
                     }
                     // Set on every alarming tick, not only new ones, so a loop idle from a muted
                     // bell wakes again.
@@ -94,9 +96,18 @@ namespace Module.Sensor.Handlers
                     {
                         //从监控器中移除
                         CollectionHelper.InvokeRemove(SensorMediator.Instance.AlarmSensors, sensor);
+                        CameraGoToPreset(sensor, false);
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Tells the camera part that the sensor's alarm starts or ends.
+        /// </summary>
+        private static void CameraGoToPreset(Module.Sensor.Models.Sensor s, bool isAlarm)
+        {
+            InfMediator.Instance.CameraGoToPreset(new Infrastructure.Event.SensorModel { Id = s.SensorId, Name = s.SensorName, SensorState = s.SensorState, GasName = s.GasName, Concentration = s.Concentration, GasUnit = s.GasUnit, IsAlarm = isAlarm });
         }
 
         private void CheckBuffer(object state)

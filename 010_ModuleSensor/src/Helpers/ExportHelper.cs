@@ -1,8 +1,6 @@
 using System.Reflection;
 using System.Windows;
 
-using DevExpress.Xpf.Core;
-
 using Infrastructure.Helpers;
 
 namespace Module.Sensor.Helpers

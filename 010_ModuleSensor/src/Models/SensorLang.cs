@@ -598,7 +598,7 @@ namespace Module.Sensor.Models
             // thrown.
             try
             {
-                Instance = InfUtility.Deserialize<SensorLang>(string.Format(path, Configuration.Instance.CurrentLanguageCode));
+                Instance = InfUtility.Deserialize<SensorLang>(string.Format(path, Infrastructure.Models.Configuration.Instance.CurrentLanguageCode));
             }
             catch (Exception ex)
             {
@@ -616,8 +616,11 @@ namespace Module.Sensor.Models
                 // raises it must pass the code as the sender. A null sender throws here. Unlike
                 // the first load, a failed deserialize at this point is not caught, so the
                 // exception goes back to whoever raised the mediator event, and listeners of
-                // LanguageChanged are not told.
-                InfUtility.SetProperties(ReloadData(s.ToString()), Instance);
+                // LanguageChanged are not told. The new texts are copied onto the object already
+                // in Instance, so whoever holds it sees them.
+                SensorLang current = Instance ?? new SensorLang();
+                InfUtility.SetProperties(ReloadData(s.ToString()), current);
+                Instance = current;
                 // With no subscribers the static event is null, and raising it would throw, so it
                 // is checked first.
                 if (LanguageChanged != null)

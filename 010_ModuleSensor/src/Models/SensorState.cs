@@ -10,6 +10,11 @@ namespace Module.Sensor.Models
     /// </summary>
     public class SensorState : StateConfigMapper
     {
+        /// <summary>
+        /// 状态编号：正常、未定义、低报、高报、超时
+        /// </summary>
+        public const int Normal = 1, Abnormal = 5, Alarm1 = 2, Alarm2 = 3, Timeout = 4;
+
         string stateName;
         public string StateName 
         { 

@@ -412,12 +412,32 @@ namespace Module.Sensor.Repository
         #region Sensor操作相关
 
         /// <summary>
+        /// 获取链路下的传感器
+        /// </summary>
+        /// <param name="LinkId"></param>
+        /// <returns></returns>
+        public IEnumerable<Models.Sensor> GetSensorsByLinkId(int LinkId)
+        {
+            return new Selector<Models.Sensor>(config.SensorMaps).Execute(config.SelectSensorQueryByLinkId, LinkId);
+        }
+
+        /// <summary>
+        /// 获取区域内的传感器
+        /// </summary>
+        /// <param name="orgId"></param>
+        /// <returns></returns>
+        public IEnumerable<Models.Sensor> GetSensorsByOrgId(int orgId)
+        {
+            return new Selector<Models.Sensor>(config.SensorMaps).Execute(config.SelectSensorQueryByOrgId, orgId);
+        }
+
+        /// <summary>
         /// 添加传感器
         /// </summary>
         /// <param name="LinkId"></param>
         /// <param name="sensor"></param>
         /// <returns></returns>
-        public int InsertSensor(int LinkId, int orgId, Sensor sensor)
+        public int InsertSensor(int LinkId, int orgId, Models.Sensor sensor)
         {
             var max = 0;
             var line = NonQueryExecuter.Execute(config.InsertSensorQuery, config.DataBaseParameterPrefix, sensor, config.SensorMaps);
@@ -440,14 +460,14 @@ namespace Module.Sensor.Repository
         /// 更新传感器
         /// </summary>
         /// <param name="sensor"></param>
-        public void UpdateSensor(Sensor sensor)
+        public void UpdateSensor(Models.Sensor sensor)
         {
 
             NonQueryExecuter.Execute(config.UpdateSensorQuery,
                 config.DataBaseParameterPrefix, sensor, config.SensorMaps);
         }
 
-        public void ModifySensor(Sensor sensor)
+        public void ModifySensor(Models.Sensor sensor)
         {
             // Unlike UpdateSensor, this also keeps the sensor's area mapping in step.
             NonQueryExecuter.Execute(config.UpdateSensorQuery,

@@ -42,6 +42,7 @@ namespace Module.Sensor.ViewModels
 
         public void ChangeAlarmCount()
         {
+            SensorMediator.Instance.ReStatisticsReport();
             SensorLowAlarmCountList.Clear();
             SensorHighAlarmCountList.Clear();
 

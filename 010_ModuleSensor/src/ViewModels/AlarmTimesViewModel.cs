@@ -42,6 +42,7 @@ namespace Module.Sensor.ViewModels
 
         public void ChangeAlarmTimes()
         {
+            SensorMediator.Instance.ReStatisticsReport();
             SensorLowAlarmTimesList.Clear();
             SensorHighAlarmTimesList.Clear();
 

@@ -102,11 +102,11 @@ namespace Module.Sensor.ViewModels
                     {
                         ParentWindow = this.CurrentWindow,
                         MessageBoxText = "确认要删除此区域吗？此删除不可恢复！",
-                        MsgBoxBtnType = InfMessageBoxButton.OkCancel
+                        MsgBoxBtnType = InfMessageBoxButton.OKCancel
                     });
                 messageBoxResult.ShowDialog();
 
-                if (messageBoxResult.Result == InfMessageBoxResult.Ok)
+                if (messageBoxResult.Result == InfMessageBoxResult.OK)
                 {
                     // The first area in the mediator and area id 0 cannot be deleted. The check
                     // runs after confirmation, so the user is asked first and refused afterwards.

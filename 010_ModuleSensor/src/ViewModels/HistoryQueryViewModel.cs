@@ -248,10 +248,9 @@ namespace Module.Sensor.ViewModels {
                 Thread thread = new Thread(() => {
                     for (int no = 1; no <= count; no++) {
                         // When there is a single page, it is sized to the whole RecordCount rather
-                        // than ExportPageSize. This covers the case where RecordCount is below the
-                        // page size and the remainder branch also applies.
+                        // than ExportPageSize. The last of several pages keeps ExportPageSize, since
+                        // the repository takes its offset as (no-1)*pageSize; it returns the rest.
                         int pageSize = (count == 1) ? RecordCount : SensorMediator.Instance.Config.ExportPageSize;
-                        if (no == count && lastPageSize != 0) pageSize = lastPageSize;
                         // The worker thread only appends pages and the UI thread below only
                         // consumes them from index 0. Pages are written in the order they were
                         // fetched, and the file writing waits on the fetching.
@@ -370,7 +369,7 @@ namespace Module.Sensor.ViewModels {
             int linkId = Convert.ToInt32(strId);
             Link linkModel = Links.FirstOrDefault(v => v.LinkId == linkId);
             if (null != linkModel) {
-                MessageBoxWindow confirm = new MessageBoxWindow(new Infrastructure.ViewModels.MessageBoxViewModel { ParentWindow = this.CurrentWindow, MessageBoxText = "确认要删除此链路吗？此删除不可恢复!", MsgBoxBtnType = InfMessageBoxButton.Yes_No });
+                MessageBoxWindow confirm = new MessageBoxWindow(new Infrastructure.ViewModels.MessageBoxViewModel { ParentWindow = this.CurrentWindow, MessageBoxText = "确认要删除此链路吗？此删除不可恢复!", MsgBoxBtnType = InfMessageBoxButton.YesNO });
                 confirm.ShowDialog();
                 if (confirm.Result == InfMessageBoxResult.Yes) {//确认删除
                     // This check runs after the user confirms, so a link that still has sensors is

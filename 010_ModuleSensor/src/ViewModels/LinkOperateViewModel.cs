@@ -1,6 +1,5 @@
 using Gather;
 using Infrastructure;
-using Infrastructure.Events;
 using Infrastructure.Models;
 using Infrastructure.Views;
 using Microsoft.Practices.Prism.Commands;
@@ -13,6 +12,7 @@ using System.IO.Ports;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Windows;
+using Configuration = Module.Sensor.Models.Configuration;
 
 namespace Module.Sensor.ViewModels
 {

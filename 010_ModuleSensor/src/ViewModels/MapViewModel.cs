@@ -1,4 +1,3 @@
-using Infrastructure.Events;
 using Microsoft.Practices.Prism.Commands;
 using Module.Sensor.Models;
 using Module.Sensor.Views;

@@ -1,6 +1,4 @@
-using DbAccess.Attributes;
 using Infrastructure;
-using Infrastructure.Events;
 using Infrastructure.Models;
 using Infrastructure.ViewModels;
 using Infrastructure.Views;
@@ -13,6 +11,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Controls;
+using Configuration = Module.Sensor.Models.Configuration;
 
 namespace Module.Sensor.ViewModels
 {

@@ -542,7 +542,7 @@ namespace Module.Sensor.ViewModels
                 {
                     ParentWindow = CurrentWindow,
                     MessageBoxText = LangConfig.ConfirmDelSensorLabel,
-                    MsgBoxBtnType=InfMessageBoxButton.YesNo,
+                    MsgBoxBtnType=InfMessageBoxButton.YesNO,
                 });
             msgBox.ShowDialog();
             if (msgBox.Result == InfMessageBoxResult.Yes)
@@ -597,7 +597,7 @@ namespace Module.Sensor.ViewModels
                 {
                     ParentWindow = CurrentWindow,
                     MessageBoxText = LangConfig.HardWareInitLabel,
-                    MsgBoxBtnType=InfMessageBoxButton.YesNo,
+                    MsgBoxBtnType=InfMessageBoxButton.YesNO,
                 });
             confirmWin.ShowDialog();
             if (confirmWin.Result == InfMessageBoxResult.Yes)

@@ -48,9 +48,9 @@ namespace Module.Sensor.ViewModels
             if (firstSensor.Area != null&&firstSensor.Area.AreaId == SelectedArea.AreaId)
                 return isSuccess;
 
-            var msb = new MessageBoxWindow(new MessageBoxViewModel() { ParentWindow = CurrentWindow, MessageBoxText = LangConfig.ConfirmMoveSensorLabel, MsgBoxBtnType = InfMessageBoxButton.OkAndCancel });
+            var msb = new MessageBoxWindow(new MessageBoxViewModel() { ParentWindow = CurrentWindow, MessageBoxText = LangConfig.ConfirmMoveSensorLabel, MsgBoxBtnType = InfMessageBoxButton.OKCancel });
             msb.ShowDialog();
-            if (msb.Result == InfMessageBoxResult.Ok)
+            if (msb.Result == InfMessageBoxResult.OK)
             {
                 var progress = new MessageBoxWindow(new MessageBoxViewModel() { ParentWindow = CurrentWindow, MessageBoxText = InfLang.ProcessingLabel });
                 progress.Show();

@@ -558,12 +558,10 @@ namespace Module.Sensor.ViewModels
                     for (int no = 1; no <= pageCount; no++)
                     {
                         // When everything fits in one batch, the page size is the whole record
-                        // count, so the single query returns exactly RecordCount rows.
+                        // count, so the single query returns exactly RecordCount rows. The last of
+                        // several batches keeps ExportPageSize, since the repository takes its
+                        // offset as (no-1)*pageSize; it returns the remaining rows.
                         int pageSize = pageCount == 1 ? this.RecordCount : SensorMediator.Instance.Config.ExportPageSize;
-                        if (no == pageCount && lastPageSize != 0)
-                        {
-                            pageSize = lastPageSize;
-                        }
                         // The batch number is passed as the page index, starting at 1. The export
                         // depends on RecordCount and the filters from the last Search still
                         // matching the current sensor.

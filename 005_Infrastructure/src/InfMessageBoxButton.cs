@@ -1,0 +1,14 @@
+namespace Infrastructure
+{
+    /// <summary>
+    /// Which buttons a MessageBoxWindow shows.
+    /// </summary>
+    public enum InfMessageBoxButton
+    {
+        None,
+        OK,
+        OKCancel,
+        YesNO,
+        YesNoCancel
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Serialization;
+using Infrastructure;
+using Infrastructure.Models;
+using Xunit;
+
+namespace Tests.Infrastructure
+{
+    public class ShippedFileTests
+    {
+        public ShippedFileTests()
+        {
+            TestDatabase.Prepare();
+        }
+
+        /// <summary>
+        /// Every XML file shipped under Resources, with the class the program reads it into.
+        /// </summary>
+        public static readonly List<Tuple<string, Type>> Files = new List<Tuple<string, Type>>
+        {
+            Tuple.Create(@"Resources\Config\InfrastructureConfiguration.xml", typeof(Configuration)),
+            Tuple.Create(@"Resources\LanguageData\zh-Hans\InfLang.xml", typeof(InfLang)),
+            Tuple.Create(@"Resources\LanguageData\en\InfLang.xml", typeof(InfLang)),
+            Tuple.Create(@"Resources\Config\PortableConfiguration.xml", typeof(Module.Portable.Models.Configuration)),
+            Tuple.Create(@"Resources\LanguageData\zh-Hans\PortableLang.xml", typeof(Module.Portable.Models.PortableLang)),
+            Tuple.Create(@"Resources\LanguageData\en\PortableLang.xml", typeof(Module.Portable.Models.PortableLang)),
+        };
+
+        [Fact]
+        public void EveryShippedXmlFileDeserializesIntoItsClassWithNoUnknownNames()
+        {
+            foreach (var file in Files)
+            {
+                var unknown = new List<string>();
+                var serializer = new XmlSerializer(file.Item2);
+                serializer.UnknownElement += (s, e) => unknown.Add(e.Element.Name);
+                serializer.UnknownAttribute += (s, e) => unknown.Add(e.Attr.Name);
+                object result;
+                using (var stream = File.OpenRead(file.Item1))
+                {
+                    result = serializer.Deserialize(stream);
+                }
+                Assert.NotNull(result);
+                Assert.True(unknown.Count == 0, file.Item1 + ": " + string.Join(", ", unknown));
+            }
+        }
+
+        [Theory]
+        [InlineData("zh-Hans")]
+        [InlineData("en")]
+        public void LanguageFileHoldsEveryText(string code)
+        {
+            var lang = InfUtility.Deserialize<InfLang>(string.Format(@"Resources\LanguageData\{0}\InfLang.xml", code));
+
+            var missing = typeof(InfLang).GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Where(p => p.GetValue(lang, null) == null
+                    || p.PropertyType == typeof(string) && (string)p.GetValue(lang, null) == ""
+                    || p.PropertyType == typeof(FunctionModel) && string.IsNullOrEmpty(((FunctionModel)p.GetValue(lang, null)).Name)
+                    || p.PropertyType == typeof(IconControlModel) && string.IsNullOrEmpty(((IconControlModel)p.GetValue(lang, null)).Name))
+                .Select(p => p.Name);
+            Assert.Empty(missing);
+        }
+    }
+}

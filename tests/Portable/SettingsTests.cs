@@ -1,0 +1,37 @@
+using System;
+using System.IO;
+using System.Linq;
+using Module.Portable.Models;
+using Xunit;
+
+namespace Tests.Portable
+{
+    [Collection("Resources")]
+    public class SettingsTests
+    {
+        [Fact]
+        public void ConfigurationNamesTheDatabaseAndDescribesTheHostCommands()
+        {
+            var config = Configuration.Instance;
+
+            Assert.NotEmpty(config.GasUnites);
+            Assert.True(File.Exists(Environment.CurrentDirectory + config.PortableDBPath));
+            var described = config.CommandSettings.ComboCommands.SelectMany(c => c.Commands.Select(a => c.Prefix + a.Name));
+            Assert.Subset(described.ToHashSet(), new[] { "ASN", "BNA", "BUS", "KDT" }.ToHashSet());
+        }
+
+        [Theory]
+        [InlineData("zh-Hans")]
+        [InlineData("en")]
+        public void LanguageFileHoldsEveryLabelAndTheStateNames(string code)
+        {
+            var lang = PortableLang.ReloadData(code);
+
+            Assert.NotEmpty(lang.SensorStateNames);
+            var missing = typeof(PortableLang).GetProperties()
+                .Where(p => p.PropertyType == typeof(string) && string.IsNullOrEmpty((string)p.GetValue(lang, null)))
+                .Select(p => p.Name);
+            Assert.Empty(missing);
+        }
+    }
+}
