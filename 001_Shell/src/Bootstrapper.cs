@@ -1,6 +1,6 @@
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Prism.UnityExtensions;
-using Microsoft.Practices.Unity;
+using Unity;
 using Module.People;
 using Module.Portable;
 using Module.Sensor;

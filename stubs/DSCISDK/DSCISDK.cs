@@ -129,9 +129,27 @@ namespace Module.Sensor.ImportDll.DSCI
             return new UDP_INFO { port = port, udpitem = items };
         }
 
-        private static bool IsPort(int port)
+        /// <summary>
+        /// Keeps a setting of one port (numbered from 1); -1 for a port the device lacks.
+        /// </summary>
+        private static int Write<T>(T[] settings, int port, T value)
         {
-            return port >= 1 && port <= PortCount;
+            if (port < 1 || port > PortCount)
+            {
+                return -1;
+            }
+            settings[port - 1] = value;
+            return 1;
+        }
+
+        private static int Read<T>(T[] settings, int port, ref T value)
+        {
+            if (port < 1 || port > PortCount)
+            {
+                return -1;
+            }
+            value = settings[port - 1];
+            return 1;
         }
 
         public static int EnumSearchProc(DS_INFO dsinfo)
@@ -216,12 +234,7 @@ namespace Module.Sensor.ImportDll.DSCI
 
         public static int dsc_SetUDPMode(int dshdl, int port, ref UDP_INFO info)
         {
-            if (!IsPort(port))
-            {
-                return -1;
-            }
-            udpInfos[port - 1] = info;
-            return 1;
+            return Write(udpInfos, port, info);
         }
 
         /// <summary>
@@ -229,62 +242,32 @@ namespace Module.Sensor.ImportDll.DSCI
         /// </summary>
         public static int dsc_GetSerialIOCtl(int dshdl, int port, int count, ref SERPARMITEM item)
         {
-            if (!IsPort(port))
-            {
-                return -1;
-            }
-            item = serialIOCtls[port - 1];
-            return 1;
+            return Read(serialIOCtls, port, ref item);
         }
 
         public static int dsc_SetSerialIOCtl(int dshdl, int port, byte baud, byte mode, byte flowctrl)
         {
-            if (!IsPort(port) || baud >= baudRates.Length)
-            {
-                return -1;
-            }
-            serialIOCtls[port - 1] = new SERPARMITEM { baud = baudRates[baud], mode = mode, flowctrl = flowctrl };
-            return 1;
+            return baud >= baudRates.Length ? -1 : Write(serialIOCtls, port, new SERPARMITEM { baud = baudRates[baud], mode = mode, flowctrl = flowctrl });
         }
 
         public static int dsc_SetOPMode(int dshdl, int port, byte mode)
         {
-            if (!IsPort(port))
-            {
-                return -1;
-            }
-            opModes[port - 1] = mode;
-            return 1;
+            return Write(opModes, port, mode);
         }
 
         public static int dsc_GetDataPacking_Ex(int dshdl, int port, ref DATAPACKINGINFO_EX info)
         {
-            if (!IsPort(port))
-            {
-                return -1;
-            }
-            info = dataPackings[port - 1];
-            return 1;
+            return Read(dataPackings, port, ref info);
         }
 
         public static int dsc_SetDataPacking_Ex(int dshdl, int port, ref DATAPACKINGINFO_EX info)
         {
-            if (!IsPort(port))
-            {
-                return -1;
-            }
-            dataPackings[port - 1] = info;
-            return 1;
+            return Write(dataPackings, port, info);
         }
 
         public static int dsc_SetSerialInterface(int dshdl, int port, int mode)
         {
-            if (!IsPort(port))
-            {
-                return -1;
-            }
-            interfaces[port - 1] = mode;
-            return 1;
+            return Write(interfaces, port, mode);
         }
     }
 }

@@ -41,7 +41,7 @@ namespace DevExpress.Xpf.Charts
     /// A series takes its points from Points, or from the items of DataSource through
     /// ArgumentDataMember and ValueDataMember.
     /// </summary>
-    public class Series : FrameworkContentElement
+    public class Series : FrameworkElement
     {
         public static readonly DependencyProperty DataSourceProperty = DependencyProperty.Register(
             "DataSource", typeof(object), typeof(Series), new PropertyMetadata(null, (d, e) => ((Series)d).OnDataSourceChanged(e.OldValue, e.NewValue)));

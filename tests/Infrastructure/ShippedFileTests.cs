@@ -28,6 +28,9 @@ namespace Tests.Infrastructure
             Tuple.Create(@"Resources\Config\PortableConfiguration.xml", typeof(Module.Portable.Models.Configuration)),
             Tuple.Create(@"Resources\LanguageData\zh-Hans\PortableLang.xml", typeof(Module.Portable.Models.PortableLang)),
             Tuple.Create(@"Resources\LanguageData\en\PortableLang.xml", typeof(Module.Portable.Models.PortableLang)),
+            Tuple.Create(@"Resources\Config\PeopleConfiguration.xml", typeof(Module.People.Models.Configuration)),
+            Tuple.Create(@"Resources\LanguageData\zh-Hans\PeopleLang.xml", typeof(Module.People.Models.PeopleLang)),
+            Tuple.Create(@"Resources\LanguageData\en\PeopleLang.xml", typeof(Module.People.Models.PeopleLang)),
         };
 
         [Fact]

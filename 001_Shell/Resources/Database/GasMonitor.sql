@@ -10,7 +10,17 @@ CREATE TABLE Log (
     OperateResult INTEGER
 );
 
--- People: users
+-- People: users (RoleId 1 = administrator); the seeded administrator logs in as admin / admin
+CREATE TABLE User (
+    UserId INTEGER PRIMARY KEY AUTOINCREMENT,
+    LoginName TEXT NOT NULL,
+    UserName TEXT,
+    Password TEXT,
+    RoleId INTEGER NOT NULL DEFAULT 2,
+    IsRememberPWD INTEGER NOT NULL DEFAULT 0,
+    IsAutoLogin INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO User (LoginName, UserName, Password, RoleId) VALUES ('admin', '管理员', 'admin', 1);
 
 -- Sensor: links, sensors, areas, messages, alarms
 CREATE TABLE Link (

@@ -312,12 +312,12 @@ namespace Shell.Models
         static ShellLang()
         {
             // The starting language comes from the configuration.
-            Instance = InfUtility.Deserialize<ShellLang>(string.Format(path, Configuration.Instance.CurrentLanguageCode));
+            Instance = InfUtility.Deserialize<ShellLang>(string.Format(path, Infrastructure.Models.Configuration.Instance.CurrentLanguageCode));
             // The sender is expected to carry the new language code. Its ToString() result is used
             // as the folder name.
             InfMediator.LanguageChanged += (s, e) =>
             {
-                InfUtility.SetProperties(ReloadData(s.ToString()), Instance);
+                InfUtility.SetProperties(InfUtility.Deserialize<ShellLang>(string.Format(path, s.ToString())), Instance);
                 // Listeners are notified only after the new file has been read. Sender is null, so
                 // handlers must read Instance rather than the sender.
                 if (LanguageChanged != null)

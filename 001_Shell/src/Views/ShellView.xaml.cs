@@ -1,8 +1,8 @@
 using Infrastructure;
 using Infrastructure.ViewModels;
 using Infrastructure.Views;
-using Microsoft.Practices.ServiceLocation;
-using Microsoft.Practices.Unity;
+using CommonServiceLocator;
+using Unity;
 using Module.People.Views;
 using Module.Sensor;
 using Module.Sensor.Views;

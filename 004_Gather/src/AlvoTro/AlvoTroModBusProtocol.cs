@@ -106,8 +106,8 @@ namespace Gather.AlvoTro
         }
 
         /// <summary>
-        /// Bytes 7..8 hold a signed 16-bit raw reading; for the given type it is scaled down by
-        /// integer division.
+        /// Bytes 7..8 hold a signed 16-bit raw reading; type 1 has two decimals, type 2 one, any
+        /// other type is returned as raw.
         /// </summary>
         public double GetConcentration(byte[] diagram, int type)
         {
@@ -126,15 +126,9 @@ namespace Gather.AlvoTro
             switch (type)
             {
                 case 1:
-                    // Type 1 divides by 100 and drops the remainder, e.g. raw 1234 becomes 12, not
-                    // 12.34.
-                    value = (short)(value / 100);
-                    break;
+                    return value / 100.0;
                 case 2:
-                    // Type 2 divides by 10, e.g. raw 1234 becomes 123; any other type is returned
-                    // as raw.
-                    value = (short)(value / 10);
-                    break;
+                    return value / 10.0;
             }
 
             return value;

@@ -133,7 +133,7 @@ namespace Gather.Calroren
         {
             {0,"预热"},{1,"正常"},{2,"数据错误"},{3,"传感器错误"},{4,"预警"},
             {5,"低报"},{6,"高报"},{7,"访问故障"},{8,"超量程"},{9,"需要标定"},
-            {10,"超时"},{11,"stel报警"},{12,"twa报警"},{15,"通信故障"},
+            {10,"超时"},{11,"STE报警"},{12,"SWA报警"},{15,"通讯故障"},
         };
         /// <summary>
         /// Codes missing from the table, such as 13 and 14, come back as an unknown-state text that

@@ -188,7 +188,7 @@ namespace Gather.Calroren
 				case 48: return "二氧化碳";
 				case 49: return "氯气";
 				case 50: return "可燃气体";
-				case 51: return "丙烯腈";
+				case 51: return "丙稀腈";
 				case 52: return "氟化氢";
 				case 53: return "磷化氢";
 				case 54: return "自定义1";

@@ -118,9 +118,8 @@ namespace Gather.Maxonic
         /// <returns></returns>
         public double GetConcentration(byte[] diagram, int lineNumber, int power)
         {
-            // Reads only the low byte of line n's register, at index n + 2: line 1 reads index 3,
-            // line 2 reads index 4.
-            int i = diagram[lineNumber + 2];
+            // Line n's register starts at index 3 + (n - 1) * 2, high byte first.
+            int i = diagram[lineNumber * 2 + 1] * 256 + diagram[lineNumber * 2 + 2];
             switch (power)
             {
                 case 0:
@@ -140,9 +139,8 @@ namespace Gather.Maxonic
 
         public int GetPower(byte[] diagram, int lineNumber)
         {
-            // Each register is 2 bytes and data starts at index 3, so line 1 reads index 3 and
-            // line 2 reads index 5: the high byte of each register.
-            int startIndex = 3 + (lineNumber - 1) * 2;//报文中气体辨析度开始的位置
+            // Each register is 2 bytes, high byte first, from index 3; the resolution is the low byte.
+            int startIndex = 4 + (lineNumber - 1) * 2;//报文中气体辨析度开始的位置
             return diagram[startIndex];
         }
     }

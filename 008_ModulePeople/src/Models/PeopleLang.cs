@@ -93,6 +93,14 @@ namespace Module.People.Models
         /// </summary>
         public string EditUserSucceedLabel { get; set; }
         /// <summary>
+        /// 添加用户失败提示
+        /// </summary>
+        public string AddUserFailedLabel { get; set; }
+        /// <summary>
+        /// 修改用户失败提示
+        /// </summary>
+        public string EditUserFailedLabel { get; set; }
+        /// <summary>
         /// 操作日志标签
         /// </summary>
         public string OperateLogLabel { get; set; }

@@ -21,5 +21,24 @@ namespace Module.People.ViewModels
             LoginName = User.Current.LoginName;
             this.WindowTitle = LangConfig.UnLockLabel;
         }
+
+        /// <summary>
+        /// 输入的解锁密码
+        /// </summary>
+        public string Password { get; set; }
+
+        /// <summary>
+        /// 解锁：密码与当前用户的相同时为真，否则提示密码错误
+        /// </summary>
+        /// <returns></returns>
+        public bool UnLock()
+        {
+            if (Password == User.Current.Password)
+            {
+                return true;
+            }
+            this.ShowPrompt(LangConfig.ErrorPwdLabel);
+            return false;
+        }
 	}//class
 }// ns

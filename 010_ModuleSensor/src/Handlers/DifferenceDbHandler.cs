@@ -7,6 +7,7 @@ using Gather;
 using Infrastructure;
 using Module.Sensor.Helpers;
 using Module.Sensor.Models;
+using SQLiteDBAccess;
 using Transmission;
 using Timer = System.Timers.Timer;
 #endregion

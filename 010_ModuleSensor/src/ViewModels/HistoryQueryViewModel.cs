@@ -146,6 +146,7 @@ namespace Module.Sensor.ViewModels {
                 // there gets the color SensorHelper returns for null.
                 SensorState state = SensorMediator.Instance.BasicSensorStates.FirstOrDefault(v => v.StateId == msg.StateId);
                 msg.BackgroundColor = SensorHelper.GetSensorStateColor(state);
+                msg.AreaName = AreaHelper.GetAreaName(msg.SensorId);
                 this.PageModels.Add(msg);
             }
         }

@@ -299,6 +299,7 @@ namespace Module.Sensor.ViewModels
                     // Each row's background color comes from the state whose id matches the
                     // message. When no state matches, a null state is passed on.
                     msg.BackgroundColor = SensorHelper.GetSensorStateColor(state);
+                    msg.AreaName = AreaHelper.GetAreaName(msg.SensorId);
                     this.PageModels.Add(msg);
                 }
             }

@@ -1,4 +1,5 @@
 using Module.Sensor.ViewModels;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Infrastructure;
@@ -30,6 +31,7 @@ namespace Module.Sensor.Views
                     vm.WindowTitle = "新建链路";
                     vm.OperateName = vm.InfLang.NewButton.Name;
 
+                    this.btnReset.Click += (b, e) => vm.ResetLinkInfo();
                     this.btnSave.Click += (b, e) =>
                     {
                         // A false result leaves the window open for correction; only a successful
@@ -55,10 +57,13 @@ namespace Module.Sensor.Views
                 {
                     vm.CurrentWindow = this;
                     Link.SetProperties(vm.CurrentLink);
+                    // The baud rate list shows the link's own rate, so saving does not reset it.
+                    vm.Baudrate = vm.AvailableBaudrates.FirstOrDefault(v => v.Value == Link.Baudrate) ?? vm.Baudrate;
                     vm.IsEditing = true;
                     vm.WindowTitle = "修改链路";
                     vm.OperateName = vm.InfLang.SaveLabel;
 
+                    this.btnReset.Click += (b, e) => vm.ResetLinkInfo();
                     this.btnSave.Click += (b, e) =>
                     {
                         if (vm.SaveLinkInfo())

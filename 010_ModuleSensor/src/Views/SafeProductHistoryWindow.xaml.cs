@@ -28,6 +28,7 @@ namespace Module.Sensor.Views
                         {
                             this.Close();
                         };
+                    this.btnExport.Click += (b, e) => vm.OpenExportHistoryWindow();
                     // Grid headers are built only after the view model is loaded, because the call
                     // goes through it.
                     vm.InitDGListHeader(this.dgList);

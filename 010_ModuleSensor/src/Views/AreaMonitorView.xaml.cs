@@ -1,0 +1,24 @@
+using System.Windows.Controls;
+using Infrastructure;
+using Module.Sensor.ViewModels;
+
+namespace Module.Sensor.Views
+{
+    /// <summary>
+    /// The state tiles over the area sensor lists, which are shown in the AreaSensorListRegion.
+    /// </summary>
+    public partial class AreaMonitorView : UserControl
+    {
+        public AreaMonitorView()
+        {
+            InitializeComponent();
+            this.Loaded += (param0, param1) =>
+            {
+                if (!(DataContext is AreaMonitorViewModel))
+                {
+                    this.LoadDataContext<AreaMonitorViewModel>(vm => vm.ShowAreaList());
+                }
+            };
+        }
+    }
+}

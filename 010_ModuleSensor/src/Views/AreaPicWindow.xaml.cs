@@ -1,0 +1,26 @@
+using Infrastructure;
+using Infrastructure.Base;
+using Module.Sensor.ViewModels;
+
+namespace Module.Sensor.Views
+{
+    public partial class AreaPicWindow : WindowBase
+    {
+        public AreaPicWindow()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Shows the area picture at imgUrl modally.
+        /// </summary>
+        public void ShowPic(string imgUrl)
+        {
+            this.Loaded += (param0, param1) =>
+            {
+                this.LoadDataContext<AreaPicViewModel>(vm => vm.ImageUrl = imgUrl);
+            };
+            this.ShowDialog();
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System.Windows;
+using System.Windows.Controls;
+using Infrastructure;
+using Module.Sensor.ViewModels;
+
+namespace Module.Sensor.Views
+{
+    /// <summary>
+    /// The safe-production summary beside the area monitor, with its history, print and export.
+    /// </summary>
+    public partial class SafeProductView : UserControl
+    {
+        public SafeProductView()
+        {
+            InitializeComponent();
+            this.Loaded += (param0, param1) =>
+            {
+                if (!(DataContext is SafeProductViewModel))
+                {
+                    this.LoadDataContext<SafeProductViewModel>(vm =>
+                    {
+                        vm.CurrentWindow = Window.GetWindow(this);
+                        vm.CountSensorAlarmByArea();
+                        this.btnInfo.Click += (b, e) => vm.OpenSafeHistoryWindow();
+                        this.btnPrint.Click += (b, e) => vm.OpenPrintHistoryWindow();
+                        this.btnExport.Click += (b, e) => vm.OpenExportHistoryWindow();
+                    });
+                }
+            };
+        }
+    }
+}
