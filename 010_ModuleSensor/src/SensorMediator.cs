@@ -658,9 +658,8 @@ namespace Module.Sensor
 
             //本周起始日期
             DateTime now = DateTime.Now;
-            // The week starts on Monday. Example: on Wednesday, DayOfWeek is 3, so 1 - 3 = -2 days
-            // gives Monday. On Sunday, DayOfWeek is 0, so this gives the next day, Monday.
-            var startWeek = now.AddDays(1 - Convert.ToInt32(now.DayOfWeek.ToString("d"))).Date;
+            // The week starts on Monday; Sunday (DayOfWeek 0) is its last day.
+            var startWeek = now.AddDays(-((Convert.ToInt32(now.DayOfWeek.ToString("d")) + 6) % 7)).Date;
             var endWeek = startWeek.AddDays(6).Date;
             //本月起始日期
             var startMonth = now.AddDays(1 - now.Day).Date;

@@ -37,6 +37,7 @@ namespace Shell.ViewModels
             // looked up by name.
             this.regionManager = regionManager;
             RemainDayVisibility = System.Windows.Visibility.Collapsed;
+            CalculateRemainDayCount();
 
             // The bell toggle starts from the shared sensor setting, so the shell reflects
             // whatever state the sensor module already holds.

@@ -40,6 +40,13 @@ namespace Shell.Views
                     SensorMediator.Instance.CreateInstances();
 
                     vm.ChangeContentView("Portable");
+                    // The toggles' bindings have updated the view model before Click is raised.
+                    btnSound.Click += (v, @as) => vm.IsOpenAlarmVoice();
+                    btnFullScreen.Click += (v, @as) => vm.FullScreen();
+                    btnLock.Click += (v, @as) => vm.LockScreen();
+                    btnUnLock.Click += (v, @as) => vm.LockScreen();
+                    btnAlarm.Click += (v, @as) => vm.OpenAlarmWindow();
+                    btnActivate.Click += (v, @as) => vm.OpenActivateWindow();
                     btnChn.Click += (v, @as) => {
                         MorePanelHide();
                         ChangeLangStyle("zh-Hans");

@@ -20,9 +20,9 @@ namespace Module.Camera.Repository
         int UpdateCamera(Models.Camera camera);
 
         /// <summary>
-        /// Keyed by camera id, not by a sensor id.
+        /// Keyed by the preset's row id; DeleteCamera removes a camera's presets with it.
         /// </summary>
-        int DeleteCameraSensor(int cameraId);
+        int DeleteCameraSensor(int cameraSensorId);
         IEnumerable<CameraSensor> GetCameraSensors();
         int InsertCameraSensor(CameraSensor cameraSensor);
         int UpdateCameraSensor(CameraSensor cameraSensor);

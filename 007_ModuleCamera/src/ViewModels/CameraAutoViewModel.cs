@@ -2,7 +2,7 @@ using Infrastructure.Event;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Module.Camera.Brands;
 using Module.Camera.Models;
 using System;
@@ -58,6 +58,7 @@ namespace Module.Camera.ViewModels
         public CameraAutoViewModel(IEventAggregator eventAggregator)
         {
             var container = ServiceLocator.Current.GetInstance<IRegionManager>();
+            cameraAutoRegion = container.Regions[CameraModule.CameraAutoRegionName];
             GridViewLoadedCommand = new DelegateCommand<DockPanel>(GridViewLoaded);
             MsgPanelLoadedCommand = new DelegateCommand<DockPanel>(MsgPanelLoaded);
             // The close button and CameraAutoCloseEvent both go through CloseWindow, so the
@@ -138,7 +139,7 @@ namespace Module.Camera.ViewModels
             {
                 // The camera turns to its stored preset only after the video starts. A sensor with
                 // no preset entry leaves the camera where it is.
-                CameraSensor ob = CameraMediator.Instance.CameraSensors.FirstOrDefault(v => v.SensorId == SensorInfo.Id);
+                CameraSensor ob = CameraMediator.Instance.CameraSensors.FirstOrDefault(v => v.SensorId == SensorInfo.Id && v.CameraId == CurrentCamera.CameraId);
                 if (ob != null)
                 {
                     CurrentCameraBrand.PTZPreset(CurrentCameraBrand.BrandPTZCommand.GOTO_PRESET, ob.PresetIndex);

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows;
 using Microsoft.Practices.Prism.Commands;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Windows.Shapes;
 using System.Linq;
 using Module.Camera.Models;
@@ -191,7 +191,7 @@ namespace Module.Camera.ViewModels
             // cell; see GotoPreset.
             Infrastructure.InfMediator.CameraGoToPresetEvent += (s, e) =>
                 {
-                    if (s != null) GotoPreset(s as SensorModel);
+                    if (s != null && ((SensorModel)s).IsAlarm) GotoPreset(s as SensorModel);
                 };
             CameraGridViews = CameraMediator.Instance.CameraGridViews;
             GridViews = new ObservableCollection<CameraGridView>();

@@ -192,7 +192,6 @@ namespace Module.Camera.ViewModels
                         return true;
                     }
                     repository.DeleteCamera(SelectedCamera.CameraId);
-                    repository.DeleteCameraSensor(SelectedCamera.CameraId);
                     var camera = CameraMediator.Instance.Cameras.FirstOrDefault(v => v.CameraId == SelectedCamera.CameraId);
 
                   

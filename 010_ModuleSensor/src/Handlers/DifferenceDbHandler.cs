@@ -90,24 +90,15 @@ namespace Module.Sensor.Handlers
                 if (oldMessage.StateId != e.ProtocolMessage.StateId ||
                     oldMessage.Concentration != e.ProtocolMessage.Concentration)
                 {
-                    // A switch between states 2 and 3 writes both an alarm and a message. Any
-                    // other change away from 2 or 3 writes nothing but still becomes the new
-                    // baseline. Every change from any other state is written.
-                    switch (oldMessage.StateId)
+                    // Every change is written as a message; entering state 2 or 3 from another
+                    // state is also written as an alarm.
+                    switch (newMessage.StateId)
                     {
                         case 2:
-                            if (newMessage.StateId == 3)
-                            {
-                                AddAlarmMessage(newMessage);
-                                AddMessage(newMessage);
-                            }
-                            break;
                         case 3:
-                            if (newMessage.StateId == 2)
-                            {
+                            if (oldMessage.StateId != newMessage.StateId)
                                 AddAlarmMessage(newMessage);
-                                AddMessage(newMessage);
-                            }
+                            AddMessage(newMessage);
                             break;
                         default:
                             AddMessage(newMessage);

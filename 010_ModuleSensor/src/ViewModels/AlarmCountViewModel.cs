@@ -97,9 +97,8 @@ namespace Module.Sensor.ViewModels
             else
             {
                 var today = DateTime.Now;
-                // DayOfWeek counts Sunday as 0, so the week starts on Monday, e.g. Wednesday (3)
-                // goes back 2 days; on Sunday it goes forward to the next Monday.
-                var firstDayOfWeek = today.AddDays(1 - Convert.ToInt32(today.DayOfWeek.ToString("d"))).Date;
+                // The week starts on Monday; Sunday (DayOfWeek 0) is its last day.
+                var firstDayOfWeek = today.AddDays(-((Convert.ToInt32(today.DayOfWeek.ToString("d")) + 6) % 7)).Date;
                 // Always exactly 7 entries, with 0 for days without a record.
                 for (var i = 1; i <= 7; i++)
                 {

@@ -1,0 +1,58 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using Gather;
+using Infrastructure;
+using Infrastructure.Models;
+using Module.Sensor.Models;
+using Xunit;
+using Configuration = Module.Sensor.Models.Configuration;
+
+namespace Tests.Sensor
+{
+    public class SensorSettingsTests
+    {
+        public SensorSettingsTests()
+        {
+            TestDatabase.Prepare();
+        }
+
+        [Fact]
+        public void SensorConfigurationHoldsEverySettingAndItsStatesInIdOrder()
+        {
+            var config = Configuration.Instance;
+
+            var missing = typeof(Configuration).GetProperties()
+                .Where(p => p.PropertyType == typeof(string) && string.IsNullOrEmpty((string)p.GetValue(config, null))
+                    || typeof(IList).IsAssignableFrom(p.PropertyType) && ((IList)p.GetValue(config, null)).Count == 0)
+                .Select(p => p.Name);
+            Assert.Empty(missing);
+            // state ids double as indexes into the state list
+            Assert.Equal(Enumerable.Range(0, config.StateConfigs.Count), config.StateConfigs.Select(s => s.StateId));
+            Assert.True(config.StateConfigs.Count > SensorState.Abnormal);
+            Assert.Equal(config.MessageDBPath, config.AlarmDBPath);
+            Assert.True(File.Exists(Environment.CurrentDirectory + config.MessageDBPath));
+        }
+
+        [Theory]
+        [InlineData("zh-Hans")]
+        [InlineData("en")]
+        public void SensorLangHoldsEveryTextAndNamesEveryStateTheGatherReports(string code)
+        {
+            var lang = InfUtility.Deserialize<SensorLang>(string.Format(@"Resources\LanguageData\{0}\SensorLang.xml", code));
+
+            var missing = typeof(SensorLang).GetProperties()
+                .Where(p => !p.GetGetMethod().IsStatic)
+                .Where(p => p.GetValue(lang, null) == null
+                    || p.PropertyType == typeof(string) && (string)p.GetValue(lang, null) == ""
+                    || p.PropertyType == typeof(FunctionModel) && string.IsNullOrEmpty(((FunctionModel)p.GetValue(lang, null)).Name)
+                    || p.PropertyType == typeof(IconControlModel) && string.IsNullOrEmpty(((IconControlModel)p.GetValue(lang, null)).Name))
+                .Select(p => p.Name);
+            Assert.Empty(missing);
+            var ids = Configuration.Instance.StateConfigs.Select(s => s.StateId).Concat(Dictionaries.StateDictionary.Keys);
+            Assert.DoesNotContain(ids, id => lang.SensorStateNames.All(n => n.Key != id));
+            Assert.Equal(new[] { 1, 2, 3 }, lang.PrintPeriodTypes.Select(p => p.Key));
+        }
+    }
+}
