@@ -1,6 +1,7 @@
 using Microsoft.Practices.Prism.Modularity;
 using Microsoft.Practices.Prism.UnityExtensions;
 using Unity;
+using Module.Camera;
 using Module.People;
 using Module.Portable;
 using Module.Sensor;
@@ -28,6 +29,7 @@ namespace Shell
             catalog.AddModule(typeof(PeopleModule));
             catalog.AddModule(typeof(PortableModule));
             catalog.AddModule(typeof(SensorModule));
+            catalog.AddModule(typeof(CameraModule));
 
             return catalog;
         }

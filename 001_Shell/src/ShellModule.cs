@@ -1,3 +1,4 @@
+using System;
 using Infrastructure;
 using Microsoft.Practices.Prism.Modularity;
 using Shell.Models;
@@ -21,8 +22,13 @@ namespace Shell
 
         public void Initialize()
         {
-            // The trial runs for EvaluationDays from the first start that the configuration recorded.
+            // The trial runs for EvaluationDays from the first start, whose date is recorded then.
             Configuration config = Configuration.Instance;
+            if (config.FirstRunDate == default(DateTime))
+            {
+                config.FirstRunDate = DateTime.Now;
+                InfUtility.Serialize(config, Configuration.Path);
+            }
             InfMediator.Instance.FirstRunTime = config.FirstRunDate;
             InfMediator.Instance.ExpiryDateTime = config.FirstRunDate.AddDays(config.EvaluationDays);
 

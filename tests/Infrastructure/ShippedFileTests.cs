@@ -34,6 +34,12 @@ namespace Tests.Infrastructure
             Tuple.Create(@"Resources\Config\PeopleConfiguration.xml", typeof(Module.People.Models.Configuration)),
             Tuple.Create(@"Resources\LanguageData\zh-Hans\PeopleLang.xml", typeof(Module.People.Models.PeopleLang)),
             Tuple.Create(@"Resources\LanguageData\en\PeopleLang.xml", typeof(Module.People.Models.PeopleLang)),
+            Tuple.Create(@"Resources\Config\ShellConfiguration.xml", typeof(global::Shell.Models.Configuration)),
+            Tuple.Create(@"Resources\LanguageData\zh-Hans\ShellLang.xml", typeof(global::Shell.Models.ShellLang)),
+            Tuple.Create(@"Resources\LanguageData\en\ShellLang.xml", typeof(global::Shell.Models.ShellLang)),
+            Tuple.Create(@"Resources\Config\CameraConfiguration.xml", typeof(Module.Camera.Models.Configuration)),
+            Tuple.Create(@"Resources\LanguageData\zh-Hans\CameraLang.xml", typeof(Module.Camera.Models.CameraLang)),
+            Tuple.Create(@"Resources\LanguageData\en\CameraLang.xml", typeof(Module.Camera.Models.CameraLang)),
         };
 
         [Fact]

@@ -97,3 +97,27 @@ CREATE TABLE PortableMessage (
 );
 
 -- Camera: cameras, grid cells, presets
+CREATE TABLE Camera (
+    CameraId INTEGER PRIMARY KEY AUTOINCREMENT,
+    CameraName TEXT,
+    BrandName TEXT,
+    IPAddress TEXT,
+    Port INTEGER NOT NULL DEFAULT 0,
+    UserName TEXT,
+    Password TEXT,
+    Channel INTEGER NOT NULL DEFAULT 0
+);
+CREATE TABLE CameraGridView (
+    CameraGridViewId INTEGER PRIMARY KEY AUTOINCREMENT,
+    CellNumber INTEGER NOT NULL,
+    CameraId INTEGER NOT NULL DEFAULT 0,
+    IsView INTEGER NOT NULL DEFAULT 0
+);
+INSERT INTO CameraGridView (CellNumber) VALUES (1), (2), (3), (4), (5), (6), (7), (8), (9);
+CREATE TABLE CameraSensor (
+    Id INTEGER PRIMARY KEY AUTOINCREMENT,
+    CameraId INTEGER NOT NULL,
+    SensorId INTEGER NOT NULL DEFAULT 0,
+    PresetIndex INTEGER NOT NULL DEFAULT 0,
+    PresetName TEXT
+);

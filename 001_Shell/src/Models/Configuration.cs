@@ -10,19 +10,13 @@ namespace Shell.Models
     public class Configuration
     {
         /// <summary>
-        /// The first start records its date in the file. A failure is only logged, so Instance
-        /// stays null.
+        /// A failure is only logged, so Instance stays null.
         /// </summary>
         static Configuration()
         {
             try
             {
                 Instance = InfUtility.Deserialize<Configuration>(Path);
-                if (Instance.FirstRunDate == default(DateTime))
-                {
-                    Instance.FirstRunDate = DateTime.Now;
-                    InfUtility.Serialize(Instance, Path);
-                }
             }
             catch (Exception e)
             {
@@ -43,7 +37,7 @@ namespace Shell.Models
         public int EvaluationDays { get; set; }
 
         /// <summary>
-        /// The date of the first start.
+        /// The date of the first start, recorded in the file by that start.
         /// </summary>
         public DateTime FirstRunDate { get; set; }
 

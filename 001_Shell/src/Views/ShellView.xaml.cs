@@ -3,6 +3,7 @@ using Infrastructure.ViewModels;
 using Infrastructure.Views;
 using CommonServiceLocator;
 using Unity;
+using Module.Camera;
 using Module.People.Views;
 using Module.Sensor;
 using Module.Sensor.Views;
@@ -138,12 +139,13 @@ namespace Shell.Views
             };
         }
         /// <summary>
-        /// Logs the logout, asks WPF to shut down, then ends the process with exit code 0 in any
-        /// case.
+        /// Logs the logout, tells the camera views to stop, asks WPF to shut down, then ends the
+        /// process with exit code 0 in any case.
         /// </summary>
         private void MainWinClose()
         {
             InfUtility.WriteLog(ShellLang.Instance.LogoutLabel, true);
+            CameraMediator.MainWindowClose();
             if (System.Windows.Application.Current != null)
                 System.Windows.Application.Current.Shutdown();
             // Exit runs even after Shutdown, so the process ends at once even if other threads are

@@ -24,10 +24,9 @@ namespace Module.Camera.Brands
 
         public bool StartView(WindowsFormsHost host, Models.Camera camera)
         {
+            // Named with the cell number: a click on the video finds its cell by this name.
             netView = new AxNetViewX { Name = camera.CellNumber.ToString(), Dock = DockStyle.Fill };
-            Panel panel = new Panel();
-            panel.Controls.Add(netView);
-            host.Child = panel;
+            host.Child = netView;
             netView.ServerIP = camera.IPAddress;
             netView.ServerPort = camera.Port;
             netView.UserName = camera.UserName;
