@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using DbAccess;
 using Infrastructure;
 using Module.Camera.Models;
@@ -71,19 +70,6 @@ namespace Tests.Camera
             {
                 NonQueryExecuter.Execute("delete from Sensor where SensorNo in (?, ?)", "S-9", "S-10");
             }
-        }
-
-        [Theory]
-        [InlineData("zh-Hans")]
-        [InlineData("en")]
-        public void LanguageFileHoldsEveryText(string code)
-        {
-            var lang = InfUtility.Deserialize<CameraLang>(string.Format(@"Resources\LanguageData\{0}\CameraLang.xml", code));
-
-            var missing = typeof(CameraLang).GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                .Where(p => string.IsNullOrEmpty((string)p.GetValue(lang, null)))
-                .Select(p => p.Name);
-            Assert.Empty(missing);
         }
     }
 }

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Serialization;
-using Infrastructure;
 using Infrastructure.Models;
 using Xunit;
 
@@ -61,20 +60,29 @@ namespace Tests.Infrastructure
             }
         }
 
-        [Theory]
-        [InlineData("zh-Hans")]
-        [InlineData("en")]
-        public void LanguageFileHoldsEveryText(string code)
+        /// <summary>
+        /// Every language file fills each text the program shows: strings, button and icon names,
+        /// and lists.
+        /// </summary>
+        [Fact]
+        public void EveryLanguageFileHoldsEveryText()
         {
-            var lang = InfUtility.Deserialize<InfLang>(string.Format(@"Resources\LanguageData\{0}\InfLang.xml", code));
-
-            var missing = typeof(InfLang).GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                .Where(p => p.GetValue(lang, null) == null
-                    || p.PropertyType == typeof(string) && (string)p.GetValue(lang, null) == ""
-                    || p.PropertyType == typeof(FunctionModel) && string.IsNullOrEmpty(((FunctionModel)p.GetValue(lang, null)).Name)
-                    || p.PropertyType == typeof(IconControlModel) && string.IsNullOrEmpty(((IconControlModel)p.GetValue(lang, null)).Name))
-                .Select(p => p.Name);
-            Assert.Empty(missing);
+            foreach (var file in Files.Where(f => f.Item2.Name.EndsWith("Lang")))
+            {
+                object lang;
+                using (var stream = File.OpenRead(file.Item1))
+                {
+                    lang = new XmlSerializer(file.Item2).Deserialize(stream);
+                }
+                var missing = file.Item2.GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                    .Where(p => p.GetValue(lang, null) == null
+                        || p.PropertyType == typeof(string) && (string)p.GetValue(lang, null) == ""
+                        || p.PropertyType == typeof(FunctionModel) && string.IsNullOrEmpty(((FunctionModel)p.GetValue(lang, null)).Name)
+                        || p.PropertyType == typeof(IconControlModel) && string.IsNullOrEmpty(((IconControlModel)p.GetValue(lang, null)).Name)
+                        || p.GetValue(lang, null) is System.Collections.ICollection && ((System.Collections.ICollection)p.GetValue(lang, null)).Count == 0)
+                    .Select(p => p.Name);
+                Assert.True(!missing.Any(), file.Item1 + ": " + string.Join(", ", missing));
+            }
         }
     }
 }

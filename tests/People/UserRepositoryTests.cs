@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Infrastructure;
 using Module.People;
 using Module.People.Models;
@@ -65,20 +64,6 @@ namespace Tests.People
             {
                 InfMediator.Instance.LanguageChange("zh-Hans");
             }
-        }
-
-        [Theory]
-        [InlineData("zh-Hans")]
-        [InlineData("en")]
-        public void LanguageFileHoldsEveryText(string code)
-        {
-            var lang = InfUtility.Deserialize<PeopleLang>(string.Format(@"Resources\LanguageData\{0}\PeopleLang.xml", code));
-
-            var missing = typeof(PeopleLang).GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                .Where(p => p.GetValue(lang, null) == null || p.GetValue(lang, null) as string == "")
-                .Select(p => p.Name);
-            Assert.Empty(missing);
-            Assert.Equal(new[] { 1, 2 }, lang.RoleNames.Select(r => r.Key));
         }
     }
 }

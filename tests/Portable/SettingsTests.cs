@@ -19,19 +19,5 @@ namespace Tests.Portable
             var described = config.CommandSettings.ComboCommands.SelectMany(c => c.Commands.Select(a => c.Prefix + a.Name));
             Assert.Subset(described.ToHashSet(), new[] { "ASN", "BNA", "BUS", "KDT" }.ToHashSet());
         }
-
-        [Theory]
-        [InlineData("zh-Hans")]
-        [InlineData("en")]
-        public void LanguageFileHoldsEveryLabelAndTheStateNames(string code)
-        {
-            var lang = PortableLang.ReloadData(code);
-
-            Assert.NotEmpty(lang.SensorStateNames);
-            var missing = typeof(PortableLang).GetProperties()
-                .Where(p => p.PropertyType == typeof(string) && string.IsNullOrEmpty((string)p.GetValue(lang, null)))
-                .Select(p => p.Name);
-            Assert.Empty(missing);
-        }
     }
 }

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using Gather;
 using Infrastructure;
-using Infrastructure.Models;
 using Module.Sensor.Models;
 using Xunit;
 using Configuration = Module.Sensor.Models.Configuration;
@@ -38,18 +37,10 @@ namespace Tests.Sensor
         [Theory]
         [InlineData("zh-Hans")]
         [InlineData("en")]
-        public void SensorLangHoldsEveryTextAndNamesEveryStateTheGatherReports(string code)
+        public void SensorLangNamesEveryStateTheGatherReports(string code)
         {
             var lang = InfUtility.Deserialize<SensorLang>(string.Format(@"Resources\LanguageData\{0}\SensorLang.xml", code));
 
-            var missing = typeof(SensorLang).GetProperties()
-                .Where(p => !p.GetGetMethod().IsStatic)
-                .Where(p => p.GetValue(lang, null) == null
-                    || p.PropertyType == typeof(string) && (string)p.GetValue(lang, null) == ""
-                    || p.PropertyType == typeof(FunctionModel) && string.IsNullOrEmpty(((FunctionModel)p.GetValue(lang, null)).Name)
-                    || p.PropertyType == typeof(IconControlModel) && string.IsNullOrEmpty(((IconControlModel)p.GetValue(lang, null)).Name))
-                .Select(p => p.Name);
-            Assert.Empty(missing);
             var ids = Configuration.Instance.StateConfigs.Select(s => s.StateId).Concat(Dictionaries.StateDictionary.Keys);
             Assert.DoesNotContain(ids, id => lang.SensorStateNames.All(n => n.Key != id));
             Assert.Equal(new[] { 1, 2, 3 }, lang.PrintPeriodTypes.Select(p => p.Key));

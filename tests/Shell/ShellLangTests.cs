@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using Infrastructure;
-using Infrastructure.Models;
 using Shell;
 using Shell.Models;
 using Xunit;
@@ -22,17 +20,10 @@ namespace Tests.Shell
         [Theory]
         [InlineData("zh-Hans")]
         [InlineData("en")]
-        public void LanguageFileHoldsEveryTextAndAnIconForEachView(string code)
+        public void LanguageFileHasANavigationIconForEachView(string code)
         {
             var lang = InfUtility.Deserialize<ShellLang>(string.Format(LangPath, code));
 
-            var missing = typeof(ShellLang).GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                .Where(p => p.GetValue(lang, null) == null
-                    || p.PropertyType == typeof(string) && (string)p.GetValue(lang, null) == ""
-                    || p.PropertyType == typeof(FunctionModel) && string.IsNullOrEmpty(((FunctionModel)p.GetValue(lang, null)).Name)
-                    || p.PropertyType == typeof(IconControlModel) && string.IsNullOrEmpty(((IconControlModel)p.GetValue(lang, null)).Name))
-                .Select(p => p.Name);
-            Assert.Empty(missing);
             Assert.Equal(new[] { "Camera", "History", "Maintain", "Manage", "Monitor", "Portable" },
                 lang.NavigationIcons.Select(v => v.Parameter).OrderBy(v => v));
             Assert.DoesNotContain(lang.NavigationIcons, v => string.IsNullOrEmpty(v.Name));
