@@ -25,13 +25,6 @@ namespace AxNETVIEWXLib
         public bool IsViewing { get; private set; }
 
         /// <summary>
-        /// The last pan-tilt-zoom type and parameter sent.
-        /// </summary>
-        public short LastPTZType { get; private set; }
-
-        public int LastPTZParam { get; private set; }
-
-        /// <summary>
         /// 1 when viewing starts, 0 when no server address is set.
         /// </summary>
         public int StartView()
@@ -57,8 +50,6 @@ namespace AxNETVIEWXLib
         {
             if (!IsViewing)
                 return 0;
-            LastPTZType = type;
-            LastPTZParam = param;
             return 1;
         }
 

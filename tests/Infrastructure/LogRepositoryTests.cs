@@ -17,7 +17,7 @@ namespace Tests.Infrastructure
         [Fact]
         public void WriteLogStoresTheMessageWithTheLoggedInUser()
         {
-            InfMediator.Instance.EmployeeId = 5;
+            Module.People.Models.User.Current = new Module.People.Models.User { UserId = 5 };
             var from = DateTime.Now.AddSeconds(-1);
             InfUtility.WriteLog("logged in", true);
 

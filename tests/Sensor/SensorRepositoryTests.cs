@@ -123,5 +123,23 @@ namespace Tests.Sensor
             Assert.Equal(4, repository.GetPrintSensorMessagesCount("'0'", from, to));
             Assert.Equal(new[] { 12.5, 30 }, repository.GetPrintSensorMessages("'2','3'", from, to, 1, 2).Select(m => m.Concentration));
         }
+
+        [Fact]
+        public void PurgeDropsWhatIsOlderThanTheCutoffAndTheMessagesOfRemovedSensors()
+        {
+            Insert("Sensor", Row("SensorId", 9201, "Position", "Hall C"));
+            var old = new DateTime(1990, 1, 1, 12, 0, 0);
+            var kept = old.AddDays(10);
+            Insert("SensorMessage", Message(9201, old, 1, 0), Message(9201, kept, 1, 0), Message(9299, kept, 1, 0));
+            Insert("SensorAlarm", Alarm(903, 9201, State.Low, old.Date), Alarm(903, 9201, State.Low, kept.Date));
+
+            repository.DeleteSensorMessage(old.AddDays(1));
+            repository.DeleteSensorAlarm(old.AddDays(1));
+            repository.DeleteUnSensorMessage();
+
+            Assert.Equal(kept, repository.GetSensorMessageBySensorId(9201, 0, old.Date, kept.AddDays(1), 1, 10).Single().MessageTime);
+            Assert.Equal(0, repository.GetSensorMessageCountBySensorId(9299, 0, old.Date, kept.AddDays(1)));
+            Assert.Equal(new[] { kept.Date }, repository.GetSensorAlarmTimesList(State.Low, old.Date, kept.Date).Select(a => a.AlarmTime));
+        }
     }
 }

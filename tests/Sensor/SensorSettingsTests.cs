@@ -45,5 +45,26 @@ namespace Tests.Sensor
             Assert.DoesNotContain(ids, id => lang.SensorStateNames.All(n => n.Key != id));
             Assert.Equal(new[] { 1, 2, 3 }, lang.PrintPeriodTypes.Select(p => p.Key));
         }
+
+        [Fact]
+        public void LanguageChangeRefillsTheSensorTextsThatViewsHold()
+        {
+            var lang = SensorLang.Instance;
+            string start = InfMediator.Instance.Config.CurrentLanguageCode;
+            string other = start == "en" ? "zh-Hans" : "en";
+            var expected = InfUtility.Deserialize<SensorLang>(string.Format(@"Resources\LanguageData\{0}\SensorLang.xml", other));
+            try
+            {
+                InfMediator.Instance.LanguageChange(other);
+
+                Assert.Same(lang, SensorLang.Instance);
+                Assert.Equal(expected.AreaNameLabel, lang.AreaNameLabel);
+                Assert.Equal(expected.SensorStateNames.Select(n => n.Value), lang.SensorStateNames.Select(n => n.Value));
+            }
+            finally
+            {
+                InfMediator.Instance.LanguageChange(start);
+            }
+        }
     }
 }

@@ -201,11 +201,11 @@ namespace Module.Portable.ViewModels
                                                // Instrument memory is erased only after the commit
                                                // succeeds.
                                                ServiceLocator.Current.GetInstance<ISerialPort>().WriteLine("delrecord");
-                                               Messages.Clear();
+                                               DispatcherHelper.DispatcherBeginInvoke(() => Messages.Clear());
                                            };
+            backgroundWorker.RunWorkerCompleted += (param0, param1) => PortableMediator.Instance.PortableSave();
             backgroundWorker.RunWorkerAsync();
             ShowPrompt(InfLang.ProcessingLabel);
-            PortableMediator.Instance.PortableSave();
         }
 
         /// <summary>

@@ -25,7 +25,14 @@ namespace Module.Sensor.Views
                         vm.DGList = this.dgList;
                         vm.InitDGListHeader(this.dgList);
                         SensorLang.LanguageChanged += (a, b) => vm.InitDGListHeader(this.dgList);
-                        this.linkList.AddHandler(Expander.ExpandedEvent, new RoutedEventHandler((b, e) => vm.ExpanderExpandedCommand.Execute(e.OriginalSource)));
+                        this.linkList.AddHandler(Expander.ExpandedEvent, new RoutedEventHandler((b, e) =>
+                        {
+                            vm.ExpanderExpandedCommand.Execute(e.OriginalSource);
+                            // The sensor list picks its first sensor before its link is chosen, so
+                            // that pick is applied now.
+                            var sensorList = (ListBox)((Panel)((Expander)e.OriginalSource).Content).Children[0];
+                            vm.SelectedDiagnoseSensorCommand.Execute(sensorList.SelectedItem);
+                        }));
                         this.btnPing.Click += (b, e) => vm.CmdPing();
                     });
                 }

@@ -5,8 +5,6 @@ namespace Microsoft.Practices.Prism.Regions
 {
     public interface IRegion
     {
-        string Name { get; }
-
         IEnumerable<object> Views { get; }
 
         object Add(object view);

@@ -14,13 +14,10 @@ namespace Microsoft.Practices.Prism.Regions
         private readonly List<object> views = new List<object>();
         private readonly ContentControl host;
 
-        public Region(string name, ContentControl host)
+        public Region(ContentControl host)
         {
-            Name = name;
             this.host = host;
         }
-
-        public string Name { get; private set; }
 
         public IEnumerable<object> Views
         {

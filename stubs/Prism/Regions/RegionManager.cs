@@ -49,8 +49,7 @@ namespace Microsoft.Practices.Prism.Regions
             var manager = ServiceLocator.Current.GetInstance<IRegionManager>() as RegionManager;
             if (manager != null)
             {
-                string name = (string)e.NewValue;
-                manager.regions[name] = new Region(name, host);
+                manager.regions[(string)e.NewValue] = new Region(host);
             }
         }
 
