@@ -45,7 +45,6 @@ namespace Module.Sensor.ViewModels
         /// </summary>
         public void ChangeAlarmArea()
         {
-            SensorMediator.Instance.ReStatisticsReport();
             // Both lists are rebuilt from scratch on every call.
             SensorLowAlarmAreaList.Clear();
             SensorHighAlarmAreaList.Clear();

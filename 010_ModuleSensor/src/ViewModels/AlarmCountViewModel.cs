@@ -42,7 +42,6 @@ namespace Module.Sensor.ViewModels
 
         public void ChangeAlarmCount()
         {
-            SensorMediator.Instance.ReStatisticsReport();
             SensorLowAlarmCountList.Clear();
             SensorHighAlarmCountList.Clear();
 

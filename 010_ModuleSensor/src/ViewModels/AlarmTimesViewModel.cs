@@ -42,7 +42,6 @@ namespace Module.Sensor.ViewModels
 
         public void ChangeAlarmTimes()
         {
-            SensorMediator.Instance.ReStatisticsReport();
             SensorLowAlarmTimesList.Clear();
             SensorHighAlarmTimesList.Clear();
 

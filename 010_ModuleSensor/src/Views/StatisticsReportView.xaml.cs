@@ -19,11 +19,19 @@ namespace Module.Sensor.Views
             InitializeComponent();
             this.Loaded += (param0, param1) =>
             {
+                // The statistics are read again, once, each time the view is shown.
+                SensorMediator.Instance.ReStatisticsReport();
                 if (!(this.countPanel.DataContext is AlarmCountViewModel))
                 {
                     this.countPanel.LoadDataContext<AlarmCountViewModel>(vm => Show(this.countChart, this.countCheck, vm.SensorStates, vm.ChangeAlarmCount));
                     this.timesPanel.LoadDataContext<AlarmTimesViewModel>(vm => Show(this.timesChart, this.timesCheck, vm.SensorStates, vm.ChangeAlarmTimes));
                     this.areaPanel.LoadDataContext<AlarmAreaViewModel>(vm => Show(this.areaChart, this.areaCheck, vm.SensorStates, vm.ChangeAlarmArea));
+                }
+                else
+                {
+                    ((AlarmCountViewModel)this.countPanel.DataContext).ChangeAlarmCount();
+                    ((AlarmTimesViewModel)this.timesPanel.DataContext).ChangeAlarmTimes();
+                    ((AlarmAreaViewModel)this.areaPanel.DataContext).ChangeAlarmArea();
                 }
             };
         }
