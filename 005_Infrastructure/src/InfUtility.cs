@@ -15,11 +15,11 @@ namespace Infrastructure
     {
         /// <summary>
         /// Returns at once; the insert runs on a pool thread, so a failed insert is never seen by
-        /// the caller and the log row may land after later work.
+        /// the caller and the log row may land after later work unless the returned task is waited.
         /// </summary>
-        public static void WriteLog(string message, bool result)
+        public static Task WriteLog(string message, bool result)
         {
-            Task.Factory.StartNew(() =>
+            return Task.Factory.StartNew(() =>
             {
                 InfMediator.Instance.Repository.InsertLog(new Log() 
                 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
 using Infrastructure;
 using Infrastructure.Models;
 using Xunit;
@@ -19,14 +18,10 @@ namespace Tests.Infrastructure
         {
             Module.People.Models.User.Current = new Module.People.Models.User { UserId = 5 };
             var from = DateTime.Now.AddSeconds(-1);
-            InfUtility.WriteLog("logged in", true);
+            // The shell waits for this task before it exits, so once waited the row is stored.
+            Assert.True(InfUtility.WriteLog("logged in", true).Wait(5000));
 
-            Log log = null;
-            for (int i = 0; i < 50 && log == null; i++)
-            {
-                Thread.Sleep(100);
-                log = InfMediator.Instance.Repository.GetLogs(from, DateTime.Now.AddSeconds(1), 0, 100).FirstOrDefault(l => l.Content == "logged in");
-            }
+            var log = InfMediator.Instance.Repository.GetLogs(from, DateTime.Now.AddSeconds(1), 0, 100).FirstOrDefault(l => l.Content == "logged in");
             Assert.NotNull(log);
             Assert.Equal(5, log.UserId);
             Assert.Equal(1, log.OperateResult);

@@ -10,6 +10,7 @@ using Module.Sensor.Views;
 using Shell.Models;
 using Shell.ViewModels;
 using System;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -144,7 +145,9 @@ namespace Shell.Views
         /// </summary>
         private void MainWinClose()
         {
-            InfUtility.WriteLog(ShellLang.Instance.LogoutLabel, true);
+            // The logout row is stored before the process ends; WaitAny does not throw when the
+            // insert fails, so the exit still goes on.
+            Task.WaitAny(InfUtility.WriteLog(ShellLang.Instance.LogoutLabel, true));
             CameraMediator.MainWindowClose();
             if (System.Windows.Application.Current != null)
                 System.Windows.Application.Current.Shutdown();

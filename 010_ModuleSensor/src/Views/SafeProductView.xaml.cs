@@ -20,12 +20,13 @@ namespace Module.Sensor.Views
                     this.LoadDataContext<SafeProductViewModel>(vm =>
                     {
                         vm.CurrentWindow = Window.GetWindow(this);
-                        vm.CountSensorAlarmByArea();
                         this.btnInfo.Click += (b, e) => vm.OpenSafeHistoryWindow();
                         this.btnPrint.Click += (b, e) => vm.OpenPrintHistoryWindow();
                         this.btnExport.Click += (b, e) => vm.OpenExportHistoryWindow();
                     });
                 }
+                // Recounted on every showing, so alarms stored since the last one are included.
+                ((SafeProductViewModel)DataContext).CountSensorAlarmByArea();
             };
         }
     }
