@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using Module.Portable.Commands;
 using Module.Portable.Models;
 
 namespace Module.Portable
@@ -15,8 +16,6 @@ namespace Module.Portable
         private const string HeaderName = "head";
 
         private const string RecordName = "record";
-
-        private const string End = "end.";
 
         /// <summary>
         /// 出厂编号 (ASN)
@@ -52,12 +51,12 @@ namespace Module.Portable
 
         public static bool IsHeader(string text)
         {
-            return IsLine(text, HeaderName);
+            return Command.IsReply(text, HeaderName);
         }
 
         public static bool IsRecored(string text)
         {
-            return IsLine(text, RecordName);
+            return Command.IsReply(text, RecordName);
         }
 
         public static Message ParseHeader(string text)
@@ -115,11 +114,5 @@ namespace Module.Portable
         public static IEnumerable<string> GetExportPropertyNames()
         {
             return new[] { "SerialNumber", "BNA", "BUS", "Channel", "Gas", "Concentration", "Unit", "StateId", "Time" };
-        }
-
-        private static bool IsLine(string text, string name)
-        {
-            return text.StartsWith(name + ",", StringComparison.Ordinal) && text.EndsWith(End, StringComparison.OrdinalIgnoreCase);
-        }
-    }
+        }    }
 }

@@ -810,7 +810,6 @@ namespace Module.Sensor
             }
             // Timers start only after links, sensors and areas are loaded, so the first statistics
             // pass sees complete data.
-            ReStatisticsReport();
             InitTimer();
         }
 

@@ -65,8 +65,15 @@ namespace Module.Portable.Commands
 
         protected bool IsOwnReply(string text)
         {
-            return text != null
-                && text.StartsWith(_commandName + Separator, StringComparison.Ordinal)
+            return text != null && IsReply(text, _commandName);
+        }
+
+        /// <summary>
+        /// A line "&lt;name&gt;,...,end." of the instrument, such as a reply or a stored record.
+        /// </summary>
+        internal static bool IsReply(string text, string name)
+        {
+            return text.StartsWith(name + Separator, StringComparison.Ordinal)
                 && text.EndsWith(End, StringComparison.OrdinalIgnoreCase);
         }
 

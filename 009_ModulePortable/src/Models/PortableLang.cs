@@ -316,7 +316,7 @@ namespace Module.Portable.Models
             // The sender of the mediator event is the new language code.
             InfMediator.LanguageChanged += (s, e) =>
             {
-                InfUtility.SetProperties(ReloadData(s.ToString()), Instance);
+                ReloadData(s.ToString());
                 if (LanguageChanged != null)
                 {
                     LanguageChanged(null, EventArgs.Empty);

@@ -18,7 +18,7 @@ namespace Module.Sensor.Converters
         public object Convert(object value, Type targetType, object parameter,
             CultureInfo culture)
         {
-            return AreaHelper.GetAreaNameByAreaId(System.Convert.ToInt32(value));
+            return AreaHelper.GetAreaName(System.Convert.ToInt32(value));
         }
 
         public object ConvertBack(object value, Type targetType, object parameter,

@@ -16,14 +16,5 @@ namespace Module.Sensor.Helpers
             var sensor = SensorMediator.Instance.AllSensors.FirstOrDefault(v => v.SensorId == sensorId);
             return sensor == null || sensor.Area == null ? "" : sensor.Area.AreaName;
         }
-
-        /// <summary>
-        /// The name of the area with this id, the whole plant (0) included; empty for an unknown id.
-        /// </summary>
-        public static string GetAreaNameByAreaId(int areaId)
-        {
-            var area = SensorMediator.Instance.AreaManageAreas.FirstOrDefault(v => v.AreaId == areaId);
-            return area == null ? "" : area.AreaName;
-        }
     }
 }

@@ -20,6 +20,7 @@ namespace Module.Sensor.Views
         {
             var mediator = SensorMediator.Instance;
             mediator.CurrentSensorStateId = stateId;
+            mediator.CurrentStateAreaId = 0;
             foreach (var sensor in mediator.AllSensors)
             {
                 mediator.SensorStateShowingSensorsAddSwitch(sensor);
