@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using Infrastructure;
 using Infrastructure.Models;
 using Xunit;
@@ -14,12 +15,12 @@ namespace Tests.Infrastructure
         }
 
         [Fact]
-        public void WriteLogStoresTheMessageWithTheLoggedInUser()
+        public async Task WriteLogStoresTheMessageWithTheLoggedInUser()
         {
             Module.People.Models.User.Current = new Module.People.Models.User { UserId = 5 };
             var from = DateTime.Now.AddSeconds(-1);
             // The shell waits for this task before it exits, so once waited the row is stored.
-            Assert.True(InfUtility.WriteLog("logged in", true).Wait(5000));
+            await InfUtility.WriteLog("logged in", true);
 
             var log = InfMediator.Instance.Repository.GetLogs(from, DateTime.Now.AddSeconds(1), 0, 100).FirstOrDefault(l => l.Content == "logged in");
             Assert.NotNull(log);

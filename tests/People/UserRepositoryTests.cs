@@ -15,15 +15,6 @@ namespace Tests.People
         }
 
         [Fact]
-        public void GetUsersReturnsTheSeededAdministrator()
-        {
-            var admin = new DbRepositry().GetUsers().Single(u => u.LoginName == "admin");
-
-            Assert.Equal("admin", admin.Password);
-            Assert.Equal(1, admin.RoleId);
-        }
-
-        [Fact]
         public void InsertedUserIsListedChangedAndDeleted()
         {
             var repository = new DbRepositry();
@@ -53,6 +44,8 @@ namespace Tests.People
         public void MediatorGivesEachUserItsRoleAndRenamesRolesWithTheLanguage()
         {
             var admin = PeopleMediator.Instance.Users.Single(u => u.LoginName == "admin");
+            Assert.Equal("admin", admin.Password);
+            Assert.Equal(1, admin.RoleId);
             Assert.Equal("管理员", admin.Role.RoleName);
             try
             {

@@ -6,7 +6,6 @@ using Xunit;
 
 namespace Tests.Portable
 {
-    [Collection("Resources")]
     public class SettingsTests
     {
         [Fact]
