@@ -27,9 +27,14 @@ namespace DbAccess
                     cmd.Parameters.Add(dbp);
                 }
             }
-            // Convert.ChangeType throws if the scalar is DBNull, or null when no row comes back,
-            // and T is a value type.
-            var result = (T)Convert.ChangeType(db.ExecuteScalar(cmd), typeof(T));
+            // DBNull (e.g. max over no rows), or null when no row comes back, gives default(T); a
+            // nullable T takes the value converted to its underlying type.
+            var value = db.ExecuteScalar(cmd);
+            if (value == null || value is DBNull)
+            {
+                return default(T);
+            }
+            var result = (T)Convert.ChangeType(value, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T));
             return result;
         }
     }

@@ -111,14 +111,14 @@ namespace DbAccess
                     var resultType = m.Value.PropertyType;
                     // An exact type match is assigned directly. DBNull leaves the property at the
                     // value the factory gave it, and any other type is converted with invariant
-                    // culture.
+                    // culture, to the underlying type of a nullable property.
                     if (sourceType == resultType)
                     {
                         m.Value.SetValue(result, v, null);
                     }
                     else if (sourceType != typeof(DBNull))
                     {
-                        var realValue = Convert.ChangeType(v, resultType,CultureInfo.InvariantCulture);
+                        var realValue = Convert.ChangeType(v, Nullable.GetUnderlyingType(resultType) ?? resultType,CultureInfo.InvariantCulture);
                         m.Value.SetValue(result, realValue, null);
                     }
                 }

@@ -52,6 +52,26 @@ namespace Tests.Libs
             Assert.Equal(0, NonQueryExecuter.Execute("insert into MissingTable values (?)", 1));
         }
 
+        [Fact]
+        public void FactorySelectorFillsNullableProperty()
+        {
+            NonQueryExecuter.Execute("insert into LibsRow (Name, Level) values (?, ?)", "set", 7);
+            NonQueryExecuter.Execute("insert into LibsRow (Name) values (?)", "unset");
+            var maps = new[] { new PropertyColumnMap { Property = "Rank", Column = "Level" } };
+
+            var rows = Selector.Execute(maps, () => new Row(), "select Level from LibsRow order by RowId").ToList();
+
+            Assert.Equal(new int?[] { 7, null }, rows.Select(r => r.Rank));
+        }
+
+        [Fact]
+        public void ScalarOfNoRowsOrNullableTypeConverts()
+        {
+            Assert.Equal(0, ScalarExecuter.Execute<int>("select max(RowId) from LibsRow"));
+            NonQueryExecuter.Execute("insert into LibsRow (Name) values (?)", "only");
+            Assert.Equal(1, ScalarExecuter.Execute<int?>("select max(RowId) from LibsRow"));
+        }
+
         public class Row
         {
             public int Id { get; set; }
@@ -59,6 +79,7 @@ namespace Tests.Libs
             public double Amount { get; set; }
             public DateTime Time { get; set; }
             public byte Level { get; set; }
+            public int? Rank { get; set; }
         }
     }
 }
