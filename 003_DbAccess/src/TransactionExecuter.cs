@@ -7,11 +7,13 @@ using System.Data.Common;
 namespace DbAccess
 {
     /// <summary>
-    /// Sends transaction statements as SQL text through the shared Database instance.
+    /// Sends transaction statements as SQL text through the shared Database instance, all on the
+    /// one connection that BeginTransaction opens and Commit or Rollback closes.
     /// </summary>
     public class TransactionExecuter
     {
         private static Database db;
+        private static DbConnection connection;
 
         static TransactionExecuter()
         {
@@ -22,7 +24,10 @@ namespace DbAccess
         public static void BeginTransaction()
         {
 
+            connection = db.CreateConnection();
+            connection.Open();
             var cmd = db.GetSqlStringCommand("begin transaction;");
+            cmd.Connection = connection;
             cmd.ExecuteNonQuery();
  
 
@@ -31,13 +36,17 @@ namespace DbAccess
         public static void Commit()
         {
             var cmd = db.GetSqlStringCommand("commit;");
+            cmd.Connection = connection;
             cmd.ExecuteNonQuery();
+            connection.Close();
         }
 
         public static void Rollback()
         {
             var cmd = db.GetSqlStringCommand("rollback");
+            cmd.Connection = connection;
             cmd.ExecuteNonQuery();
+            connection.Close();
         }
 
         /// <summary>
@@ -55,6 +64,7 @@ namespace DbAccess
                     cmd.Parameters.Add(dbp);
                 }
             }
+            cmd.Connection = connection;
             cmd.ExecuteNonQuery();
         }
 
@@ -76,7 +86,7 @@ namespace DbAccess
                     cmd.Parameters.Add(dbp);
                 }
             }
-           
+            cmd.Connection = connection;
             cmd.ExecuteNonQuery();
         }
     }

@@ -62,10 +62,19 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
             return new SqlStringAccessor<TResult>(this, sqlString, parameterMapper, rowMapper);
         }
 
-        internal DbConnection OpenConnection(DbCommand command)
+        /// <summary>
+        /// A new connection to the database, not yet opened.
+        /// </summary>
+        public DbConnection CreateConnection()
         {
             var connection = factory.CreateConnection();
             connection.ConnectionString = connectionString;
+            return connection;
+        }
+
+        internal DbConnection OpenConnection(DbCommand command)
+        {
+            var connection = CreateConnection();
             connection.Open();
             command.Connection = connection;
             return connection;

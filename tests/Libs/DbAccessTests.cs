@@ -53,6 +53,19 @@ namespace Tests.Libs
         }
 
         [Fact]
+        public void TransactionRollsBackOrCommitsItsStatements()
+        {
+            TransactionExecuter.BeginTransaction();
+            TransactionExecuter.Execute("insert into LibsRow (Name) values (?)", "dropped");
+            TransactionExecuter.Rollback();
+            TransactionExecuter.BeginTransaction();
+            TransactionExecuter.Execute("insert into LibsRow (Name, Level) values (@Name, @Level)", "@", new Row { Name = "kept", Level = 3 }, Maps);
+            TransactionExecuter.Commit();
+
+            Assert.Equal(new[] { "kept" }, new Selector<Row>(Maps).Execute("select * from LibsRow").Select(r => r.Name));
+        }
+
+        [Fact]
         public void FactorySelectorFillsNullableProperty()
         {
             NonQueryExecuter.Execute("insert into LibsRow (Name, Level) values (?, ?)", "set", 7);
