@@ -293,6 +293,8 @@ namespace Module.Camera.ViewModels
                         return;
                     }
                     CameraMediator.Instance.Repository.DeleteCamera(oritem.CameraId);
+                    foreach (Models.CameraSensor cameraSensor in oritem.CameraSensors)
+                        CameraMediator.Instance.CameraSensors.Remove(cameraSensor);
                     CameraMediator.Instance.Cameras.Remove(oritem);
                     ShowPrompt("删除摄像头信息成功！");
                 }
@@ -624,10 +626,10 @@ namespace Module.Camera.ViewModels
                     }
                 }
                 // Opening a camera in a playing cell first stops the camera already there.
-                // RemoveVideo is given the first CameraGridViews entry with that CameraId.
+                // RemoveVideo is given the first playing CameraGridViews entry with that CameraId.
                 if (CurrentCameraGridView.IsView == 1)
                 {
-                    RemoveVideo(CameraGridViews.FirstOrDefault(v => v.CameraId == CurrentCameraGridView.CameraId));
+                    RemoveVideo(CameraGridViews.FirstOrDefault(v => v.CameraId == CurrentCameraGridView.CameraId && v.IsView == 1));
                 }
                 CurrentCameraGridView.CameraId = item.CameraId;
                 CurrentCameraGridView.Camera = item;
@@ -635,7 +637,7 @@ namespace Module.Camera.ViewModels
             }
             else//关闭预览
             {
-                RemoveVideo(CameraGridViews.FirstOrDefault(v => v.CameraId == cameraId));
+                RemoveVideo(CameraGridViews.FirstOrDefault(v => v.CameraId == cameraId && v.IsView == 1));
             }
             
         }

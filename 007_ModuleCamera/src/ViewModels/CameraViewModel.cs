@@ -197,6 +197,10 @@ namespace Module.Camera.ViewModels
                   
                     // The camera is removed from the shared collection only after the database
                     // rows are deleted.
+                    foreach (var sensor in SelectedCamera.CameraSensors)
+                    {
+                        CameraMediator.Instance.CameraSensors.Remove(sensor);
+                    }
                     CameraMediator.Instance.Cameras.Remove(camera);
                     MessageBox.Show("删除摄像头信息成功", "提示");
                     result = true;
@@ -507,7 +511,7 @@ namespace Module.Camera.ViewModels
                 // assigned.
                 if (CurrentCameraGridView.IsView == 1)
                 {
-                    RemoveVideo(CameraGridViews.FirstOrDefault(v => v.CameraId == CurrentCameraGridView.CameraId));
+                    RemoveVideo(CameraGridViews.FirstOrDefault(v => v.CameraId == CurrentCameraGridView.CameraId && v.IsView == 1));
                 }
                 CurrentCameraGridView.CameraId = camera.CameraId;
                 CurrentCameraGridView.Camera = camera;
@@ -516,7 +520,7 @@ namespace Module.Camera.ViewModels
             }
             else
             {
-                RemoveVideo(CameraGridViews.FirstOrDefault(v => v.CameraId == cameraId));
+                RemoveVideo(CameraGridViews.FirstOrDefault(v => v.CameraId == cameraId && v.IsView == 1));
             }
 
 
