@@ -25,8 +25,8 @@ namespace NETVIEWXLib {
         private ArrayList m_aEventSinkHelpers;
         
         /// <summary>
-        /// Null until the first add and again after the last sink is removed. Non-null means Init
-        /// has run and the list exists.
+        /// Null until the first add and again after the last sink is removed or Dispose. Non-null
+        /// means Init has run and the list exists.
         /// </summary>
         private IConnectionPoint m_ConnectionPoint;
         
@@ -1703,10 +1703,27 @@ namespace NETVIEWXLib {
         }
         
         /// <summary>
-        /// This only suppresses finalisation. It leaves the connection point and the sink list as
-        /// they are, so sinks stay advised until each is removed through its remove method.
+        /// Unadvises every listed sink and releases the connection point, so no event reaches a
+        /// handler after the owner is disposed; a COM failure on the way out is ignored.
         /// </summary>
         public void Dispose() {
+            System.Threading.Monitor.Enter(this);
+            try {
+                if ((m_ConnectionPoint != null)) {
+                    int count = m_aEventSinkHelpers.Count;
+                    for (int i = 0; (i < count); i = (i + 1)) {
+                        m_ConnectionPoint.Unadvise(((_DNetViewXEvents_SinkHelper)(m_aEventSinkHelpers[i])).m_dwCookie);
+                    }
+                    Marshal.ReleaseComObject(m_ConnectionPoint);
+                    m_ConnectionPoint = null;
+                    m_aEventSinkHelpers = null;
+                }
+            }
+            catch (System.Exception ) {
+            }
+            finally {
+                System.Threading.Monitor.Exit(this);
+            }
             GC.SuppressFinalize(this);
         }
     }
