@@ -359,18 +359,17 @@ namespace Module.Sensor.ViewModels
                     MessageBoxText = InfLang.ProcessingLabel,
                 });
             msgWin.Show();
-            // Both area checks dereference EditSensorInfo.Area and CurrentSensorInfo.Area, so each
-            // has to be set when the area differs. The sensor is removed from the old area before
-            // being added to the new one, so it never sits in two areas.
-            if (CurrentSensorInfo.Area != null && CurrentSensorInfo.Area.AreaId != EditSensorInfo.Area.AreaId)
+            // An empty edited area keeps the current one. The sensor is removed from the old area
+            // before being added to the new one, so it never sits in two areas.
+            if (CurrentSensorInfo.Area != null && EditSensorInfo.Area != null && CurrentSensorInfo.Area.AreaId != EditSensorInfo.Area.AreaId)
             {
                 // 将之前所属的区域的删除
                 CurrentSensorInfo.Area.Sensors.Remove(CurrentSensorInfo);
             }
-            if (EditSensorInfo.Area != null && CurrentSensorInfo.Area.AreaId != EditSensorInfo.Area.AreaId)
+            if (EditSensorInfo.Area != null && (CurrentSensorInfo.Area == null || CurrentSensorInfo.Area.AreaId != EditSensorInfo.Area.AreaId))
             {
-                // 添加当前区域
-                EditSensorInfo.Area.Sensors.Add(CurrentSensorInfo);
+                // 添加当前区域; a stopped sensor keeps out of its area's list until it is enabled.
+                if (!CurrentSensorInfo.IsStop) EditSensorInfo.Area.Sensors.Add(CurrentSensorInfo);
                 CurrentSensorInfo.Area = EditSensorInfo.Area;
             }
             CurrentSensorInfo.GasUnit = EditSensorInfo.GasUnit;
@@ -476,8 +475,9 @@ namespace Module.Sensor.ViewModels
                 return;
             }
             // Any type other than "Enable" disables. Each sensor is also added to or removed from
-            // its area's list, so Area must not be null. Saving runs on a background task and is
-            // not awaited, so the prompt may come before the save finishes.
+            // its area's list, when it has an area. Saving runs on background tasks, which are
+            // waited for at the end so that a failed save is not lost silently.
+            var saves = new List<System.Threading.Tasks.Task>();
             if (type.Equals("Enable"))
             {
                 for (int i = 0; i < SensorMediator.Instance.AllSensors.Count; i++)
@@ -489,11 +489,12 @@ namespace Module.Sensor.ViewModels
                         sensor.IsStop = false;
                         sensor.RefreshStopColor();
                         SensorMediator.Instance.SensorStateShowingSensorsAddSwitch(sensor);
-                        sensor.Area.Sensors.Add(sensor);
-                        System.Threading.Tasks.Task.Factory.StartNew(() =>
+                        if (sensor.Area != null && !sensor.Area.Sensors.Contains(sensor))
+                            sensor.Area.Sensors.Add(sensor);
+                        saves.Add(System.Threading.Tasks.Task.Factory.StartNew(() =>
                         {
                             SensorMediator.Instance.Repository.ModifySensor(sensor);
-                        });
+                        }));
                     }
                 }
             }
@@ -508,14 +509,16 @@ namespace Module.Sensor.ViewModels
                         sensor.IsStop = true;
                         sensor.RefreshStopColor();
                         SensorMediator.Instance.SensorStateShowingSensorsRemove(sensor);
-                        sensor.Area.Sensors.Remove(sensor);
-                        System.Threading.Tasks.Task.Factory.StartNew(() =>
+                        if (sensor.Area != null)
+                            sensor.Area.Sensors.Remove(sensor);
+                        saves.Add(System.Threading.Tasks.Task.Factory.StartNew(() =>
                         {
                             SensorMediator.Instance.Repository.ModifySensor(sensor);
-                        });
+                        }));
                     }
                 }
             }
+            System.Threading.Tasks.Task.WaitAll(saves.ToArray());
         }
         /// <summary>
         /// 删除设备执行方法

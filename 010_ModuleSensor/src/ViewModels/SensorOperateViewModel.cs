@@ -477,16 +477,16 @@ namespace Module.Sensor.ViewModels
             var message = new MessageBoxWindow(new MessageBoxViewModel { ParentWindow = this.CurrentWindow, MessageBoxText = this.InfLang.ProcessingLabel });
             message.Show();
             // 修改区域
-            if (this.CurrentSensor.Area != null && this.CurrentSensor.Area.AreaId != this.EditSensor.Area.AreaId)
+            // An empty edited area keeps the current one, as ModifySensor keeps a stored mapping
+            // for a null Area.
+            if (this.CurrentSensor.Area != null && this.EditSensor.Area != null && this.CurrentSensor.Area.AreaId != this.EditSensor.Area.AreaId)
             {
                 this.CurrentSensor.Area.Sensors.Remove(this.CurrentSensor);
             }
-            // This test reads EditSensor.Area.AreaId only when the current area is not null. The
-            // test above reads it whenever the current area is set, even if the edited area is
-            // null.
             if (this.EditSensor.Area != null && (this.CurrentSensor.Area == null || this.CurrentSensor.Area.AreaId != this.EditSensor.Area.AreaId))
             {
-                this.EditSensor.Area.Sensors.Add(this.CurrentSensor);
+                // A stopped sensor keeps out of its area's list until it is enabled.
+                if (!this.CurrentSensor.IsStop) this.EditSensor.Area.Sensors.Add(this.CurrentSensor);
                 this.CurrentSensor.Area = this.EditSensor.Area;
             }
             //修改传感器
