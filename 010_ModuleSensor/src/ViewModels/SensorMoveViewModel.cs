@@ -55,6 +55,7 @@ namespace Module.Sensor.ViewModels
                 var progress = new MessageBoxWindow(new MessageBoxViewModel() { ParentWindow = CurrentWindow, MessageBoxText = InfLang.ProcessingLabel });
                 progress.Show();
 
+                var saves = new List<Task>();
                 // The index advances only for skipped sensors, because removing a sensor shifts
                 // the next one into the same slot.
                 for (var i = 0; i < CurrentArea.Sensors.Count; )
@@ -81,15 +82,23 @@ namespace Module.Sensor.ViewModels
 
                     // Each sensor is saved on a background task, and its move flag is cleared only
                     // after that save.
-                    Task.Factory.StartNew(() =>
+                    saves.Add(Task.Factory.StartNew(() =>
                     {
                         SensorMediator.Instance.Repository.ModifySensor(sensor);
                         sensor.IsAreaMoveChecked = false;
-                    });
+                    }));
                 }
 
-                // The progress box closes once the tasks are queued, not when they finish.
-                progress.Close();
+                // The move counts as done only when every save has finished; a failed save throws
+                // here, after the progress box is closed.
+                try
+                {
+                    Task.WaitAll(saves.ToArray());
+                }
+                finally
+                {
+                    progress.Close();
+                }
                 isSuccess= true;
             }
             return isSuccess;
