@@ -253,9 +253,11 @@ namespace Module.Sensor.ViewModels {
                         // the repository takes its offset as (no-1)*pageSize; it returns the rest.
                         int pageSize = (count == 1) ? RecordCount : SensorMediator.Instance.Config.ExportPageSize;
                         // The worker thread only appends pages and the UI thread below only
-                        // consumes them from index 0. Pages are written in the order they were
-                        // fetched, and the file writing waits on the fetching.
-                        sensorMessageBuffer.Add(this.GetSensorMessages(no, pageSize));
+                        // consumes them from index 0, each under the buffer's lock. Pages are
+                        // written in the order they were fetched, and the file writing waits on
+                        // the fetching.
+                        IEnumerable<SensorMessage> page = this.GetSensorMessages(no, pageSize);
+                        lock (sensorMessageBuffer) sensorMessageBuffer.Add(page);
                     }
                     isOk = true;
                 });
@@ -269,7 +271,8 @@ namespace Module.Sensor.ViewModels {
 
                     while (true) {
                         if (sensorMessageBuffer.Count > 0) {
-                            IEnumerable<SensorMessage> messages = sensorMessageBuffer[0];
+                            IEnumerable<SensorMessage> messages;
+                            lock (sensorMessageBuffer) messages = sensorMessageBuffer[0];
                             if (null != messages) {
                                 foreach (SensorMessage obj in messages) {
                                     // Area name and state text are filled in here just before
@@ -288,7 +291,7 @@ namespace Module.Sensor.ViewModels {
 
                                 // The page is removed only after it has been written. This keeps
                                 // index 0 pointing at the oldest unwritten page.
-                                sensorMessageBuffer.RemoveAt(0);
+                                lock (sensorMessageBuffer) sensorMessageBuffer.RemoveAt(0);
                             }
                         } else {
                             // The loop waits while the worker is still fetching pages, then checks

@@ -447,7 +447,7 @@ namespace Module.Sensor.ViewModels
 
                 // One target is built for each address in the range, with the alarm limits entered
                 // on the page copied to it.
-                for (byte i = 0; i < SensorQuantity; i++)
+                for (int i = 0; i < SensorQuantity; i++)
                 {
                     var sensor = new Models.Sensor() { Link = CurrentLink };
                     // Line-number protocols keep a fixed controller and step the line number.
