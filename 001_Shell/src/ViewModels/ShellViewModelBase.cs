@@ -34,10 +34,18 @@ namespace Shell.ViewModels
             ShellConfig = Configuration.Instance;
 
             LangConfig = ShellLang.Instance;
-            ShellLang.LanguageChanged += (_, __) =>
-            {
-                LangConfig = ShellLang.Instance;
-            };
+            ShellLang.LanguageChanged += OnShellLanguageChanged;
+        }
+
+        private void OnShellLanguageChanged(object sender, EventArgs e)
+        {
+            LangConfig = ShellLang.Instance;
+        }
+
+        protected override void ReleaseEvents()
+        {
+            base.ReleaseEvents();
+            ShellLang.LanguageChanged -= OnShellLanguageChanged;
         }
 
         /// <summary>

@@ -56,21 +56,13 @@ namespace Infrastructure.ViewModels
             InfConfig = Configuration.Instance;
 
             InfLang = InfLang.Instance;
-            // Reassigning, even to the same instance, raises PropertyChanged for InfLang so
-            // bindings reread their text after a language switch.
-            InfLang.LanguageChanged += (x, o) =>
-            {
-                InfLang = InfLang.Instance;
-            };
+            InfLang.LanguageChanged += OnLanguageChanged;
 
             // Read the current value first so the flag is correct before any change event arrives.
             CanUseable = InfMediator.Instance.CanUseable;
-            // The handler captures this instance, so the static event keeps it reachable while
-            // subscribed.
-            InfMediator.CanUseableChanged += (x, o) =>
-            {
-                CanUseable = InfMediator.Instance.CanUseable;
-            };
+            // The handlers capture this instance, so the static events keep it reachable until
+            // its window closes.
+            InfMediator.CanUseableChanged += OnCanUseableChanged;
 
             this.LogoIconUri = Configuration.Instance.LogoIconUri;
             this.VersionNumber = Configuration.Instance.VersionNumber;
@@ -107,7 +99,45 @@ namespace Infrastructure.ViewModels
 
         public Window ParentWindow { get; set; }
 
-        public Window CurrentWindow { get; set; }
+        private Window currentWindow;
+
+        /// <summary>
+        /// Closing the window ends the view model's subscriptions to the static events.
+        /// </summary>
+        public Window CurrentWindow
+        {
+            get { return currentWindow; }
+            set
+            {
+                currentWindow = value;
+                if (value != null)
+                    value.Closed += (s, e) => ReleaseEvents();
+            }
+        }
+
+        /// <summary>
+        /// Removes this view model's handlers from the static events; a derived base that adds
+        /// its own removes them here too.
+        /// </summary>
+        protected virtual void ReleaseEvents()
+        {
+            InfLang.LanguageChanged -= OnLanguageChanged;
+            InfMediator.CanUseableChanged -= OnCanUseableChanged;
+        }
+
+        /// <summary>
+        /// Reassigning, even to the same instance, raises PropertyChanged for InfLang so bindings
+        /// reread their text after a language switch.
+        /// </summary>
+        private void OnLanguageChanged(object sender, EventArgs e)
+        {
+            InfLang = InfLang.Instance;
+        }
+
+        private void OnCanUseableChanged(object sender, EventArgs e)
+        {
+            CanUseable = InfMediator.Instance.CanUseable;
+        }
 
         private void CalculateSafeDay()
         {

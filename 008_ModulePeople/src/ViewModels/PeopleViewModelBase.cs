@@ -1,3 +1,4 @@
+using System;
 using Infrastructure;
 using Infrastructure.ViewModels;
 using System.Windows;
@@ -33,10 +34,18 @@ namespace Module.People.ViewModels
             PeopleConfig = Configuration.Instance;
             LangConfig = PeopleLang.Instance;
 
-            PeopleLang.LanguageChanged += (sender, e) =>
-                {
-                    LangConfig = PeopleLang.Instance;
-                };
+            PeopleLang.LanguageChanged += OnPeopleLanguageChanged;
+        }
+
+        private void OnPeopleLanguageChanged(object sender, EventArgs e)
+        {
+            LangConfig = PeopleLang.Instance;
+        }
+
+        protected override void ReleaseEvents()
+        {
+            base.ReleaseEvents();
+            PeopleLang.LanguageChanged -= OnPeopleLanguageChanged;
         }
     }//class
 }//ns
