@@ -78,9 +78,10 @@ namespace Shell
                 }
                 catch (Exception ex)
                 {
-                    // Startup errors are only logged; the process may then stay running without a
-                    // main window.
+                    // A failed start is logged and ends the process, which frees the mutex name for
+                    // the next launch.
                     InfUtility.WriteExpLog(ex);
+                    Environment.Exit(1);
                 }
             }
             else

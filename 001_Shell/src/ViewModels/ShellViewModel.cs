@@ -84,11 +84,9 @@ namespace Shell.ViewModels
             // 当前登录用户名
             CurrentLoginName = User.Current.LoginName;
 
-            // This handler shows UserName, while the constructor shows LoginName, so the text can
-            // differ after the current user changes.
             User.CurrentUserChanged += delegate
                                            {
-                                               CurrentLoginName = User.Current.UserName;
+                                               CurrentLoginName = User.Current.LoginName;
                                            };
 
             // The first navigation icon starts as the current one; if NavIcons is empty this is

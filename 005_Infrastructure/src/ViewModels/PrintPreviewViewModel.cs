@@ -28,8 +28,19 @@ namespace Infrastructure.ViewModels
             set { currentPageOrientation = value; RaisePropertyChanged("CurrentPageOrientation"); }
         }
 
-        public PrintQueueCollection PrintQueues { get; set; }
-        public System.Collections.ObjectModel.ReadOnlyCollection<PageMediaSize> PageMediaSizes { get; set; }
+        private PrintQueueCollection printQueues;
+        public PrintQueueCollection PrintQueues
+        {
+            get { return printQueues; }
+            set { printQueues = value; RaisePropertyChanged("PrintQueues"); }
+        }
+
+        private System.Collections.ObjectModel.ReadOnlyCollection<PageMediaSize> pageMediaSizes;
+        public System.Collections.ObjectModel.ReadOnlyCollection<PageMediaSize> PageMediaSizes
+        {
+            get { return pageMediaSizes; }
+            set { pageMediaSizes = value; RaisePropertyChanged("PageMediaSizes"); }
+        }
 
         /// <summary>
         /// The orientation is set here, but the queue and page size are only filled later by the
@@ -50,8 +61,6 @@ namespace Infrastructure.ViewModels
             {
                 EnumeratedPrintQueueTypes[] enumerationFlags = { EnumeratedPrintQueueTypes.Local, EnumeratedPrintQueueTypes.Connections };
                 var printServer = new LocalPrintServer();
-                // PrintQueues and PageMediaSizes raise no change notification, so views bound
-                // before this point do not refresh.
                 PrintQueues = printServer.GetPrintQueues(enumerationFlags);
                 var defaultPrintName = LocalPrintServer.GetDefaultPrintQueue().FullName;
                 // Queues are matched by FullName; when none matches, CurrentPrintQueue stays null
