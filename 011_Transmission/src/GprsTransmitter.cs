@@ -106,9 +106,9 @@ namespace Transmission
         /// </summary>
         private void Receive()
         {
-            // This loop has no exit condition. After the listener is disposed, Accept throws on
-            // every pass, and each failure goes to OnError.
-            while (true)
+            // The last Dispose clears isReceive before it closes the listener, so the Accept it
+            // interrupts is the last pass; other failures go to OnError and the loop goes on.
+            while (isReceive)
             {
                 try
                 {
@@ -140,13 +140,15 @@ namespace Transmission
                     int length = client.Receive(temp, 0, temp.Length, SocketFlags.Peek, out error);
 
                     //若给定 TCP/IP 端口号或 IP 地址不可到达，或者远程主机不可到达，就会出现该错误。
-                    bool isError = error == SocketError.ConnectionReset;
+                    // Any error but the peek timeout (TimedOut, or WouldBlock under Mono) means
+                    // the connection is dead: reset, aborted, shut down.
+                    bool isError = error != SocketError.Success && error != SocketError.TimedOut && error != SocketError.WouldBlock;
 
                     //cli.Receive(temp, 0, temp.Length, SocketFlags.Peek);此语句没有任何异常，但不能获取远程主机
                     //关闭Socket 的消息。故通过判断长度实现。
                     bool isClosed = error == SocketError.Success && length == 0;
-                    // A reset, or a successful peek of zero bytes, means the peer has gone. Both
-                    // end this client's loop and lead to OnCompleted below.
+                    // An error, or a successful peek of zero bytes, means the peer has gone. Both
+                    // end this client's loop, close its socket and lead to OnCompleted below.
                     if (isError || isClosed)
                     {
                         break;
@@ -174,6 +176,7 @@ namespace Transmission
                     this.NotifyError(e);
                 }
             }
+            client.Close();
 
             //报文状态及时、尽快告知观察者
             foreach (var observer in observers.ToList())
@@ -292,9 +295,13 @@ namespace Transmission
             if ((--counter[this]) == 0)
             {
                 GprsTransmitter.Counter.Remove(this);
-                // Shutdown comes before Dispose, so the pending Accept and Receive calls fail and
-                // their loops report the error.
-                listener.Shutdown(SocketShutdown.Both);
+                // A listening socket is never connected and Shutdown would throw on it; closing it
+                // fails the pending Accept, and the cleared flag ends the accept loop.
+                isReceive = false;
+                if (listener.Connected)
+                {
+                    listener.Shutdown(SocketShutdown.Both);
+                }
                 listener.Dispose();
             }
 

@@ -76,10 +76,11 @@ namespace Transmission
         {
             var localEP = new IPEndPoint(IPAddress.Any, port);
             // Matching uses IPEndPoint equality on Any plus the port, so the same port returns the
-            // same instance.
+            // same instance, with one more reference for its new holder to dispose.
             var transmitter = UDPTransmitter.Counter.Keys.FirstOrDefault(t => Equals(localEP, t.LocalEP));
             if (transmitter != null)
             {
+                UDPTransmitter.Counter[transmitter]++;
                 return transmitter;
             }
             // For UDP a busy port is only logged, and a transmitter is still created. The failure
@@ -103,6 +104,7 @@ namespace Transmission
             var transmitter = GprsTransmitter.Counter.Keys.FirstOrDefault(t => Equals(localEP, t.LocalEP));
             if (transmitter != null)
             {
+                GprsTransmitter.Counter[transmitter]++;
                 return transmitter;
             }
             if (IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners().Any(ep => ep.Port == port))
@@ -123,7 +125,7 @@ namespace Transmission
         public SerialPortTransmitter GetSerialPortTransmitter(string portName, int baudRate)
         {
             // Reuse is keyed by port name only. An existing transmitter keeps its original baud
-            // rate even if a different baudRate is requested.
+            // rate even if a different baudRate is requested, and gets one more reference.
             var transmitter = SerialPortTransmitter.Counter.Keys.FirstOrDefault(sp => sp.PortName == portName);
             if (transmitter == null)
             {
@@ -139,6 +141,10 @@ namespace Transmission
                 // which limits how long each Read waits.
                 serialPort1.ReadTimeout = 200;
                 transmitter = new SerialPortTransmitter(serialPort1);
+            }
+            else
+            {
+                SerialPortTransmitter.Counter[transmitter]++;
             }
             return transmitter;
         }

@@ -200,9 +200,11 @@ namespace Transmission
                     if (socket.Available > 0)
                     {
                         // Available can exceed one datagram when several are queued; ReceiveFrom
-                        // still reads only the first, leaving the rest for later iterations.
+                        // still reads only the first, leaving the rest for later iterations, so the
+                        // buffer is cut to the length it read.
                         byte[] data = new byte[socket.Available];
-                        socket.ReceiveFrom(data, ref remote);
+                        int length = socket.ReceiveFrom(data, ref remote);
+                        Array.Resize(ref data, length);
 
                         TransmissionMessage msg = new TransmissionMessage
                         {
@@ -253,7 +255,12 @@ namespace Transmission
                 // mid-iteration it may still hit the disposed socket and report an error.
                 isReceive = false;//停止接收
                 Counter.Remove(this);
-                socket.Shutdown(SocketShutdown.Both);
+                // Shutdown throws on a socket that is not connected, which a UDP socket that
+                // only sends with SendTo need not be.
+                if (socket.Connected)
+                {
+                    socket.Shutdown(SocketShutdown.Both);
+                }
                 socket.Dispose();
                 TransmissionUtility.WriteLog(TransmissionMode.UDP, "关闭UDP：" + LocalEP.Address + ":" + LocalEP.Port);
             }

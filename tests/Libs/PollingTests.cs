@@ -19,7 +19,7 @@ namespace Tests.Libs
         {
             using (var controller = new GasController.GasController(0, 3) { Concentration = 12.5, State = 5 })
             {
-                var e = Poll(controller);
+                var e = Poll(controller, TransmitterPool.Instance.GetUdpTransmitter(FreeUdpPort()));
 
                 Assert.False(e.IsTimeout);
                 Assert.Equal(12.5, e.ProtocolMessage.Concentration, 6);
@@ -33,20 +33,44 @@ namespace Tests.Libs
         {
             using (var controller = new GasController.GasController(0, 3) { Silent = true })
             {
-                var e = Poll(controller);
+                var e = Poll(controller, TransmitterPool.Instance.GetUdpTransmitter(FreeUdpPort()));
 
                 Assert.True(e.IsTimeout);
                 Assert.Equal(4, e.ProtocolMessage.StateId);
             }
         }
 
-        private static TickEventArgs Poll(GasController.GasController controller)
+        [Fact]
+        public void LinkKeepsItsPortWhenAnotherLinkOnItLetsGo()
+        {
+            using (var controller = new GasController.GasController(0, 3) { Concentration = 12.5, State = 5 })
+            {
+                var port = FreeUdpPort();
+                var kept = TransmitterPool.Instance.GetUdpTransmitter(port);
+                Poll(controller, TransmitterPool.Instance.GetUdpTransmitter(port));
+
+                Assert.False(Poll(controller, kept).IsTimeout);
+            }
+        }
+
+        [Fact]
+        public void LinkThatNeverSentReleasesItsPort()
+        {
+            var port = FreeUdpPort();
+            var transmitter = TransmitterPool.Instance.GetUdpTransmitter(port);
+            transmitter.Open();
+            transmitter.Dispose();
+
+            new UdpClient(new IPEndPoint(IPAddress.Loopback, port)).Close();
+        }
+
+        /// <summary>Polls once through the given holder of a pooled transmitter, then lets it go.</summary>
+        private static TickEventArgs Poll(GasController.GasController controller, UDPTransmitter transmitter)
         {
             var factory = Factory.GetFactories().First(f => f.CreateProtocol().Name.Equals("TC200"));
             var gather = factory.CreateGather();
             gather.Protocol = factory.CreateProtocol();
             gather.SendInterval = 100;
-            var transmitter = TransmitterPool.Instance.GetUdpTransmitter(FreeUdpPort());
             transmitter.TargetEP = new IPEndPoint(IPAddress.Loopback, controller.Port);
             gather.Transmitter = transmitter;
             gather.Targets.Add(new Target { ControllerAddress = controller.Address });
