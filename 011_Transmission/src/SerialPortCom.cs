@@ -43,7 +43,8 @@ namespace Transmission
         }
 
         /// <summary>
-        ///   设备控制块结构,对应函数GetCommState/SetCommState
+        ///   设备控制块结构,对应函数GetCommState/SetCommState. Fields follow the native 28-byte DCB;
+        ///   the char fields marshal as one ANSI byte each.
         /// </summary>
         public struct DCB
         {
@@ -54,70 +55,9 @@ namespace Transmission
             //      stream, the driver will not send more data until an  
             //      XonChar character is received for the stream
 
-            public int fBinary; //1:允许二进制模式   
-            public int fParity; //1:允许奇偶检验   
-            public int fOutxCtsFlow; //1:允许CTS自动检测           
-            public int fOutxDsrFlow; //1:允许DSR自动检测   
-
             /// <summary>
-            /// DTR线管理模式
-            /// </summary>
-            public int fDtrControl; // DTR输入线状态自动监测模式   
-
-            //DsrSensitivity doesn't specify an application choice re  
-            //`DSR事件发生'.   It only applies to deciding whether `receive'  
-            //operations (and soon after, `read' operations) should be failed  
-            //due to the modem control line state.   This is the same choice  
-            //you'll need to make in setting up `EV_DSR event detection'  
-            //and may want to perform in response to a `DSR event' if this  
-            //field is 1.  If DsrSensitivity is 1, then any receive will  
-            //be aborted (no data will be returned) if DSR is low.
-
-            public int fDsrSensitivity; //1:DSR输入管线低于OFF则接收中断     
-
-
-            /// <summary>
-            ///   接收信息期间,忽略XOFF字符;并且,XOFF字节被接收后置位     
-            /// </summary>
-            public int fTXContinueOnXoff;
-
-            /// <summary>
-            ///   当输出内存为XOFF时停止输出;当输出内存为XON时开始输出 
-            /// </summary>
-            public int fOutX;
-
-            /// <summary>
-            ///   当输入内存为XOFF时XOFF字符被发送;当输入内存为XON时XOFF字符被发送   
-            /// </summary>
-            public int fInX;
-
-            /// <summary>
-            /// 使用ErrorChar成员产生执行输入奇偶性检查                     
-            /// </summary>
-            public int fErrorChar;
-
-            /// <summary>
-            /// 1:丢弃字节                       
-            /// </summary>
-            public int fNull;
-
-            /// <summary>
-            /// RTS管理标志
-            /// </summary>
-            public int fRtsControl;
-
-            /// <summary>
-            /// 1:当错误存在时，终止读写                  
-            /// </summary>
-            public int fAbortOnError;
-
-            /// <summary>
-            ///   未用,必须为0          
-            /// </summary> 
-            public int fDummy2;
-            /// <summary>
-            /// SetCommState reads this word as the native bit field. Open builds it directly: bit 0
-            /// for binary mode, bit 1 for parity checking.
+            /// The native bit field word (fBinary, fParity, fOutxCtsFlow, ... fAbortOnError). Open
+            /// builds it directly: bit 0 for binary mode, bit 1 for parity checking.
             /// </summary>
             public uint flags;
             public ushort wReserved;
@@ -155,6 +95,8 @@ namespace Transmission
         private const UInt32 GENERIC_WRITE = 0x40000000;
 
         private const int OPEN_EXISTING = 3;
+        private const UInt32 PURGE_TXCLEAR = 0x0004;
+        private const UInt32 PURGE_RXCLEAR = 0x0008;
         private const int INVALID_HANDLE_VALUE = -1;
 
         [DllImport("kernel32.dll", EntryPoint = "CreateFile")]
@@ -237,7 +179,6 @@ namespace Transmission
             // The current state is read first, so any fields not set below keep the driver's
             // values.
             GetCommState(hComm, ref dcb);
-            dcb.fOutxCtsFlow = 524800;
             dcb.BaudRate = BaudRate;
             // Starting from 0 discards the driver's flag bits. Only binary mode and, when Parity
             // is non-zero, parity checking stay on.
@@ -250,22 +191,24 @@ namespace Transmission
             dcb.Parity = Parity;
             dcb.ByteSize = ByteSize;
             dcb.StopBits = StopBits;
-            dcb.fOutxCtsFlow = 524800;
 
-            // If the settings are rejected, the handle stays open and Opened stays false.
+            // If the settings are rejected, the handle is closed and Opened stays false.
             if (!SetCommState(hComm, ref dcb))
+            {
+                Close();
                 return false;
+            }
             Opened = true;
             return true;
         }
 
         public bool Close()
         {
-            // Close does not reset hComm. After Close, the same number is still compared against
-            // INVALID_HANDLE_VALUE.
+            // Close resets hComm, so Read, Write and Close after it see a closed port.
             if (hComm != INVALID_HANDLE_VALUE)
             {
                 CloseHandle(hComm);
+                hComm = INVALID_HANDLE_VALUE;
                 Opened = false;
                 return true;
             }
@@ -293,8 +236,8 @@ namespace Transmission
 
         public bool ClearPortData()
         {
-            // Flags of 0 select no purge action.
-            return hComm != INVALID_HANDLE_VALUE && PurgeComm(hComm, 0);
+            // Discards what waits in the driver's input and output buffers.
+            return hComm != INVALID_HANDLE_VALUE && PurgeComm(hComm, PURGE_TXCLEAR | PURGE_RXCLEAR);
         }
 
         public int Write(Byte[] WriteBytes)

@@ -68,15 +68,14 @@ namespace Transmission
         public void Open()
         {
             // Opening is skipped if the port is already open, so a shared transmitter can be
-            // opened by each user. A false return from SerialPortCom.Open is logged as success and
-            // is not reported.
+            // opened by each user. A false return from SerialPortCom.Open is logged as a failure
+            // and is not reported.
             if (!this.serialPort.Opened)
             {
                 try
                 {
                     TransmissionUtility.WriteLog(TransmissionMode.SerialPort, "开始打开串口：" + serialPort.PortNum + ":" + serialPort.BaudRate);
-                    this.serialPort.Open();
-                    TransmissionUtility.WriteLog(TransmissionMode.SerialPort, "打开串口成功");
+                    TransmissionUtility.WriteLog(TransmissionMode.SerialPort, this.serialPort.Open() ? "打开串口成功" : "打开串口失败");
                 }
                 catch (Exception error)
                 {
@@ -111,9 +110,9 @@ namespace Transmission
                     // 200, a reply is collected within about 300 ms after the write.
                     Thread.Sleep(100);
 
-                    // This preallocated buffer is what reaches observers if Read throws: 250 zero
-                    // bytes instead of an empty array.
-                    byte[] rstR = new byte[packLength];
+                    // This empty buffer is what reaches observers if Read throws, the same empty
+                    // reply a read that times out gives.
+                    byte[] rstR = new byte[0];
                     try
                     {
                         rstR = this.serialPort.Read(packLength);

@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.InteropServices;
 using System.Threading;
 using Transmission;
 using Xunit;
@@ -8,7 +9,7 @@ using Xunit;
 namespace Tests.Libs
 {
     /// <summary>
-    /// The GPRS listener over loopback.
+    /// The GPRS listener over loopback, and the serial port's device state as the Win32 API lays it out.
     /// </summary>
     public class TransmissionTests
     {
@@ -50,6 +51,13 @@ namespace Tests.Libs
             {
                 transmitter.Dispose();
             }
+        }
+
+        [Fact]
+        public void SerialStateHasTheWin32Layout()
+        {
+            Assert.Equal(28, Marshal.SizeOf(typeof(SerialPortCom.DCB)));
+            Assert.Equal(18, (int)Marshal.OffsetOf(typeof(SerialPortCom.DCB), "ByteSize"));
         }
 
         private static int FreeTcpPort()
