@@ -122,6 +122,11 @@ namespace Tests.Sensor
             Assert.Equal(3, repository.GetPrintSensorMessagesCount("'2','3'", from, to));
             Assert.Equal(4, repository.GetPrintSensorMessagesCount("'0'", from, to));
             Assert.Equal(new[] { 12.5, 30 }, repository.GetPrintSensorMessages("'2','3'", from, to, 1, 2).Select(m => m.Concentration));
+
+            // state 5 takes in itself and every state above it, as the print selection does
+            Insert("Sensor", Row("SensorId", 9103, "Position", "Yard"));
+            Insert("SensorMessage", Message(9103, t.AddDays(2), 5, 0), Message(9103, t.AddDays(2).AddMinutes(1), 6, 0));
+            Assert.Equal(2, repository.GetSensorMessagesCount(false, "Yard", 5, t.Date, end.AddDays(2)));
         }
 
         [Fact]

@@ -345,11 +345,11 @@ namespace Module.Sensor.Repository
         /// <param name="stateId"></param>
         private void InitQuerySqlState(ref StringBuilder sb, int stateId)
         {
-            // State 0 and state 5 both become "stateId > value". For 0 that matches every positive
-            // state; for 5 it matches only states 6 and up, so state 5 itself is not included.
+            // State 0 matches every positive state; state 5 matches 5 and up, as in the print
+            // filter.
             if (stateId == 0 || stateId == 5)
             {
-                sb.Append(" and stateId >?");
+                sb.Append(stateId == 5 ? " and stateId >=?" : " and stateId >?");
                 return;
             }
             sb.Append(" and stateId=?");
