@@ -330,8 +330,8 @@ namespace Module.Sensor
             ObservableCollection<Models.Sensor> oc = Instance.AlarmShowingSensors;
             lock (oc)
             {
-                // CurrentAlarmAreaId 0 means all areas. Otherwise sensors from other areas are
-                // removed. This requires sensor.Area to be non-null.
+                // CurrentAlarmAreaId 0 means all areas. Otherwise sensors from other areas, or
+                // with no area, are removed.
                 if (CurrentAlarmAreaId == 0)
                 {
                     if (notify)
@@ -345,7 +345,7 @@ namespace Module.Sensor
                 }
                 else
                 {
-                    if (sensor.Area.AreaId == CurrentAlarmAreaId)
+                    if (sensor.Area != null && sensor.Area.AreaId == CurrentAlarmAreaId)
                     {
                         if (notify)
                         {
@@ -417,8 +417,8 @@ namespace Module.Sensor
             }
             else
             {
-                // A non-zero area filter needs sensor.Area to be set.
-                if (sensor.Area.AreaId == CurrentStateAreaId)
+                // A sensor with no area is in no filtered area.
+                if (sensor.Area != null && sensor.Area.AreaId == CurrentStateAreaId)
                 {
                     SensorStateShowingSensorsAddByStateId(sensor);
                 }
@@ -567,63 +567,69 @@ namespace Module.Sensor
                 if (temp == GetIntervalMinutes() && !isPrinting &&!isPrinted)
                 {
                     isPrinting = true;
-                    string from = lastMoment.ToString(Infrastructure.Models.Configuration.Instance.DateTimeFormat);
-                    string to = DateTime.Now.ToString(Infrastructure.Models.Configuration.Instance.DateTimeFormat);
-
-                    int count = Repository.GetPrintSensorMessagesCount(PrintStates, from, to);
-
-                    // The count from the previous query is passed as the page size, so page 1
-                    // returns every matching row in one call.
-                    var sensorMessages = Repository.GetPrintSensorMessages(PrintStates, from, to, 1, count);
-
-                    DataTable dt = new DataTable("");
-                    var maps =
-                        Configuration.Instance.PrintSensorMessageMaps.Select(
-                            m => new Mapper<string, string>() {Key = m.Property, Value = m.Description});
-
-                    // The columns come from maps, but the row values come only from mapped names
-                    // that match a SensorMessage property. If a map names no such property, the
-                    // values shift left against the column headers.
-                    var ps = maps.Join(typeof (SensorMessage).GetProperties(), m => m.Key, p => p.Name, (m, p) => p);
-
-                    foreach (var map in maps)
+                    // A failed query or table build still clears isPrinting, so a later tick can print.
+                    try
                     {
-                        dt.Columns.Add(new DataColumn(map.Value));
-                    }
+                        string from = lastMoment.ToString(Infrastructure.Models.Configuration.Instance.DateTimeFormat);
+                        string to = DateTime.Now.ToString(Infrastructure.Models.Configuration.Instance.DateTimeFormat);
 
-                    foreach (var item in sensorMessages)
-                    {
-                        item.RefreshSensorName();
-                        item.SensorState =
-                            SensorLang.Instance.SensorStateNames.FirstOrDefault(v => v.Key == item.StateId).Value;
-                        DataRow r = dt.NewRow();
-                        int i = 0;
-                        foreach (var value in ps.Select(p => p.GetValue(item, null)))
+                        int count = Repository.GetPrintSensorMessagesCount(PrintStates, from, to);
+
+                        // The count from the previous query is passed as the page size, so page 1
+                        // returns every matching row in one call.
+                        var sensorMessages = Repository.GetPrintSensorMessages(PrintStates, from, to, 1, count);
+
+                        DataTable dt = new DataTable("");
+                        var maps =
+                            Configuration.Instance.PrintSensorMessageMaps.Select(
+                                m => new Mapper<string, string>() {Key = m.Property, Value = m.Description});
+
+                        // The columns come from maps, but the row values come only from mapped names
+                        // that match a SensorMessage property. If a map names no such property, the
+                        // values shift left against the column headers.
+                        var ps = maps.Join(typeof (SensorMessage).GetProperties(), m => m.Key, p => p.Name, (m, p) => p);
+
+                        foreach (var map in maps)
                         {
-                            r[i] = value;
-                            i++;
+                            dt.Columns.Add(new DataColumn(map.Value));
                         }
-                        dt.Rows.Add(r);
-                    }
 
-                    if (dt.Rows.Count > 0)
-                    {
-                        // Printing is dispatched to the UI thread because the timer fires on a
-                        // thread-pool thread. Failures there are logged and do not stop the timer.
-                        DispatcherHelper.DispatcherBeginInvoke(new Action(() =>
+                        foreach (var item in sensorMessages)
                         {
-                            try
+                            item.RefreshSensorName();
+                            item.SensorState =
+                                SensorLang.Instance.SensorStateNames.FirstOrDefault(v => v.Key == item.StateId).Value;
+                            DataRow r = dt.NewRow();
+                            int i = 0;
+                            foreach (var value in ps.Select(p => p.GetValue(item, null)))
                             {
-                                PrintHelper.PrintDataTable(dt);
+                                r[i] = value;
+                                i++;
                             }
-                            catch (Exception e)
-                            {
-                                InfUtility.WriteExpLog(e);
-                            }
-                        }));
-                    }
+                            dt.Rows.Add(r);
+                        }
 
-                    isPrinting = false;
+                        if (dt.Rows.Count > 0)
+                        {
+                            // Printing is dispatched to the UI thread because the timer fires on a
+                            // thread-pool thread. Failures there are logged and do not stop the timer.
+                            DispatcherHelper.DispatcherBeginInvoke(new Action(() =>
+                            {
+                                try
+                                {
+                                    PrintHelper.PrintDataTable(dt);
+                                }
+                                catch (Exception e)
+                                {
+                                    InfUtility.WriteExpLog(e);
+                                }
+                            }));
+                        }
+                    }
+                    finally
+                    {
+                        isPrinting = false;
+                    }
                     isPrinted = true;
                     // This restarts the period at the print time, so the next print is due a full
                     // interval later.
@@ -821,9 +827,8 @@ namespace Module.Sensor
                 try
                 {
                     Area area = Areas[i];
-                    // A sensor in alarm with no Area throws here. The catch then leaves this
-                    // area's previous count in place.
-                    area.AlarmCount = AlarmSensors.Where(v => v.Area.AreaId == Areas[i].AreaId).Count();
+                    // A sensor in alarm with no Area counts in no area.
+                    area.AlarmCount = AlarmSensors.Where(v => v.Area != null && v.Area.AreaId == Areas[i].AreaId).Count();
                 }
                 catch
                 {
