@@ -158,7 +158,8 @@ namespace Module.Sensor.Helpers
 					if( (error = DSCISDK.dsc_Attach(ref DSCISDK.SearchInfo[i].ds_info, ref DSCISDK.SearchInfo[i].dshdl)) == 1){
 						if( (error = DSCISDK.dsc_GetIfConfig(DSCISDK.SearchInfo[i].dshdl, 1, ref netifId, ref DSCISDK.SearchInfo[i].p_ifconfig)) == 1){
 							if( (error = DSCISDK.dsc_GetKernelInfo(DSCISDK.SearchInfo[i].dshdl, ref DSCISDK.SearchInfo[i].pkernel_info)) == 1){
-								StringBuilder s = new StringBuilder();
+								// Room for the name the SDK writes; the default 16 characters is too small.
+								StringBuilder s = new StringBuilder(256);
 								if((error = DSCISDK.dsc_GetName(DSCISDK.SearchInfo[i].dshdl, s)) ==1){
 									string name = s.ToString();
 									SerialServer serialServer = new SerialServer();
@@ -199,28 +200,34 @@ namespace Module.Sensor.Helpers
 				return false;
 			}
 
+			// A failed setter has already logged out, so the rest are skipped and false is returned.
 			if(!isAllPort){
-				SetSerialIOCtl(dshdl, serialServer.CurrentSerialServerPort);
-				SetOPMode(dshdl, serialServer.CurrentSerialServerPort);
-				SetUDPMode(dshdl, serialServer.CurrentSerialServerPort);
-				SetDataPacking(dshdl, serialServer.CurrentSerialServerPort);
-				SetSerialInterface(dshdl, serialServer.CurrentSerialServerPort);
-				
+				if(!SetSerialIOCtl(dshdl, serialServer.CurrentSerialServerPort)
+					|| !SetOPMode(dshdl, serialServer.CurrentSerialServerPort)
+					|| !SetUDPMode(dshdl, serialServer.CurrentSerialServerPort)
+					|| !SetDataPacking(dshdl, serialServer.CurrentSerialServerPort)
+					|| !SetSerialInterface(dshdl, serialServer.CurrentSerialServerPort)){
+					return false;
+				}
 			}else{
 				// Writes every port, then saves once; the device restarts only after all ports are
 				// sent.
 				for (int i = 0; i < serialServer.PortCount; i++)
 				{
-					SetSerialIOCtl(dshdl, serialServer.SerialServerPorts[i]);
-					SetOPMode(dshdl, serialServer.SerialServerPorts[i]);
-					SetUDPMode(dshdl, serialServer.SerialServerPorts[i]);
-					SetDataPacking(dshdl, serialServer.SerialServerPorts[i]);
-					SetSerialInterface(dshdl, serialServer.SerialServerPorts[i]);
+					if(!SetSerialIOCtl(dshdl, serialServer.SerialServerPorts[i])
+						|| !SetOPMode(dshdl, serialServer.SerialServerPorts[i])
+						|| !SetUDPMode(dshdl, serialServer.SerialServerPorts[i])
+						|| !SetDataPacking(dshdl, serialServer.SerialServerPorts[i])
+						|| !SetSerialInterface(dshdl, serialServer.SerialServerPorts[i])){
+						return false;
+					}
 				}
 			}
-			// Settings are stored and take effect only after save and restart; the result of this
-			// call is not checked.
-			SaveAndRestart(dshdl);
+			// Settings are stored and take effect only after save and restart; a failed save has
+			// already logged out.
+			if(!SaveAndRestart(dshdl)){
+				return false;
+			}
 			Logout(dshdl);
 			return true;
 		}
@@ -251,7 +258,10 @@ namespace Module.Sensor.Helpers
 				return false;
 			}
 
-			SaveAndRestart(dshdl);
+			if (!SaveAndRestart(dshdl))
+			{
+				return false;
+			}
 			Logout(dshdl);
 			return true;
 		}
@@ -317,9 +327,12 @@ namespace Module.Sensor.Helpers
 				default:
 					break;
 			}
-			SaveAndRestart(dshdl);
+			if (!SaveAndRestart(dshdl))
+			{
+				return false;
+			}
 			Logout(dshdl);
-			// Shown only after the save step, even though its result is ignored.
+			// Shown only after the save step has succeeded.
 			MessageBox.Show("设置" + setMode.ToString() + "成功");
 			return true;
 		}
@@ -348,17 +361,17 @@ namespace Module.Sensor.Helpers
 			DSCISDK.UDP_INFO[] udpinfos = new DSCISDK.UDP_INFO[16];
 
 			netifid = 0;
-			// On failure the buffer is still parsed below, so the port values come from
-			// uninitialised memory.
+			// On failure the buffer is zeroed, so the ports get zero UDP values, as the other failed
+			// reads below leave theirs, rather than uninitialised memory.
 			if ((error = DSCISDK.dsc_GetUDPMode(dshdl, netifid, pUdpInfo)) != 1)
 			{
 				MessageBox.Show("dsc_GetUDPMode() fail, error code:  " + error);
+				Marshal.Copy(new byte[size * 16], 0, pUdpInfo, size * 16);
 			}
 			for (int i = 0; i < 16; i++)
 			{
-				// Casting to int truncates the pointer in a 64-bit process; offsets step by one
-				// struct size, e.g. record 3 sits at 3 * size.
-				IntPtr ptr = new IntPtr((int)pUdpInfo + i * size);
+				// Offsets step by one struct size, e.g. record 3 sits at 3 * size.
+				IntPtr ptr = IntPtr.Add(pUdpInfo, i * size);
 				udpinfos[i] = (DSCISDK.UDP_INFO)Marshal.PtrToStructure(ptr, typeof(DSCISDK.UDP_INFO));
 			}
 
