@@ -81,9 +81,11 @@ namespace Module.Sensor.Handlers
                 case MessageType.Receive:
                     diagMsg.MessageType = "接收";
                     
+                    // A target that is not a sensor leaves the state and concentration unset.
                     if (e.IsTimeout)
                     {
-                        diagMsg.SensorState = sensor.SensorState;
+                        if (sensor != null)
+                            diagMsg.SensorState = sensor.SensorState;
                         Link.LinkState = SensorLang.Instance.LinkStateTimeoutLabel;
                     }
                     else
@@ -99,8 +101,11 @@ namespace Module.Sensor.Handlers
                             string.Join(string.Empty,
                                         e.ProtocolMessage.ReceiveDiagram.Select(b => b.ToString("X2"))).Trim();
 
-                        diagMsg.SensorState = sensor.SensorState;
-                        diagMsg.Concentration = sensor.Concentration;
+                        if (sensor != null)
+                        {
+                            diagMsg.SensorState = sensor.SensorState;
+                            diagMsg.Concentration = sensor.Concentration;
+                        }
                     }
                     break;
                 case MessageType.Error:

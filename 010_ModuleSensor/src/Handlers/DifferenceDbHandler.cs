@@ -54,11 +54,11 @@ namespace Module.Sensor.Handlers
         protected SensorMessage CreateMessage(Models.Sensor sensor, bool isTimeout, ProtocolMessage protocolMessage)
         {
             var newMessage = new SensorMessage {SensorId = sensor.SensorId};
-            // A sensor without an area is filed under area 1.
+            // A sensor without an area is filed under area 0, as AddSensor stores it.
             if (sensor.Area != null)
                 newMessage.AreaId = sensor.Area.AreaId;
             else
-                newMessage.AreaId = 1;
+                newMessage.AreaId = 0;
 
             InfUtility.SetProperties(protocolMessage, newMessage);
 
@@ -212,9 +212,9 @@ namespace Module.Sensor.Handlers
                             fields["AreaId"] = message.AreaId;
                             fields["SensorId"] = message.SensorId;
                             fields["AlarmType"] = message.StateId;
-                            // This is the date of the flush at midnight, not the reading's time,
-                            // so all alarms flushed on one day share one value.
-                            fields["AlarmTime"] = DateTime.Now.Date;
+                            // The date of the reading, so an alarm just before midnight that is
+                            // flushed after it still counts for its own day.
+                            fields["AlarmTime"] = message.MessageTime.Date;
                             sql.Insert("SensorAlarm", fields);
                         }
 

@@ -490,9 +490,9 @@ namespace Module.Sensor.Models
             string areaGasName = "";
             foreach (var item in Sensors)
             {
-                // The Contains check is a substring test, so a gas whose name is inside a name
-                // already listed is skipped.
-                if (!areaGasName.Contains(item.GasName))
+                // Each name is compared with the whole names already listed; an empty name is
+                // never listed.
+                if (Array.IndexOf(areaGasName.Split('，'), item.GasName) < 0)
                 {
                     areaGasName += item.GasName + "，";
                 }

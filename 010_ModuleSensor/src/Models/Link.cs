@@ -1001,7 +1001,8 @@ namespace Module.Sensor.Models
                     this.DiagGather.Controller = null;
                     this.DiagGather.Targets.Clear();
                     this.DiagGather.Stop();
-                    this.GatherBase.Run();
+                    if (this.GatherBase != null)
+                        this.GatherBase.Run();
                     // IsDiaged is set true before the view refresh so that any further tick takes
                     // the teardown branch above.
                     this.DiagState = LinkDiagState.Finish;
