@@ -32,10 +32,18 @@ namespace Module.Camera.ViewModels
             LangConfig = Models.CameraLang.Instance;
             // Re-reads the instance on each language change, so bindings to LangConfig are
             // refreshed.
-            Models.CameraLang.LanguageChanged += delegate
-            {
-                LangConfig = Models.CameraLang.Instance;
-            };
+            Models.CameraLang.LanguageChanged += OnCameraLanguageChanged;
+        }
+
+        private void OnCameraLanguageChanged(object sender, System.EventArgs e)
+        {
+            LangConfig = Models.CameraLang.Instance;
+        }
+
+        protected override void ReleaseEvents()
+        {
+            base.ReleaseEvents();
+            Models.CameraLang.LanguageChanged -= OnCameraLanguageChanged;
         }
     }
 }

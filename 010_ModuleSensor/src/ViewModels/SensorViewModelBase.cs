@@ -31,10 +31,18 @@ namespace Module.Sensor.ViewModels
             SensorConfig = Configuration.Instance;
 
             LangConfig = SensorLang.Instance;
-            SensorLang.LanguageChanged += (_, __) =>
-            {
-                LangConfig = SensorLang.Instance;
-            };
+            SensorLang.LanguageChanged += OnSensorLanguageChanged;
+        }
+
+        private void OnSensorLanguageChanged(object sender, System.EventArgs e)
+        {
+            LangConfig = SensorLang.Instance;
+        }
+
+        protected override void ReleaseEvents()
+        {
+            base.ReleaseEvents();
+            SensorLang.LanguageChanged -= OnSensorLanguageChanged;
         }
     }
 }
