@@ -34,7 +34,10 @@ namespace Module.Portable.Transmission
 
         public override void WriteLine(string text)
         {
-            _buffer.Enqueue(text);
+            lock (_buffer)
+            {
+                _buffer.Enqueue(text);
+            }
             WriteBuffer(null);
         }
 
@@ -49,30 +52,36 @@ namespace Module.Portable.Transmission
         }
 
         /// <summary>
-        /// Runs both from WriteLine and from the timer callback.
+        /// Runs both from WriteLine and from the timer callback, so the queue is only touched
+        /// under its lock.
         /// </summary>
         private void WriteBuffer(object state)
         {
-            if (_buffer.Count > 0 && IdleDuration >= Delay)
+            lock (_buffer)
             {
-                _busyTime = DateTime.Now;
-                var item = _buffer.Dequeue();
-                base.WriteLine(item);
-            }
+                if (_buffer.Count > 0 && IdleDuration >= Delay)
+                {
+                    _busyTime = DateTime.Now;
+                    var item = _buffer.Dequeue();
+                    base.WriteLine(item);
+                }
 
-            if (_buffer.Count == 0)
-            {
-                return;
-            }
+                if (_buffer.Count == 0)
+                {
+                    return;
+                }
 
-            if (IdleDuration >= Delay)
-            {
-                WriteBuffer(state);
-            }
-            else
-            {
-                // One-shot wait for the remaining time only: 200 - 50 idle = 150 ms.
-                _timer.Change(Delay - IdleDuration, System.Threading.Timeout.Infinite);
+                if (IdleDuration >= Delay)
+                {
+                    WriteBuffer(state);
+                }
+                else
+                {
+                    // One-shot wait for the remaining time only: 200 - 50 idle = 150 ms. The clock
+                    // is read again here and may have passed Delay meanwhile: then wait 0 ms, not
+                    // -1 (never) or less (throws).
+                    _timer.Change(Math.Max(Delay - IdleDuration, 0), System.Threading.Timeout.Infinite);
+                }
             }
         }
 

@@ -55,54 +55,62 @@ namespace Module.Portable.Transmission
             }
 
             // While probing, commands are only collected. The rest are sent once a port answers.
-            _commandBuffer.Add(text);
-
-            if (!_isProbing)
+            // The buffer and flags are shared with the timer and receive threads, so each of them
+            // holds the buffer's lock.
+            lock (_commandBuffer)
             {
-                _portFound = false;
-                _isProbing = true;
-                _rxTimeoutTimer.Change(RequestTolerance, System.Threading.Timeout.Infinite);
-                // The current port counts as visited, so RxTimeout will not try it again.
-                _visitedPorts.Add(PortName);
-                base.WriteLine(text);
+                _commandBuffer.Add(text);
+
+                if (!_isProbing)
+                {
+                    _portFound = false;
+                    _isProbing = true;
+                    _rxTimeoutTimer.Change(RequestTolerance, System.Threading.Timeout.Infinite);
+                    // The current port counts as visited, so RxTimeout will not try it again.
+                    _visitedPorts.Add(PortName);
+                    base.WriteLine(text);
+                }
             }
         }
 
         private void RxTimeout(object state)
         {
-            // The timer can fire after an answer has already arrived.
-            if (_portFound)
+            lock (_commandBuffer)
             {
-                return;
-            }
-
-            if (AllPortNames.Length == 0)
-            {
-                RaisePortNotFound();
-                return;
-            }
-            
-            // Port names are read afresh each time, so ports that appear during probing are also
-            // tried.
-            string newPort = AllPortNames.Except(_visitedPorts).FirstOrDefault();
-
-            if (string.IsNullOrEmpty(newPort))
-            {
-                RaisePortNotFound();
-            }
-            else
-            {
-                // The buffer is empty after CleanUp, and then nothing is sent.
-                if (_commandBuffer.Count > 0)
+                // The timer can fire after an answer has already arrived.
+                if (_portFound)
                 {
-                    Close();
+                    return;
+                }
 
-                    PortName = newPort;
-                    _visitedPorts.Add(newPort);
+                if (AllPortNames.Length == 0)
+                {
+                    RaisePortNotFound();
+                    return;
+                }
+            
+                // Port names are read afresh each time, so ports that appear during probing are
+                // also tried.
+                string newPort = AllPortNames.Except(_visitedPorts).FirstOrDefault();
 
-                    Open();
-                    base.WriteLine(_commandBuffer[0]);
-                    _rxTimeoutTimer.Change(RequestTolerance, System.Threading.Timeout.Infinite);
+                if (string.IsNullOrEmpty(newPort))
+                {
+                    RaisePortNotFound();
+                }
+                else
+                {
+                    // The buffer is empty after CleanUp, and then nothing is sent.
+                    if (_commandBuffer.Count > 0)
+                    {
+                        Close();
+
+                        PortName = newPort;
+                        _visitedPorts.Add(newPort);
+
+                        Open();
+                        base.WriteLine(_commandBuffer[0]);
+                        _rxTimeoutTimer.Change(RequestTolerance, System.Threading.Timeout.Infinite);
+                    }
                 }
             }
         }
@@ -112,35 +120,40 @@ namespace Module.Portable.Transmission
             var response = e.Text;
             RaiseDataReceived(response);
 
-            // A response matching any buffered command marks the port found. Commands up to the
-            // match are dropped as answered: with three buffered and a match on index 1, only
-            // index 2 is sent.
-            for (int i = 0; i < _commandBuffer.Count; i++)
+            lock (_commandBuffer)
             {
-                string req = _commandBuffer[i];
-                string cmdName = Command.ExtractCommandName(req);
-                var cmd = _factory.Create(cmdName);
-                _portFound = _portFound ||
-                    cmd.IsReadResponse(response) ||
-                    cmd.IsWriteResponse(response);
-
-                if (_portFound)
+                // A response matching any buffered command marks the port found. Commands up to
+                // the match are dropped as answered: with three buffered and a match on index 1,
+                // only index 2 is sent.
+                for (int i = 0; i < _commandBuffer.Count; i++)
                 {
-                    _commandBuffer.RemoveRange(0, i + 1);
-                    break;
+                    string req = _commandBuffer[i];
+                    string cmdName = Command.ExtractCommandName(req);
+                    var cmd = _factory.Create(cmdName);
+                    // A command the factory does not know (e.g. "uprecord") matches nothing.
+                    _portFound = _portFound || cmd != null &&
+                        (cmd.IsReadResponse(response) ||
+                        cmd.IsWriteResponse(response));
+
+                    if (_portFound)
+                    {
+                        _commandBuffer.RemoveRange(0, i + 1);
+                        break;
+                    }
                 }
-            }
 
-            if (_portFound)
-            {
-                _isProbing = false;
-                RaisePortFound();
-                // Remaining commands are sent in order, after PortFound.
-                while (_commandBuffer.Count > 0)
+                // Only the line that finds the port raises PortFound; later lines leave it alone.
+                if (_isProbing && _portFound)
                 {
-                    string req = _commandBuffer[0];
-                    _commandBuffer.RemoveAt(0);
-                    base.WriteLine(req);
+                    _isProbing = false;
+                    RaisePortFound();
+                    // Remaining commands are sent in order, after PortFound.
+                    while (_commandBuffer.Count > 0)
+                    {
+                        string req = _commandBuffer[0];
+                        _commandBuffer.RemoveAt(0);
+                        base.WriteLine(req);
+                    }
                 }
             }
         }
