@@ -1094,10 +1094,11 @@ namespace Module.Portable.ViewModels
                     }
 
                     // 强制发送
-                    if (func.Key._commandName.Contains("UN"))
+                    if (func.Key._commandName.Contains("UN") && this.GasUnit != null)
                     {
                         // UN is taken from the selected GasUnit before sending, so the chosen unit
-                        // replaces the text read from the instrument.
+                        // replaces the text read from the instrument. With no unit selected (the
+                        // instrument's unit is not in the list), the text read is sent back as is.
                         this.UN = this.GasUnit.Value;
                     }
 

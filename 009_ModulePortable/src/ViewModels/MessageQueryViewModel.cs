@@ -393,45 +393,48 @@ namespace Module.Portable.ViewModels
                 BackgroundWorker worker = new BackgroundWorker();
                 worker.DoWork += delegate
                 {
-                    //前端UI线程添加
-                    DispatcherHelper.DispatcherBeginInvoke(() =>
+                    // Queries and file writing run here, off the UI thread, so the window stays
+                    // responsive during a long export.
+                    // The file name gets the filter string appended directly after the chosen
+                    // folder and name.
+                    string path = fileDlg.SelectedPath + "\\" + fileDlg.FileName + export.FileFilter;
+
+                    int pageSize = 3000;
+                    int sheetCount;
+
+                    // Number of sheets rounded up. For example, 7000 records with 3000 per
+                    // chunk gives 7000 / 3000 = 2 remainder 1000, so 3 chunks. Zero records
+                    // gives no chunks and no export call.
+                    int m = RecordCount % pageSize;
+                    if (m != 0)
                     {
-                        // The file name gets the filter string appended directly after the chosen
-                        // folder and name.
-                        string path = fileDlg.SelectedPath + "\\" + fileDlg.FileName + export.FileFilter;
+                        sheetCount = RecordCount / pageSize + 1;
+                    }
+                    else
+                    {
+                        sheetCount = RecordCount / pageSize;
+                    }
 
-                        int pageSize = 3000;
-                        int sheetCount;
-
-                        // Number of sheets rounded up. For example, 7000 records with 3000 per
-                        // chunk gives 7000 / 3000 = 2 remainder 1000, so 3 chunks. Zero records
-                        // gives no chunks and no export call.
-                        int m = RecordCount % pageSize;
-                        if (m != 0)
-                        {
-                            sheetCount = RecordCount / pageSize + 1;
-                        }
-                        else
-                        {
-                            sheetCount = RecordCount / pageSize;
-                        }
-
-                        for (int i = 1; i <= sheetCount; i++)
-                        {
-                            // Only the first chunk creates the file. Later chunks are passed false
-                            // and write into the file created by the first.
-                            bool createExcel = i == 1 ? true : false;
-                            export.Export<Message>(path, createExcel, Message.GetExportTitles(), Message.GetExportPropertyNames(), GetMessages(i, pageSize));
-                        }
-
-                    });
+                    for (int i = 1; i <= sheetCount; i++)
+                    {
+                        // Only the first chunk creates the file. Later chunks are passed false
+                        // and write into the file created by the first.
+                        bool createExcel = i == 1 ? true : false;
+                        export.Export<Message>(path, createExcel, Message.GetExportTitles(), Message.GetExportPropertyNames(), GetMessages(i, pageSize));
+                    }
                 };
-                worker.RunWorkerCompleted += delegate
+                worker.RunWorkerCompleted += (s, e) =>
                 {
                     //前端UI线程添加
                     DispatcherHelper.DispatcherBeginInvoke(() =>
                     {
                         msgWin.Close();
+                        // A failed query or write ends the export; say so instead of closing as if
+                        // it had succeeded.
+                        if (e.Error != null)
+                        {
+                            ShowPrompt(e.Error.Message);
+                        }
                     });
                 };
                 worker.RunWorkerAsync();

@@ -203,7 +203,17 @@ namespace Module.Portable.ViewModels
                                                ServiceLocator.Current.GetInstance<ISerialPort>().WriteLine("delrecord");
                                                DispatcherHelper.DispatcherBeginInvoke(() => Messages.Clear());
                                            };
-            backgroundWorker.RunWorkerCompleted += (param0, param1) => PortableMediator.Instance.PortableSave();
+            // Runs on the UI thread that started the worker. A failed open, insert or commit is
+            // shown; nothing was saved then, so no save is announced.
+            backgroundWorker.RunWorkerCompleted += (param0, param1) =>
+                                                       {
+                                                           if (param1.Error != null)
+                                                           {
+                                                               ShowPrompt(param1.Error.Message);
+                                                               return;
+                                                           }
+                                                           PortableMediator.Instance.PortableSave();
+                                                       };
             backgroundWorker.RunWorkerAsync();
             ShowPrompt(InfLang.ProcessingLabel);
         }
@@ -231,20 +241,23 @@ namespace Module.Portable.ViewModels
                 var work = new BackgroundWorker();
                 work.DoWork += (param0, param1) =>
                                           {
-                                              DispatcherHelper.DispatcherBeginInvoke(() =>
-                                              {
-                                                  // FileFilter doubles as the file extension, e.g.
-                                                  // folder "C:\out", name "a" and filter ".xls" give
-                                                  // "C:\out\a.xls".
-                                                  var path = fileDlg.SelectedPath + "\\" + fileDlg.FileName + export.FileFilter;
-                                                  export.Export(path, true, Message.GetExportTitles(), Message.GetExportPropertyNames(), Messages);
-                                              });
+                                              // Written here, off the UI thread, so the window
+                                              // stays responsive. FileFilter doubles as the file
+                                              // extension, e.g. folder "C:\out", name "a" and
+                                              // filter ".xls" give "C:\out\a.xls".
+                                              var path = fileDlg.SelectedPath + "\\" + fileDlg.FileName + export.FileFilter;
+                                              export.Export(path, true, Message.GetExportTitles(), Message.GetExportPropertyNames(), Messages);
                                           };
                 work.RunWorkerCompleted += (param0, param1) =>
                                                {
                                                    DispatcherHelper.DispatcherBeginInvoke(() =>
                                                    {
                                                        msgWin.Close();
+                                                       // A failed write is shown, not closed as done.
+                                                       if (param1.Error != null)
+                                                       {
+                                                           ShowPrompt(param1.Error.Message);
+                                                       }
                                                    });
                                                };
                 work.RunWorkerAsync();
