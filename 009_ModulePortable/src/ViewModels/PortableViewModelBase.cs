@@ -27,8 +27,20 @@ namespace Module.Portable.ViewModels
             PortableConfig = Configuration.Instance;
             LangConfig = PortableLang.Instance;
 
-            // The handler holds this instance, so the static event keeps it reachable.
-            PortableLang.LanguageChanged += (_, __) => LangConfig = PortableLang.Instance;
+            // The handler holds this instance, so the static event keeps it reachable until its
+            // window closes.
+            PortableLang.LanguageChanged += OnPortableLanguageChanged;
+        }
+
+        private void OnPortableLanguageChanged(object sender, System.EventArgs e)
+        {
+            LangConfig = PortableLang.Instance;
+        }
+
+        protected override void ReleaseEvents()
+        {
+            base.ReleaseEvents();
+            PortableLang.LanguageChanged -= OnPortableLanguageChanged;
         }
     }
 }
