@@ -22,6 +22,11 @@ namespace Gather
         /// Auto-reset, so each valid reply releases exactly one waiting WaitOne.
         /// </summary>
         protected AutoResetEvent receiveEvent;
+        /// <summary>
+        /// Held by the polling loop and by a manual read from a request until its reply is read, so
+        /// neither takes the other's reply.
+        /// </summary>
+        protected readonly object exchangeLock = new object();
 
         /// <summary>
         /// 是否为搜寻

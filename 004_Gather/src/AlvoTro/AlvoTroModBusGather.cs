@@ -39,49 +39,53 @@ namespace Gather.AlvoTro
                         SendDiagram = sentBytes,
                     };
 
-                    while (!receiveSuccess && sendCount <= maxSendCount)
+                    lock (exchangeLock)
                     {
-                        Transmitter.Send(sentBytes);
+                        while (!receiveSuccess && sendCount <= maxSendCount)
+                        {
+                            this.receiveEvent.Reset();
+                            Transmitter.Send(sentBytes);
 
-                        //保存信息
+                            //保存信息
+                            message.MessageTime = DateTime.Now;
+                            message.MessageType = MessageType.Send;
+
+                            this.Notify(target, false, message);
+                            // Each try waits up to SendInterval, so a silent device can hold the loop
+                            // for about 6 intervals.
+                            receiveSuccess = this.receiveEvent.WaitOne(SendInterval);
+
+                            ++sendCount;
+
+                        }
+
+                        //数据整理
                         message.MessageTime = DateTime.Now;
-                        message.MessageType = MessageType.Send;
-
-                        this.Notify(target, false, message);
-                        // Each try waits up to SendInterval, so a silent device can hold the loop
-                        // for about 6 intervals.
-                        receiveSuccess = this.receiveEvent.WaitOne(SendInterval);
-
-                        ++sendCount;
-
-                    }
-
-                    //数据整理
-                    message.MessageTime = DateTime.Now;
-                    message.MessageType = MessageType.Receive;
-                    if (receiveSuccess)
-                    {
-
-                        // The target must also implement IRange, or this cast throws on the
-                        // polling thread.
-                        IRange sensor = (IRange)target;
-                        byte[] receivedByte = this.receivedMessage.Diagram;
-                        message.ReceiveDiagram = receivedByte;
-                        message.SensorAddress = alvotroModbusProtocol.GetAddress(receivedByte);
-                        message.SensorState = "正常";
-                        double concentration = alvotroModbusProtocol.GetConcentration(receivedByte, target.SensorType);
-                        // Low alarm covers [WarnLow, WarnHigh) and high alarm is WarnHigh and
-                        // above; these strings must match StateDictionary values for Notify to map
-                        // their IDs.
-                        if (concentration >= sensor.WarnLow && concentration < sensor.WarnHigh)
+                        message.MessageType = MessageType.Receive;
+                        if (receiveSuccess)
                         {
-                            message.SensorState = "低报";
+
+                            // The target must also implement IRange, or this cast throws on the
+                            // polling thread.
+                            IRange sensor = (IRange)target;
+                            byte[] receivedByte = this.receivedMessage.Diagram;
+                            message.ReceiveDiagram = receivedByte;
+                            message.SensorAddress = alvotroModbusProtocol.GetAddress(receivedByte);
+                            message.SensorState = "正常";
+                            double concentration = alvotroModbusProtocol.GetConcentration(receivedByte, target.SensorType);
+                            // Low alarm covers [WarnLow, WarnHigh) and high alarm is WarnHigh and
+                            // above; these strings must match StateDictionary values for Notify to map
+                            // their IDs.
+                            if (concentration >= sensor.WarnLow && concentration < sensor.WarnHigh)
+                            {
+                                message.SensorState = "低报";
+                            }
+                            else if (concentration >= sensor.WarnHigh)
+                            {
+                                message.SensorState = "高报";
+                            }
+                            message.Concentration = concentration;
                         }
-                        else if (concentration >= sensor.WarnHigh)
-                        {
-                            message.SensorState = "高报";
-                        }
-                        message.Concentration = concentration;
                     }
 
                     this.Notify(target, receiveSuccess, message);
@@ -112,56 +116,60 @@ namespace Gather.AlvoTro
             // through the subscription Run sets up.
             if (sensor != null && isRunning)
             {
-                byte[] commandBytes = alvotroModbusProtocol.GetCommand(sensor.ControllerAddress);
-                //发送失败5次
-                bool receiveSuccess = false;
-                int sendCount = 0;
-
-                ProtocolMessage message = new ProtocolMessage()
+                lock (exchangeLock)
                 {
-                    SendDiagram = commandBytes
-                };
+                    byte[] commandBytes = alvotroModbusProtocol.GetCommand(sensor.ControllerAddress);
+                    //发送失败5次
+                    bool receiveSuccess = false;
+                    int sendCount = 0;
 
-                // Up to 6 tries, whatever IsSearch is set to.
-                while (!receiveSuccess && sendCount <= 5)
-                {
-                    Transmitter.Send(commandBytes);
+                    ProtocolMessage message = new ProtocolMessage()
+                    {
+                        SendDiagram = commandBytes
+                    };
 
-                    //保存信息
+                    // Up to 6 tries, whatever IsSearch is set to.
+                    while (!receiveSuccess && sendCount <= 5)
+                    {
+                        this.receiveEvent.Reset();
+                        Transmitter.Send(commandBytes);
+
+                        //保存信息
+                        message.MessageTime = DateTime.Now;
+                        message.MessageType = MessageType.Send;
+
+                        this.Notify(sensor, false, message);
+                        // receiveEvent is shared with the polling thread, which waits for this
+                        // exchange to end before it sends again.
+                        receiveSuccess = this.receiveEvent.WaitOne(500);
+                        ++sendCount;
+                    }
+
+
+                    //数据整理
                     message.MessageTime = DateTime.Now;
-                    message.MessageType = MessageType.Send;
-
-                    this.Notify(sensor, false, message);
-                    // This shares receiveEvent with the polling thread, so a reply meant for
-                    // either one can wake the other.
-                    receiveSuccess = this.receiveEvent.WaitOne(500);
-                    ++sendCount;
-                }
-
-
-                //数据整理
-                message.MessageTime = DateTime.Now;
-                message.MessageType = MessageType.Receive;
-                if (receiveSuccess)
-                {
-                    IRange range = (IRange)sensor;
-                    byte[] receivedByte = this.receivedMessage.Diagram;
-                    message.ReceiveDiagram = receivedByte;
-                    message.SensorAddress = alvotroModbusProtocol.GetAddress(receivedByte);
-                    message.SensorState = "正常";
-                    double concentration = alvotroModbusProtocol.GetConcentration(receivedByte, sensor.SensorType);
-                    if (concentration >= range.WarnLow && concentration < range.WarnHigh)
+                    message.MessageType = MessageType.Receive;
+                    if (receiveSuccess)
                     {
-                        message.SensorState = "低报";
+                        IRange range = (IRange)sensor;
+                        byte[] receivedByte = this.receivedMessage.Diagram;
+                        message.ReceiveDiagram = receivedByte;
+                        message.SensorAddress = alvotroModbusProtocol.GetAddress(receivedByte);
+                        message.SensorState = "正常";
+                        double concentration = alvotroModbusProtocol.GetConcentration(receivedByte, sensor.SensorType);
+                        if (concentration >= range.WarnLow && concentration < range.WarnHigh)
+                        {
+                            message.SensorState = "低报";
+                        }
+                        else if (concentration >= range.WarnHigh)
+                        {
+                            message.SensorState = "高报";
+                        }
+                        message.Concentration = concentration;
                     }
-                    else if (concentration >= range.WarnHigh)
-                    {
-                        message.SensorState = "高报";
-                    }
-                    message.Concentration = concentration;
-                }
 
-                this.Notify(sensor, receiveSuccess, message);
+                    this.Notify(sensor, receiveSuccess, message);
+                }
             }
         }
     }

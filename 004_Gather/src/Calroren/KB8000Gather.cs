@@ -35,32 +35,36 @@ namespace Gather.Calroren
                     var retryCount = IsSearch ? 1 : 5;
                     bool hasResponse = false;
                     var message = new ProtocolMessage() { SendDiagram = sentBytes };
-                    while (!hasResponse && sendCount <= retryCount)
+                    lock (exchangeLock)
                     {
-                        Transmitter.Send(sentBytes);  // 发送
+                        while (!hasResponse && sendCount <= retryCount)
+                        {
+                            this.receiveEvent.Reset();
+                            Transmitter.Send(sentBytes);  // 发送
+                            message.MessageTime = DateTime.Now;
+                            message.MessageType = MessageType.Send;
+                            this.Notify(sensor, false, message);
+
+                            // A response is whatever the receive handler signals within the interval
+                            // after this send; the frame itself is not matched to this sensor.
+                            hasResponse = this.receiveEvent.WaitOne(this.SendInterval);
+                            sendCount++;
+                        }
+
+                        // 3.传感器上报
                         message.MessageTime = DateTime.Now;
-                        message.MessageType = MessageType.Send;
-                        this.Notify(sensor, false, message);
-
-                        // A response is whatever the receive handler signals within the interval;
-                        // the frame itself is not matched to this sensor.
-                        hasResponse = this.receiveEvent.WaitOne(this.SendInterval);
-                        sendCount++;
-                    }
-
-                    // 3.传感器上报
-                    message.MessageTime = DateTime.Now;
-                    message.MessageType = MessageType.Received;
-                    // Unlike the other gathers there is no length check, so a short reply that
-                    // passes validation can throw in the parsers.
-                    if (hasResponse)
-                    {
-                        var diagram = receivedMessage.Diagram;
-                        message.ReceiveDiagram = diagram;
-                        message.Concentration = protocol.GetConcentration(diagram);
-                        message.GasName = protocol.GetGasName(diagram);
-                        message.SensorState = protocol.GetState(diagram);
-                        message.GasUnit = protocol.GetUnit(diagram);
+                        message.MessageType = MessageType.Received;
+                        // Unlike the other gathers there is no length check, so a short reply that
+                        // passes validation can throw in the parsers.
+                        if (hasResponse)
+                        {
+                            var diagram = receivedMessage.Diagram;
+                            message.ReceiveDiagram = diagram;
+                            message.Concentration = protocol.GetConcentration(diagram);
+                            message.GasName = protocol.GetGasName(diagram);
+                            message.SensorState = protocol.GetState(diagram);
+                            message.GasUnit = protocol.GetUnit(diagram);
+                        }
                     }
                     this.Notify(sensor, hasResponse, message);
 
@@ -86,33 +90,37 @@ namespace Gather.Calroren
             var protocol = (KB8000Protocol)this.Protocol;
             if (sensor != null && isRunning)
             {
-                byte[] diagram = protocol.GetCommand(sensor.ControllerAddress);
-                DateTime startReadTime = DateTime.Now; // 请求时间
-                int sendCount = 0; // 发送次数
-                bool hasResponse = false;
-                var message = new ProtocolMessage() { SendDiagram = diagram };
-                while (!hasResponse && sendCount <= 5)
+                lock (exchangeLock)
                 {
-                    Transmitter.Send(diagram);  // 发送
-                    message.MessageTime = DateTime.Now;
-                    message.MessageType = MessageType.Send;
-                    this.Notify(sensor, false, message);
+                    byte[] diagram = protocol.GetCommand(sensor.ControllerAddress);
+                    DateTime startReadTime = DateTime.Now; // 请求时间
+                    int sendCount = 0; // 发送次数
+                    bool hasResponse = false;
+                    var message = new ProtocolMessage() { SendDiagram = diagram };
+                    while (!hasResponse && sendCount <= 5)
+                    {
+                        this.receiveEvent.Reset();
+                        Transmitter.Send(diagram);  // 发送
+                        message.MessageTime = DateTime.Now;
+                        message.MessageType = MessageType.Send;
+                        this.Notify(sensor, false, message);
 
-                    hasResponse = this.receiveEvent.WaitOne(500);
-                    sendCount++;
+                        hasResponse = this.receiveEvent.WaitOne(500);
+                        sendCount++;
+                    }
+                    message.MessageTime = DateTime.Now;
+                    message.MessageType = MessageType.Received;
+                    if (hasResponse)
+                    {
+                        var receiveDiagram = receivedMessage.Diagram;
+                        message.ReceiveDiagram = receiveDiagram;
+                        message.Concentration = protocol.GetConcentration(receiveDiagram);
+                        message.GasName = protocol.GetGasName(receiveDiagram);
+                        message.SensorState = protocol.GetState(receiveDiagram);
+                        message.GasUnit = protocol.GetUnit(receiveDiagram);
+                    }
+                    this.Notify(sensor, hasResponse, message);
                 }
-                message.MessageTime = DateTime.Now;
-                message.MessageType = MessageType.Received;
-                if (hasResponse)
-                {
-                    var receiveDiagram = receivedMessage.Diagram;
-                    message.ReceiveDiagram = receiveDiagram;
-                    message.Concentration = protocol.GetConcentration(receiveDiagram);
-                    message.GasName = protocol.GetGasName(receiveDiagram);
-                    message.SensorState = protocol.GetState(receiveDiagram);
-                    message.GasUnit = protocol.GetUnit(receiveDiagram);
-                }
-                this.Notify(sensor, hasResponse, message);
             }
         }
     }

@@ -55,6 +55,7 @@ namespace Gather.Calroren
                     var message = new ProtocolMessage() { SendDiagram = sentBytes };
                     while (!hasResponse && sendCount <= retryCount)
                     {
+                        this.receiveEvent.Reset();
                         Transmitter.Send(sentBytes);  // 发送
                         message.MessageTime = DateTime.Now;
                         message.MessageType = MessageType.Send;

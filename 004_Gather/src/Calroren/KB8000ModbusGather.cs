@@ -27,32 +27,36 @@ namespace Gather.Calroren
                     // Search mode allows two sends; normal polling allows six.
                     var retryCount = IsSearch ? 1 : 5;
                     var message = new ProtocolMessage() { SendDiagram = sentBytes };
-                    while (!hasResponse && sendCount <= retryCount)
+                    lock (exchangeLock)
                     {
-                        Transmitter.Send(sentBytes);  // 发送
+                        while (!hasResponse && sendCount <= retryCount)
+                        {
+                            this.receiveEvent.Reset();
+                            Transmitter.Send(sentBytes);  // 发送
+                            message.MessageTime = DateTime.Now;
+                            message.MessageType = MessageType.Send;
+                            this.Notify(sensor, false, message);
+
+                            hasResponse = this.receiveEvent.WaitOne(this.SendInterval);
+                            sendCount++;
+                        }
+
+                        // 3.传感器上报
                         message.MessageTime = DateTime.Now;
-                        message.MessageType = MessageType.Send;
-                        this.Notify(sensor, false, message);
+                        message.MessageType = MessageType.Received;
+                        // Replies of ten bytes or fewer are reported as answered but not parsed, since
+                        // the parsers read up to byte 14.
+                        if (hasResponse && receivedMessage.Diagram.Length > 10)
+                        {
+                            var diagram = receivedMessage.Diagram;
+                            message.ReceiveDiagram = diagram;
+                            message.Concentration = protocol.GetConcentration(diagram);
+                            message.GasName = protocol.GetGas(diagram);
+                            message.SensorState = protocol.GetState(diagram);
 
-                        hasResponse = this.receiveEvent.WaitOne(this.SendInterval);
-                        sendCount++;
-                    }
-
-                    // 3.传感器上报
-                    message.MessageTime = DateTime.Now;
-                    message.MessageType = MessageType.Received;
-                    // Replies of ten bytes or fewer are reported as answered but not parsed, since
-                    // the parsers read up to byte 14.
-                    if (hasResponse && receivedMessage.Diagram.Length > 10)
-                    {
-                        var diagram = receivedMessage.Diagram;
-                        message.ReceiveDiagram = diagram;
-                        message.Concentration = protocol.GetConcentration(diagram);
-                        message.GasName = protocol.GetGas(diagram);
-                        message.SensorState = protocol.GetState(diagram);
-
-                        message.GasUnit = protocol.GetUnit(diagram);
-                        message.SensorAddress = protocol.GetAddress(diagram);
+                            message.GasUnit = protocol.GetUnit(diagram);
+                            message.SensorAddress = protocol.GetAddress(diagram);
+                        }
                     }
                     this.Notify(sensor, hasResponse, message);
 
@@ -77,34 +81,38 @@ namespace Gather.Calroren
             var protocol = (KB8000ModbusProtocol)this.Protocol;
             if (sensor != null && isRunning)
             {
-                byte[] diagram = protocol.GetCommand(sensor.ControllerAddress, sensor.LineNumber);
-                DateTime startReadTime = DateTime.Now; // 请求时间
-                bool hasResponse = false;
-                int sendCount = 0; // 发送次数
-                var message = new ProtocolMessage() { SendDiagram = diagram };
-                while (!hasResponse && sendCount <= 5)
+                lock (exchangeLock)
                 {
-                    Transmitter.Send(diagram);  // 发送
-                    message.MessageTime = DateTime.Now;
-                    message.MessageType = MessageType.Send;
-                    this.Notify(sensor, false, message);
+                    byte[] diagram = protocol.GetCommand(sensor.ControllerAddress, sensor.LineNumber);
+                    DateTime startReadTime = DateTime.Now; // 请求时间
+                    bool hasResponse = false;
+                    int sendCount = 0; // 发送次数
+                    var message = new ProtocolMessage() { SendDiagram = diagram };
+                    while (!hasResponse && sendCount <= 5)
+                    {
+                        this.receiveEvent.Reset();
+                        Transmitter.Send(diagram);  // 发送
+                        message.MessageTime = DateTime.Now;
+                        message.MessageType = MessageType.Send;
+                        this.Notify(sensor, false, message);
 
-                    hasResponse = this.receiveEvent.WaitOne(500);
-                    sendCount++;
+                        hasResponse = this.receiveEvent.WaitOne(500);
+                        sendCount++;
+                    }
+                    message.MessageTime = DateTime.Now;
+                    message.MessageType = MessageType.Received;
+                    if (hasResponse)
+                    {
+                        var receiveDiagram = receivedMessage.Diagram;
+                        message.ReceiveDiagram = receiveDiagram;
+                        message.Concentration = protocol.GetConcentration(receiveDiagram);
+                        message.GasName = protocol.GetGas(receiveDiagram);
+                        message.SensorState = protocol.GetState(receiveDiagram);
+                        message.GasUnit = protocol.GetUnit(receiveDiagram);
+                        message.SensorAddress = protocol.GetAddress(receiveDiagram);
+                    }
+                    this.Notify(sensor, hasResponse, message);
                 }
-                message.MessageTime = DateTime.Now;
-                message.MessageType = MessageType.Received;
-                if (hasResponse)
-                {
-                    var receiveDiagram = receivedMessage.Diagram;
-                    message.ReceiveDiagram = receiveDiagram;
-                    message.Concentration = protocol.GetConcentration(receiveDiagram);
-                    message.GasName = protocol.GetGas(receiveDiagram);
-                    message.SensorState = protocol.GetState(receiveDiagram);
-                    message.GasUnit = protocol.GetUnit(receiveDiagram);
-                    message.SensorAddress = protocol.GetAddress(receiveDiagram);
-                }
-                this.Notify(sensor, hasResponse, message);
             }
         }
 

@@ -37,32 +37,36 @@ namespace Gather.Calroren
 					var message = new ProtocolMessage { SendDiagram = sentBytes };
 					// Each attempt waits up to SendInterval, so one target can take as long as 6 ×
 					// SendInterval before the loop moves on.
-					while (!isResponse && i <= count)
+					lock (exchangeLock)
 					{
-						Transmitter.Send(sentBytes);
+						while (!isResponse && i <= count)
+						{
+							receiveEvent.Reset();
+							Transmitter.Send(sentBytes);
+
+							message.MessageTime = DateTime.Now;
+							message.MessageType = MessageType.Send;
+							Notify(target, false, message);
+
+							// OnNext sets receiveEvent only for a valid frame that echoes the polled
+							// address.
+							isResponse = receiveEvent.WaitOne(SendInterval);
+
+							i++;
+						}
 
 						message.MessageTime = DateTime.Now;
-						message.MessageType = MessageType.Send;
-						Notify(target, false, message);
-
-						// OnNext sets receiveEvent only for a valid frame that echoes the polled
-						// address.
-						isResponse = receiveEvent.WaitOne(SendInterval);
-
-						i++;
-					}
-
-					message.MessageTime = DateTime.Now;
-					message.MessageType = MessageType.Receive;
-					if (isResponse)
-					{
-						var diagram = receivedMessage.Diagram;
-						message.ReceiveDiagram = diagram;
-						message.Concentration = protocol.GetConcentration(diagram);
-						message.GasName = protocol.GetGas(diagram);
-						message.SensorState = protocol.GetState(diagram);
-						message.GasUnit = protocol.GetUnit(diagram);
-						message.SensorAddress = protocol.GetAddress(diagram);
+						message.MessageType = MessageType.Receive;
+						if (isResponse)
+						{
+							var diagram = receivedMessage.Diagram;
+							message.ReceiveDiagram = diagram;
+							message.Concentration = protocol.GetConcentration(diagram);
+							message.GasName = protocol.GetGas(diagram);
+							message.SensorState = protocol.GetState(diagram);
+							message.GasUnit = protocol.GetUnit(diagram);
+							message.SensorAddress = protocol.GetAddress(diagram);
+						}
 					}
 					// Sent even when there is no reply, with isResponse false, so listeners can
 					// mark the target as not responding.
@@ -93,39 +97,48 @@ namespace Gather.Calroren
 			var protocol = (TC200Protocol)Protocol;
 			if (sensor != null && isRunning)
 			{
-				var command = protocol.GetCommandBytes(sensor);
-
-				var isResponse = false;
-				var i = 0;
-				var count = 5;
-				var message = new ProtocolMessage { SendDiagram = command };
-				while (!isResponse && i <= count)
+				lock (exchangeLock)
 				{
-					Transmitter.Send(command);
+					var command = protocol.GetCommandBytes(sensor);
+					// OnNext takes only replies from the address in sentBytes, so it names this sensor
+					// until its reply is read, then the polled target again.
+					var polledBytes = sentBytes;
+					sentBytes = command;
+
+					var isResponse = false;
+					var i = 0;
+					var count = 5;
+					var message = new ProtocolMessage { SendDiagram = command };
+					while (!isResponse && i <= count)
+					{
+						receiveEvent.Reset();
+						Transmitter.Send(command);
+
+						message.MessageTime = DateTime.Now;
+						message.MessageType = MessageType.Send;
+						Notify(sensor, false, message);
+
+						// Diagnosis uses a fixed 500 ms wait per attempt instead of SendInterval.
+						isResponse = receiveEvent.WaitOne(500);
+
+						i++;
+					}
 
 					message.MessageTime = DateTime.Now;
-					message.MessageType = MessageType.Send;
-					Notify(sensor, false, message);
-
-					// Diagnosis uses a fixed 500 ms wait per attempt instead of SendInterval.
-					isResponse = receiveEvent.WaitOne(500);
-
-					i++;
+					message.MessageType = MessageType.Receive;
+					if (isResponse)
+					{
+						var diagram = receivedMessage.Diagram;
+						message.ReceiveDiagram = diagram;
+						message.Concentration = protocol.GetConcentration(diagram);
+						message.GasName = protocol.GetGas(diagram);
+						message.SensorState = protocol.GetState(diagram);
+						message.GasUnit = protocol.GetUnit(diagram);
+						message.SensorAddress = protocol.GetAddress(diagram);
+					}
+					sentBytes = polledBytes;
+					Notify(sensor, isResponse, message);
 				}
-
-				message.MessageTime = DateTime.Now;
-				message.MessageType = MessageType.Receive;
-				if (isResponse)
-				{
-					var diagram = receivedMessage.Diagram;
-					message.ReceiveDiagram = diagram;
-					message.Concentration = protocol.GetConcentration(diagram);
-					message.GasName = protocol.GetGas(diagram);
-					message.SensorState = protocol.GetState(diagram);
-					message.GasUnit = protocol.GetUnit(diagram);
-					message.SensorAddress = protocol.GetAddress(diagram);
-				}
-				Notify(sensor, isResponse, message);
 			}
 		}
 

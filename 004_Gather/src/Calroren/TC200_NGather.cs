@@ -91,6 +91,7 @@ namespace Gather.Calroren
 					// count = 1 allows two attempts.
 					for (int i = 0, count = 1; !isResponse && i <= count; i++)
 					{
+						receiveEvent.Reset();
 						Transmitter.Send(sentBytes);
 
 						// Both attempts are stamped with the time taken before the first send.

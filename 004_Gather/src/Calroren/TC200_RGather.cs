@@ -92,6 +92,7 @@ namespace Gather.Calroren
 					{
 
 
+						receiveEvent.Reset();
 						Transmitter.Send(sentBytes);
 
 						Notify(sensor, false, new ProtocolMessage { MessageTime = time, MessageType = MessageType.Send, SendDiagram = sentBytes });

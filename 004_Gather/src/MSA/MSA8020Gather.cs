@@ -34,6 +34,7 @@ namespace Gather.MSA
                     var procotolMessage = new ProtocolMessage { SendDiagram = this.sentBytes };
                     while (!result && i <= count)
                     {
+                        receiveEvent.Reset();
                         this.Transmitter.Send(this.sentBytes);
                         procotolMessage.MessageTime = DateTime.Now;
                         procotolMessage.MessageType = MessageType.Send;

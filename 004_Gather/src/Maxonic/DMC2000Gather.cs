@@ -48,6 +48,7 @@ namespace Gather.Maxonic
                     var procotolMessage = new ProtocolMessage { SendDiagram = this.sentBytes };
                     while (!result && i <= count)
                     {
+                        receiveEvent.Reset();
                         this.Transmitter.Send(sentBytes);
                         procotolMessage.MessageTime = DateTime.Now;
                         procotolMessage.MessageType = MessageType.Send;
@@ -74,6 +75,7 @@ namespace Gather.Maxonic
                     i = 0;
                     while (!result && i <= count)
                     {
+                        receiveEvent.Reset();
                         this.Transmitter.Send(this.sentBytes);
                         procotolMessage.MessageTime = DateTime.Now;
                         procotolMessage.MessageType = MessageType.Send;

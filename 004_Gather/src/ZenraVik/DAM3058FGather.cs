@@ -35,6 +35,7 @@ namespace Gather.ZenraVik
 					{
 						// 控制器消息
 						sentBytes = protocol.GetCommandBytes(controlAddress);
+						receiveEvent.Reset();
 						Transmitter.Send(sentBytes);
 
 						var time = DateTime.Now;

@@ -28,6 +28,7 @@ namespace Gather.ZenraVik
                     ITarget target = Targets[sensorIndex];
 
                     sentBytes = dam3024Protocol.GetCommandBytes(target.ControllerAddress, target.LineNumber);
+                    this.receiveEvent.Reset();
                     Transmitter.Send(sentBytes);
                     DateTime startTime = DateTime.Now;
 
