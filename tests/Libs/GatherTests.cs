@@ -116,6 +116,36 @@ namespace Tests.Libs
             Assert.Equal(ReplyTo(protocolName, gather.Protocol.GetCommandBytes(d), 200), diagnosed.ProtocolMessage.ReceiveDiagram);
         }
 
+        [Theory]
+        [InlineData("MSA8020 Modbus")]
+        [InlineData("MSA8020_1 Modbus")]
+        [InlineData("MSA9020 Modbus")]
+        [InlineData("MSA9020_1 Modbus")]
+        public void MsaTargetsTakeTheirOwnControllersReading(string protocolName)
+        {
+            var controller = new Controller { Reply = request => ReplyTo(protocolName, request, request[0] * 100) };
+            Target a = new Target { ControllerAddress = 1, LineNumber = 1 }, b = new Target { ControllerAddress = 2, LineNumber = 1 };
+
+            var e = RunUntil(Gatherer(protocolName, controller, a, b), t => t.Target == b);
+
+            Assert.Equal(200, e.ProtocolMessage.Concentration);
+        }
+
+        [Theory]
+        [InlineData("MSA8020 Modbus", 4)]
+        [InlineData("MSA8020_1 Modbus", 4)]
+        [InlineData("MSA9020 Modbus", 5)]
+        [InlineData("MSA9020_1 Modbus", 5)]
+        public void MsaBlockReadReachesTheHighestLine(string protocolName, int registersPerLine)
+        {
+            byte[] request = null;
+            var controller = new Controller { Reply = r => { request = r; return null; } };
+
+            RunUntil(Gatherer(protocolName, controller, new Target { ControllerAddress = 1, LineNumber = 1 }, new Target { ControllerAddress = 1, LineNumber = 3 }), e => true);
+
+            Assert.Equal(3 * registersPerLine + 2, request[5]);
+        }
+
         private static GatherBase Gatherer(string protocolName, ITransmitter controller, params Target[] targets)
         {
             var factory = Factory.GetFactories().First(f => f.CreateProtocol().Name.Equals(protocolName));

@@ -7,8 +7,8 @@ using Transmission;
 namespace Gather.MSA
 {
     /// <summary>
-    /// Reads every line of the controller with one block request each cycle and reports all targets
-    /// from that reply.
+    /// Reads every line of a controller, up to the highest line number, with one block request each
+    /// cycle and reports that controller's targets from the reply.
     /// </summary>
     public class MSA8020Gather : GatherBase
     {
@@ -24,7 +24,7 @@ namespace Gather.MSA
                     // so targets on different controllers are reached in turn.
                     sensorIndex = (sensorIndex + 1) % Targets.Count;
                     var sensor = Targets[sensorIndex] as ITarget;
-                    this.sentBytes = protocol.GetCommand(sensor.ControllerAddress, Targets.Count);
+                    this.sentBytes = protocol.GetCommand(sensor.ControllerAddress, Targets.Max(v => (int)v.LineNumber));
                     DateTime begin = DateTime.Now;
                     var result = false;
                     int i = 0;
@@ -47,6 +47,8 @@ namespace Gather.MSA
                         procotolMessage.MessageTime = DateTime.Now;
                         procotolMessage.MessageType = MessageType.Receive;
                         var s = Targets[j] as ITarget;
+                        if (s.ControllerAddress != sensor.ControllerAddress)
+                            continue;
                         if (result)
                         {
                             var diagram = receivedMessage.Diagram;

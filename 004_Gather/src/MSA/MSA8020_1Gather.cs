@@ -22,7 +22,7 @@ namespace Gather.MSA
                     // Targets are rotated only to pick the controller address to poll.
                     sensorIndex = (sensorIndex + 1) % Targets.Count;
                     var sensor = Targets[sensorIndex] as ITarget;
-                    this.sentBytes = protocol.GetCommand(sensor.ControllerAddress, Targets.Count);
+                    this.sentBytes = protocol.GetCommand(sensor.ControllerAddress, Targets.Max(v => (int)v.LineNumber));
                     DateTime begin = DateTime.Now;
                     var result = false;
                     int i = 0;
@@ -44,6 +44,8 @@ namespace Gather.MSA
                         procotolMessage.MessageTime = DateTime.Now;
                         procotolMessage.MessageType = MessageType.Receive;
                         var s = Targets[j] as ITarget;
+                        if (s.ControllerAddress != sensor.ControllerAddress)
+                            continue;
                         if (result)
                         {
                             var diagram = receivedMessage.Diagram;

@@ -7,8 +7,8 @@ using Transmission;
 namespace Gather.MSA
 {
     /// <summary>
-    /// Polls one controller per cycle with a block read and reports all targets; each line takes 5
-    /// registers here.
+    /// Polls one controller per cycle with a block read up to the highest line number and reports
+    /// that controller's targets; each line takes 5 registers here.
     /// </summary>
     public class MSA9020Gather : GatherBase
     {
@@ -23,7 +23,7 @@ namespace Gather.MSA
                     // Rotates targets only to choose the controller address to poll.
                     sensorIndex = (sensorIndex + 1) % Targets.Count;
                     var sensor = Targets[sensorIndex] as ITarget;
-                    this.sentBytes = protocol.GetCommand(sensor.ControllerAddress, Targets.Count);
+                    this.sentBytes = protocol.GetCommand(sensor.ControllerAddress, Targets.Max(v => (int)v.LineNumber));
                     DateTime begin = DateTime.Now;
                     var result = false;
                     int i = 0;
@@ -45,6 +45,8 @@ namespace Gather.MSA
                         procotolMessage.MessageTime = DateTime.Now;
                         procotolMessage.MessageType = MessageType.Receive;
                         var s = Targets[j] as ITarget;
+                        if (s.ControllerAddress != sensor.ControllerAddress)
+                            continue;
                         if (result)
                         {
                             var diagram = receivedMessage.Diagram;

@@ -23,7 +23,7 @@ namespace Gather.MSA
                     // Rotates targets only to choose the controller address.
                     sensorIndex = (sensorIndex + 1) % Targets.Count;
                     var sensor = Targets[sensorIndex] as ITarget;
-                    this.sentBytes = protocol.GetCommand(sensor.ControllerAddress, Targets.Count);
+                    this.sentBytes = protocol.GetCommand(sensor.ControllerAddress, Targets.Max(v => (int)v.LineNumber));
                     DateTime begin = DateTime.Now;
                     var result = false;
                     int i = 0;
@@ -45,6 +45,8 @@ namespace Gather.MSA
                         procotolMessage.MessageTime = DateTime.Now;
                         procotolMessage.MessageType = MessageType.Receive;
                         var s = Targets[j] as ITarget;
+                        if (s.ControllerAddress != sensor.ControllerAddress)
+                            continue;
                         if (result)
                         {
                             var diagram = receivedMessage.Diagram;
