@@ -4,6 +4,7 @@ using System.Threading;
 using Gather;
 using Gather.AlvoTro;
 using Gather.Calroren;
+using Gather.Maxonic;
 using Transmission;
 using Xunit;
 
@@ -63,6 +64,17 @@ namespace Tests.Libs
             Assert.Equal(1234, protocol.GetConcentration(reply, 0));
             reply[10] ^= 1;
             Assert.False(protocol.IsValidResponse(reply));
+            Assert.False(new DMC2000Protocol().IsValidResponse(new byte[] { 0x01, 0x03 }));
+        }
+
+        [Fact]
+        public void KB8000UnitIsTheTopTwoBitsOfTheGasByte()
+        {
+            var controller = new Controller { Reply = request => ReplyTo("KB8000", request, 100) };
+
+            var e = RunUntil(Gatherer("KB8000", controller, new Target { ControllerAddress = 1 }), t => true);
+
+            Assert.Equal("LEL", e.ProtocolMessage.GasUnit);
         }
 
         [Theory]
@@ -114,6 +126,18 @@ namespace Tests.Libs
             Assert.True(polled.IsTimeout);
             Assert.False(diagnosed.IsTimeout);
             Assert.Equal(ReplyTo(protocolName, gather.Protocol.GetCommandBytes(d), 200), diagnosed.ProtocolMessage.ReceiveDiagram);
+        }
+
+        [Fact]
+        public void TC200_RManualReadReportsTheReply()
+        {
+            var target = new Target { ControllerAddress = 1 };
+            var gather = (TC200_RGather)Gatherer("TC200_R", new Controller { Reply = request => ReplyTo("TC200_R", request, 100) }, target);
+
+            // the polling loop reports generated readings, with no reply frame
+            var read = RunUntil(gather, e => e.ProtocolMessage.ReceiveDiagram != null, () => gather.SendReceive(target));
+
+            Assert.Equal(100, read.ProtocolMessage.Concentration);
         }
 
         [Theory]

@@ -44,9 +44,9 @@ namespace Gather.Calroren
                         // 3.传感器上报
                         message.MessageTime = DateTime.Now;
                         message.MessageType = MessageType.Received;
-                        // Replies of ten bytes or fewer are reported as answered but not parsed, since
-                        // the parsers read up to byte 14.
-                        if (hasResponse && receivedMessage.Diagram.Length > 10)
+                        // Replies of fourteen bytes or fewer are reported as answered but not parsed,
+                        // since the parsers read up to byte 14.
+                        if (hasResponse && receivedMessage.Diagram.Length > 14)
                         {
                             var diagram = receivedMessage.Diagram;
                             message.ReceiveDiagram = diagram;
@@ -101,7 +101,7 @@ namespace Gather.Calroren
                     }
                     message.MessageTime = DateTime.Now;
                     message.MessageType = MessageType.Received;
-                    if (hasResponse)
+                    if (hasResponse && receivedMessage.Diagram.Length > 14)
                     {
                         var receiveDiagram = receivedMessage.Diagram;
                         message.ReceiveDiagram = receiveDiagram;

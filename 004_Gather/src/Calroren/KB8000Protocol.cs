@@ -110,12 +110,10 @@ namespace Gather.Calroren
 			//所测气体的单位，53表示000110101b，则表示首位为0表示非百分比，单位由接下来的两位表示，00表示LEL%，01表示vol%，10表示ppm
 			var value = diagram[8];
 
-			// firstIndex is the bit length of the value, for example 53 gives 6. A zero value
-			// makes Math.Log negative infinity, so that case does not follow this arithmetic.
-			var firstIndex = (byte)(Math.Log(value, 2) + 1);
+			// The unit is the top two of the byte's eight bits (the gas is the low six), so the shift
+			// is 8 - 2; 53 is 00110101b, which gives 00, LEL.
+			const int firstIndex = 8;
 			const int fromIndex = 2;
-			// Shifting right by (bit length - 2) keeps only the top two set bits; 53 is 110101b,
-			// so the shift is 4 and the result is 3, which falls to the unknown-unit branch.
 			var step = firstIndex - fromIndex;
 			var and = value >> step;
 			switch (and)

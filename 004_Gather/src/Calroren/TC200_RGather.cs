@@ -76,9 +76,7 @@ namespace Gather.Calroren
 		/// <param name="sensor">传感器</param>
 		public void SendReceive(ITarget sensor)
 		{
-			// This casts to TC200Protocol, not TC200_RProtocol, so it throws InvalidCastException
-			// when Protocol is a TC200_RProtocol.
-			var protocol = (TC200Protocol)Protocol;
+			var protocol = (TC200_RProtocol)Protocol;
 			if (isRunning)
 			{
 				if (sensor != null)

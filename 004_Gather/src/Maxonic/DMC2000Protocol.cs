@@ -92,9 +92,8 @@ namespace Gather.Maxonic
 
         public bool IsValidResponse(byte[] diagram)
         {
-            // Only an empty reply is rejected here; a reply of one or two bytes throws on
-            // diagram[2].
-            if (diagram.Length == 0)
+            // A reply too short to hold its byte count at diagram[2] is rejected here.
+            if (diagram.Length < 3)
                 return false;
             //校验返回报文长度
             if (diagram[2] + 5 != diagram.Length)
