@@ -165,7 +165,7 @@ namespace Module.Sensor.ViewModels
         {
             if (sensor.SensorId != 0)
             {
-                var sensorModel = SelectedLink.GatherBase.Targets.Find(v => v.ControllerAddress == sensor.ControllerAddress);
+                var sensorModel = SelectedLink.GatherBase.Targets.Find(v => v.ControllerAddress == sensor.ControllerAddress && v.LineNumber == sensor.LineNumber);
 
                 SelectedLink.GatherBase.DiagnoseSendCommand(sensorModel);
             }
