@@ -1,7 +1,7 @@
 // Stands in for AxNETVIEWXLib.AxNetViewX, the Windows Forms wrapper (an AxHost) of the NetViewX
 // video ActiveX control (NETVIEWXLib.NetViewXClass). This is a device, not rebuilt: no COM and no
 // video. The control keeps the connection it is given, shows it as text while viewing, and takes
-// the calls the camera brand makes. It is compiled into 002_AxNETVIEWXLib (AxNETVIEWXLib.csproj),
+// the calls the camera brand makes. It is compiled into AxNETVIEWXLib (AxNETVIEWXLib.csproj),
 // since the event multicaster there and this control use each other.
 using System.Windows.Forms;
 
