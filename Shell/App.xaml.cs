@@ -51,14 +51,14 @@ namespace Shell
             Application.Current.DispatcherUnhandledException += Current_DispatcherUnhandledException;
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
             Assembly assembly = Assembly.GetExecutingAssembly();
-            bool ret = false;
+            bool createdNew = false;
             // Mutex name is per session ("Local\") and built from a GUID and the assembly name, so
             // the single-instance check applies only to the current user session.
             string mutexName = string.Format(CultureInfo.InvariantCulture, "Local\\{{{0}}}{{{1}}}", new object[] { assembly.GetType().GUID, assembly.GetName().Name });
-            // ret is true only when this call created the mutex; any other instance already
+            // createdNew is true only when this call created the mutex; any other instance already
             // holding the name makes it false.
-            this.m_Mutex = new Mutex(true, mutexName, out ret);
-            if (ret)
+            this.m_Mutex = new Mutex(true, mutexName, out createdNew);
+            if (createdNew)
             {
                 // The mutex is released but the field keeps the handle open, so the name stays in
                 // use and later instances still see createdNew as false.
