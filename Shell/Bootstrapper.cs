@@ -41,8 +41,7 @@ namespace Shell
 
         protected override DependencyObject CreateShell()
         {
-            ShellView shell = Container.Resolve<ShellView>();
-            return shell;
+            return Container.Resolve<ShellView>();
         }
 
 
@@ -90,7 +89,7 @@ namespace Shell
                 if (loginResult == false)
                 {
                     LoginView view = Container.Resolve<LoginView>();
-                    ((Window)view).ShowActivated = true;
+                    view.ShowActivated = true;
                     // A closed or cancelled dialog returns false or null, and both count as failed
                     // login.
                     autoLoginResult = view.ShowDialog() == true;

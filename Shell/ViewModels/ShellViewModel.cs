@@ -337,14 +337,14 @@ namespace Shell.ViewModels
             // This expects a DiagnoseView to be in the content region; FirstOrDefault returns null
             // when none is present.
             var view = region.Views.OfType<DiagnoseView>().FirstOrDefault();
-            (((FrameworkElement)view).DataContext as DiagnoseViewModel).OpenPrivilegeFunction();
+            (view.DataContext as DiagnoseViewModel).OpenPrivilegeFunction();
         }
 
         public void ClosePrivilegeFunction()
         {
             IRegion region = this.regionManager.Regions["ContentRegion"];
             var view = region.Views.OfType<DiagnoseView>().FirstOrDefault();
-            (((FrameworkElement)view).DataContext as DiagnoseViewModel).ClosePrivilegeFunction();
+            (view.DataContext as DiagnoseViewModel).ClosePrivilegeFunction();
         }
 
         //切换页数
