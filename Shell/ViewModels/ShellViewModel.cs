@@ -72,7 +72,7 @@ namespace Shell.ViewModels
                             };
             // Elapsed runs on a thread-pool thread, not the UI thread, so RefreshCurrentTime sets
             // CurrentTime from a background thread.
-            timer.Elapsed += (param0, param1) => RefreshCurrentTime();
+            timer.Elapsed += (sender, e) => RefreshCurrentTime();
             timer.Start();
 
             // 切换内容区域视图

@@ -62,11 +62,11 @@ namespace Shell.Views
                     };
 
                     btnTopPrintSet.Click += (v, @as) => {
-                        AutoPrintSetWindow max = new AutoPrintSetWindow();
-                        max.WindowClosed += (s, e) => {
+                        AutoPrintSetWindow printSetWindow = new AutoPrintSetWindow();
+                        printSetWindow.WindowClosed += (s, e) => {
                             vm.ShowPrompt(s.ToString());
                         };
-                        max.ShowWindow();
+                        printSetWindow.ShowWindow();
                     };
 
                     // Despite its name, this button asks for exit confirmation and closes the
