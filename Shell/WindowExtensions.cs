@@ -16,14 +16,14 @@ namespace Shell
         /// </summary>
         public static bool LockScreen(this Window window, bool isLock)
         {
-            bool refreshResult = false;
+            bool succeeded = false;
 
             if (isLock)
             {
                 KeyboardHook.Hook_Start();
                 GoFullScreen(window);
 
-                refreshResult = true;
+                succeeded = true;
             }
             else
             {
@@ -33,15 +33,15 @@ namespace Shell
                     KeyboardHook.Hook_Clear();
                     ExitFullScreen(window);
 
-                    refreshResult = true;
+                    succeeded = true;
                 }
                 else
                 {
-                    refreshResult = false;
+                    succeeded = false;
                 }
             }
 
-            return refreshResult;
+            return succeeded;
         }
 
         public static void GoFullScreen(this Window window)
