@@ -43,25 +43,25 @@ namespace Shell.Views
 
                     vm.ChangeContentView("Portable");
                     // The toggles' bindings have updated the view model before Click is raised.
-                    btnSound.Click += (v, @as) => vm.IsOpenAlarmVoice();
-                    btnFullScreen.Click += (v, @as) => vm.FullScreen();
-                    btnLock.Click += (v, @as) => vm.LockScreen();
-                    btnUnLock.Click += (v, @as) => vm.LockScreen();
-                    btnAlarm.Click += (v, @as) => vm.OpenAlarmWindow();
-                    btnActivate.Click += (v, @as) => vm.OpenActivateWindow();
-                    btnChn.Click += (v, @as) => {
+                    btnSound.Click += (s, e) => vm.IsOpenAlarmVoice();
+                    btnFullScreen.Click += (s, e) => vm.FullScreen();
+                    btnLock.Click += (s, e) => vm.LockScreen();
+                    btnUnLock.Click += (s, e) => vm.LockScreen();
+                    btnAlarm.Click += (s, e) => vm.OpenAlarmWindow();
+                    btnActivate.Click += (s, e) => vm.OpenActivateWindow();
+                    btnChn.Click += (s, e) => {
                         MorePanelHide();
                         ChangeLangStyle("zh-Hans");
                         vm.ShowPrompt(vm.ShellConfig.ChineseLabel);
                     };
 
-                    btnEng.Click += (v, @as) => {
+                    btnEng.Click += (s, e) => {
                         MorePanelHide();
                         ChangeLangStyle("en");
                         vm.ShowPrompt(vm.ShellConfig.EnglishLabel);
                     };
 
-                    btnTopPrintSet.Click += (v, @as) => {
+                    btnTopPrintSet.Click += (button, clickArgs) => {
                         AutoPrintSetWindow printSetWindow = new AutoPrintSetWindow();
                         printSetWindow.WindowClosed += (s, e) => {
                             vm.ShowPrompt(s.ToString());
@@ -71,7 +71,7 @@ namespace Shell.Views
 
                     // Despite its name, this button asks for exit confirmation and closes the
                     // application.
-                    btnAutoPrintSet.Click += (v, @as) => {
+                    btnAutoPrintSet.Click += (s, e) => {
                         MorePanelHide();
                         MessageBoxWindow messageBoxWin = new MessageBoxWindow(new MessageBoxViewModel { ParentWindow = this, MessageBoxText = vm.LangConfig.ExitSystemLabel, MsgBoxBtnType = InfMessageBoxButton.OK});
                         messageBoxWin.ShowDialog();
@@ -79,7 +79,7 @@ namespace Shell.Views
                             MainWinClose();
                     };
 
-                    TopCloseBtn.Click += (v, @as) => {
+                    TopCloseBtn.Click += (s, e) => {
                         MessageBoxWindow messageBoxWin = new MessageBoxWindow(new MessageBoxViewModel { ParentWindow = this, MessageBoxText = vm.LangConfig.ExitSystemLabel, MsgBoxBtnType = InfMessageBoxButton.OK});
                         messageBoxWin.ShowDialog();
                         if (messageBoxWin.Result == InfMessageBoxResult.OK)
@@ -87,32 +87,32 @@ namespace Shell.Views
                     };
                 });
             };
-            btnAutoPrintSet.MouseMove += (v, @as) => { this.LangPanelHide(); };
-            btnChangeUser.MouseMove += (v, @as) => { this.LangPanelHide(); };
-            btnAbout.MouseMove += (v, @as) => { this.LangPanelHide(); };
+            btnAutoPrintSet.MouseMove += (s, e) => { this.LangPanelHide(); };
+            btnChangeUser.MouseMove += (s, e) => { this.LangPanelHide(); };
+            btnAbout.MouseMove += (s, e) => { this.LangPanelHide(); };
 
-            btnLang.MouseMove += (v, @as) => { this.LangPanelShow(); };
+            btnLang.MouseMove += (s, e) => { this.LangPanelShow(); };
 
-            TopMoreBtn.MouseMove += (v, @as) => {
+            TopMoreBtn.MouseMove += (s, e) => {
                 // AllowDrop is used here as a state flag on the button, presumably for a style
                 // trigger, not for drag and drop.
                 TopMoreBtn.AllowDrop = true;
             };
-            TopMoreBtn.MouseLeave += (v, @as) => {
+            TopMoreBtn.MouseLeave += (s, e) => {
                 // The flag is cleared only while the panel is closed, so the button keeps its
                 // state while its menu is open.
                 if (morePanel.Visibility == Visibility.Collapsed)
                     TopMoreBtn.AllowDrop = false;
             };
-            TopMoreBtn.Click += (v, @as) => { this.MorePanelShow(); };
+            TopMoreBtn.Click += (s, e) => { this.MorePanelShow(); };
             // Any left click released on the window closes both popup panels.
-            this.MouseLeftButtonUp += (v, @as) => { this.MorePanelHide(); };
-            btnAbout.Click += (v, @as) => {
+            this.MouseLeftButtonUp += (s, e) => { this.MorePanelHide(); };
+            btnAbout.Click += (s, e) => {
                 MorePanelHide();
                 AboutWindow win = new AboutWindow();
                 win.ShowDialog();
             };
-            btnChangeUser.Click += (v, @as) => {
+            btnChangeUser.Click += (s, e) => {
                 MorePanelHide();
                 InfUtility.WriteLog(ShellLang.Instance.LogoutLabel, true);
                 InfMediator.Instance.IsLogin = false;
@@ -135,7 +135,7 @@ namespace Shell.Views
                     MainWinClose();
                 }
             };
-            TopMinBtn.Click += (v, @as) => {
+            TopMinBtn.Click += (s, e) => {
                 this.WindowState = System.Windows.WindowState.Minimized;
             };
         }
