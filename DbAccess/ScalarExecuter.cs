@@ -34,8 +34,7 @@ namespace DbAccess
             {
                 return default(T);
             }
-            var result = (T)Convert.ChangeType(value, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T));
-            return result;
+            return (T)Convert.ChangeType(value, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T));
         }
     }
 }
