@@ -28,7 +28,7 @@ namespace DbAccess
                 builder = builder.Map(pi).ToColumn(m.Column);
             }
             rowMapper = builder.Build();
-            this.db =(  EnterpriseLibraryContainer.Current.GetInstance<Database>());
+            this.db = EnterpriseLibraryContainer.Current.GetInstance<Database>();
         }
 
         public IEnumerable<TResult> Execute(string sql, params  object[] parameters)
@@ -66,7 +66,7 @@ namespace DbAccess
         {
             var rowmapper = new RowMapper<TResult>(maps,create);
 
-            var db = (EnterpriseLibraryContainer.Current.GetInstance<Database>());
+            var db = EnterpriseLibraryContainer.Current.GetInstance<Database>();
 
             var accesor = db.CreateSqlStringAccessor(sql, new ParameterMapper(), rowmapper);
             IEnumerable<TResult> result = null;
