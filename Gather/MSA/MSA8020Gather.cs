@@ -23,7 +23,7 @@ namespace Gather.MSA
                     // Rotates through the targets only to choose which controller address to poll,
                     // so targets on different controllers are reached in turn.
                     sensorIndex = (sensorIndex + 1) % Targets.Count;
-                    var sensor = Targets[sensorIndex] as ITarget;
+                    var sensor = Targets[sensorIndex];
                     this.sentBytes = protocol.GetCommand(sensor.ControllerAddress, Targets.Max(v => (int)v.LineNumber));
                     DateTime begin = DateTime.Now;
                     var result = false;
@@ -46,7 +46,7 @@ namespace Gather.MSA
                     {
                         procotolMessage.MessageTime = DateTime.Now;
                         procotolMessage.MessageType = MessageType.Receive;
-                        var s = Targets[j] as ITarget;
+                        var s = Targets[j];
                         if (s.ControllerAddress != sensor.ControllerAddress)
                             continue;
                         if (result)

@@ -21,7 +21,7 @@ namespace Gather.MSA
                 {
                     // Targets are rotated only to pick the controller address to poll.
                     sensorIndex = (sensorIndex + 1) % Targets.Count;
-                    var sensor = Targets[sensorIndex] as ITarget;
+                    var sensor = Targets[sensorIndex];
                     this.sentBytes = protocol.GetCommand(sensor.ControllerAddress, Targets.Max(v => (int)v.LineNumber));
                     DateTime begin = DateTime.Now;
                     var result = false;
@@ -43,7 +43,7 @@ namespace Gather.MSA
                     {
                         procotolMessage.MessageTime = DateTime.Now;
                         procotolMessage.MessageType = MessageType.Receive;
-                        var s = Targets[j] as ITarget;
+                        var s = Targets[j];
                         if (s.ControllerAddress != sensor.ControllerAddress)
                             continue;
                         if (result)

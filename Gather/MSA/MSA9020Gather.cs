@@ -22,7 +22,7 @@ namespace Gather.MSA
                 {
                     // Rotates targets only to choose the controller address to poll.
                     sensorIndex = (sensorIndex + 1) % Targets.Count;
-                    var sensor = Targets[sensorIndex] as ITarget;
+                    var sensor = Targets[sensorIndex];
                     this.sentBytes = protocol.GetCommand(sensor.ControllerAddress, Targets.Max(v => (int)v.LineNumber));
                     DateTime begin = DateTime.Now;
                     var result = false;
@@ -44,7 +44,7 @@ namespace Gather.MSA
                     {
                         procotolMessage.MessageTime = DateTime.Now;
                         procotolMessage.MessageType = MessageType.Receive;
-                        var s = Targets[j] as ITarget;
+                        var s = Targets[j];
                         if (s.ControllerAddress != sensor.ControllerAddress)
                             continue;
                         if (result)
