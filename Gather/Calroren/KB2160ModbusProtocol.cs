@@ -98,8 +98,7 @@ namespace Gather.Calroren
 
         public string GetGas(byte[] diagram)
         {
-            string result = CommonMethod.GetGasName(diagram[6]);
-            return result;
+            return CommonMethod.GetGasName(diagram[6]);
         }
 
         /// <summary>
@@ -118,15 +117,13 @@ namespace Gather.Calroren
                 dataValue = BitConverter.ToInt16(new byte[] { diagram[8], diagram[7] }, 0);
             }
             byte fraction = diagram[12];
-            var dataResult = dataValue * Math.Pow(10, -fraction);
-            return dataResult;
+            return dataValue * Math.Pow(10, -fraction);
         }
 
         public string GetUnit(byte[] diagram)
         {
             var unitCode = diagram[10];
-            string unitName = CommonMethod.GetUnitName_TC200(unitCode);
-            return unitName;
+            return CommonMethod.GetUnitName_TC200(unitCode);
         }
 
         static Dictionary<byte, string> states = new Dictionary<byte, string>()

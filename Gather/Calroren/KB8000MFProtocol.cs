@@ -171,8 +171,7 @@ namespace Gather.Calroren
             {
                 dataValue = BitConverter.ToInt16(new byte[] { diagram[4 + 4 * sensorIndex], diagram[3 + 4 * sensorIndex] }, 0);
             }
-            double dataResult = (1.0 * dataValue) / Math.Pow(10, diagram[5 + 4 * sensorIndex] & 0xF); // 精度
-            return dataResult;
+            return (1.0 * dataValue) / Math.Pow(10, diagram[5 + 4 * sensorIndex] & 0xF); // 精度
         }
         protected static string GetValue(byte[] diagram, int index, Dictionary<byte, string> source)
         {

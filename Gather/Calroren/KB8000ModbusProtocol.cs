@@ -147,8 +147,7 @@ namespace Gather.Calroren
             {
                 dataValue = BitConverter.ToInt16(new byte[] { diagram[8], diagram[7] }, 0);
             }
-            double dataResult = (1.0 * dataValue) / Math.Pow(10, diagram[12]); // 精度
-            return dataResult;
+            return (1.0 * dataValue) / Math.Pow(10, diagram[12]); // 精度
         }
 
         /// <summary>

@@ -66,8 +66,7 @@ namespace Gather.Calroren
 		{
 			// Requires a 0xff header, at least 16 bytes, and byte 15 equal to the two's complement
 			// of the sum of bytes 1 to 14, truncated to a byte.
-			var isValid = diagram.Length >= ResponseLength && diagram[0] == 0xff && (byte)(~diagram.Skip(1).Take(14).Sum(i => i) + 1) == diagram[15];
-			return isValid;
+			return diagram.Length >= ResponseLength && diagram[0] == 0xff && (byte)(~diagram.Skip(1).Take(14).Sum(i => i) + 1) == diagram[15];
 		}
 		/// <summary>
 		/// 获取浓度

@@ -112,8 +112,7 @@ namespace Gather.Calroren
 		/// <returns></returns>
 		public string GetGas(byte[] diagram)
 		{
-			var gas = CommonMethod.GetGasName(diagram[7]);
-			return gas;
+			return CommonMethod.GetGasName(diagram[7]);
 		}
 
 		/// <summary>
@@ -133,8 +132,7 @@ namespace Gather.Calroren
 		/// <returns></returns>
 		public string GetUnit(byte[] diagram)
 		{
-			var sensorUnit = CommonMethod.GetUnitName_TC200(diagram[6]);
-			return sensorUnit;
+			return CommonMethod.GetUnitName_TC200(diagram[6]);
 		}
 
 		/// <summary>
@@ -146,8 +144,7 @@ namespace Gather.Calroren
 		{
 			// Only bits 0 to 4 of byte 3 carry the status; the upper bits hold precision.
 			var status = diagram[3] & 0x1f;
-			var sensorState = CommonMethod.GetStatus_TC200(status);
-			return sensorState;
+			return CommonMethod.GetStatus_TC200(status);
 		}
 
 		/// <summary>
@@ -159,8 +156,7 @@ namespace Gather.Calroren
 		{
 			var status = diagram[3] & 0x1f;
 			// Status codes 4, 5 and 6 are alarms.
-			bool isAlarm = status == 0x4 || status == 0x5 || status == 0x6;
-			return isAlarm;
+			return status == 0x4 || status == 0x5 || status == 0x6;
 		}
 
 		/// <summary>

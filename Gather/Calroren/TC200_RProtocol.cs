@@ -108,8 +108,7 @@ namespace Gather.Calroren
 		/// <returns></returns>
 		public string GetGas(byte[] diagram)
 		{
-			var gas = CommonMethod.GetGasName(diagram[7]);
-			return gas;
+			return CommonMethod.GetGasName(diagram[7]);
 		}
 
 		/// <summary>
@@ -129,8 +128,7 @@ namespace Gather.Calroren
 		/// <returns></returns>
 		public string GetUnit(byte[] diagram)
 		{
-			var sensorUnit = CommonMethod.GetUnitName_TC200(diagram[6]);
-			return sensorUnit;
+			return CommonMethod.GetUnitName_TC200(diagram[6]);
 		}
 
 		/// <summary>
@@ -141,8 +139,7 @@ namespace Gather.Calroren
 		public string GetState(byte[] diagram)
 		{
 			var status = diagram[3] & 0x1f;
-			var sensorState = CommonMethod.GetStatus_TC200(status);
-			return sensorState;
+			return CommonMethod.GetStatus_TC200(status);
 		}
 
 		/// <summary>
@@ -153,8 +150,7 @@ namespace Gather.Calroren
 		public bool IsAlarm(byte[] diagram)
 		{
 			var status = diagram[3] & 0x1f;
-			bool isAlarm = status == 0x4 || status == 0x5 || status == 0x6;
-			return isAlarm;
+			return status == 0x4 || status == 0x5 || status == 0x6;
 		}
 
 		/// <summary>
