@@ -36,7 +36,7 @@ namespace Gather.Maxonic
                     //对分析仪发送读浓度命令
                     this.sentBytes = protocol.GetConcentrationCommand(controllerAddress, Targets.Count);
                     //对分析仪发送读档位命令
-                    var sentBytes = protocol.GetPowerCommand(controllerAddress, Targets.Count);
+                    var powerBytes = protocol.GetPowerCommand(controllerAddress, Targets.Count);
                     DateTime begin = DateTime.Now;
                     var result = false;
                     int i = 0;
@@ -49,7 +49,7 @@ namespace Gather.Maxonic
                     while (!result && i <= count)
                     {
                         receiveEvent.Reset();
-                        this.Transmitter.Send(sentBytes);
+                        this.Transmitter.Send(powerBytes);
                         procotolMessage.MessageTime = DateTime.Now;
                         procotolMessage.MessageType = MessageType.Send;
                         Notify(sensor, false, procotolMessage);
@@ -60,7 +60,6 @@ namespace Gather.Maxonic
                     // match line order on the controller.
                     for (int j = 0; j < Targets.Count; j++)
                     {
-                        var s = Targets[j];
                         if (!sensorPower.ContainsKey(j))
                             sensorPower.Add(j, 0);
                         if (result)
