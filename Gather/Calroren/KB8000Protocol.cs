@@ -43,8 +43,6 @@ namespace Gather.Calroren
 		/// <returns></returns>
 		public byte[] GetCommand(byte rs485Address)
 		{
-			// chk only captures the checksum as it is built; the array element is what gets sent.
-			byte chk;
 			// Frame layout is 0xff header, two zero bytes, target address, command 0x01 and
 			// checksum; for address 0x02 the frame is ff 00 00 02 01 fd.
 			var command = new byte[]
@@ -54,7 +52,7 @@ namespace Gather.Calroren
 				0x00,
 				rs485Address,
 				0x1,
-				chk = (byte)(~(rs485Address + 1) + 1)
+				(byte)(~(rs485Address + 1) + 1)
 			};// 0xff,0x00,0x00,0x02,0x01,0xfd  rs485Address为目标地址，应为0x02，校验码：将前五个数值相加，得到的余数取反(补码+1= 反码)0x03，不进位，去0xfd       
 			return command;
 		}
