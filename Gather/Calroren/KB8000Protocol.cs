@@ -109,11 +109,11 @@ namespace Gather.Calroren
 
 			// The unit is the top two of the byte's eight bits (the gas is the low six), so the shift
 			// is 8 - 2; 53 is 00110101b, which gives 00, LEL.
-			const int firstIndex = 8;
-			const int fromIndex = 2;
-			var step = firstIndex - fromIndex;
-			var and = value >> step;
-			switch (and)
+			const int byteBits = 8;
+			const int unitBits = 2;
+			var step = byteBits - unitBits;
+			var unitCode = value >> step;
+			switch (unitCode)
 			{
 				case 0: return "LEL";
 				case 1: return "VOL";
