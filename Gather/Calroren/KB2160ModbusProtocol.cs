@@ -31,13 +31,13 @@ namespace Gather.Calroren
                 int dataIndex = 5;
                 if (diagram.Length > dataIndex)
                 {
-                    var addressValid = diagram[1] == 0x03;
+                    var functionValid = diagram[1] == 0x03;
                     var lengthValid = diagram[2] + dataIndex == diagram.Length;
                     // The CRC is stored high byte last, so the two bytes are swapped before
                     // conversion to compare with the computed value.
                     var crcValid = CommonMethod.CRC16(diagram, diagram.Length - 2)
                         == BitConverter.ToInt16(new byte[] { diagram[diagram.Length - 1], diagram[diagram.Length - 2] }, 0);
-                    isValid = addressValid && lengthValid && crcValid;
+                    isValid = functionValid && lengthValid && crcValid;
                 }
             }
             return isValid;

@@ -104,9 +104,9 @@ namespace Gather.Calroren
                 int dataIndex = 5;
                 if (diagram.Length > dataIndex)
                 {
-                    var addressValid = diagram[1] == 0x03;
+                    var functionValid = diagram[1] == 0x03;
                     var lengthValid = diagram[2] + dataIndex == diagram.Length;
-                    isValid = addressValid && lengthValid;
+                    isValid = functionValid && lengthValid;
                 }
             }
             return isValid;
