@@ -23,13 +23,13 @@ namespace Gather.MSA
                 if (diagram.Length > commLength)
                 {
                     // Function code must be 3 and the length must equal the byte count plus 5.
-                    var b1 = diagram[1] == 3;
-                    var b2 = diagram[2] + commLength == diagram.Length;
+                    var functionValid = diagram[1] == 3;
+                    var lengthValid = diagram[2] + commLength == diagram.Length;
                     // The CRC is compared as a signed short built from the last two bytes, high
                     // byte first; this only matches if CRC16 returns the same signed type.
-                    var b3 = CommonMethod.CRC16(diagram, diagram.Length - 2)
+                    var crcValid = CommonMethod.CRC16(diagram, diagram.Length - 2)
                      ==  BitConverter.ToInt16(new byte[] { diagram[diagram.Length - 1], diagram[diagram.Length - 2] }, 0);
-                    result = (b1 && b2 && b3) ? true : false;
+                    result = (functionValid && lengthValid && crcValid) ? true : false;
                 }
             }
             return result;

@@ -23,12 +23,12 @@ namespace Gather.MSA
                 if (diagram.Length > commLength)
                 {
                     // A reply must use function code 3 and be the byte count plus 5 long.
-                    var b1 = diagram[1] == 3;
-                    var b2 = diagram[2] + commLength == diagram.Length;
+                    var functionValid = diagram[1] == 3;
+                    var lengthValid = diagram[2] + commLength == diagram.Length;
                     // The CRC is compared, high byte first, with a signed short.
-                    var b3 = CommonMethod.CRC16(diagram, diagram.Length - 2)
+                    var crcValid = CommonMethod.CRC16(diagram, diagram.Length - 2)
                      ==  BitConverter.ToInt16(new byte[] { diagram[diagram.Length - 1], diagram[diagram.Length - 2] }, 0);
-                    result = (b1 && b2 && b3) ? true : false;
+                    result = (functionValid && lengthValid && crcValid) ? true : false;
                 }
             }
             return result;
