@@ -67,7 +67,7 @@ namespace Gather.AlvoTro
 
                             // The target must also implement IRange, or this cast throws on the
                             // polling thread.
-                            IRange sensor = (IRange)target;
+                            IRange range = (IRange)target;
                             byte[] receivedByte = this.receivedMessage.Diagram;
                             message.ReceiveDiagram = receivedByte;
                             message.SensorAddress = alvotroModbusProtocol.GetAddress(receivedByte);
@@ -76,11 +76,11 @@ namespace Gather.AlvoTro
                             // Low alarm covers [WarnLow, WarnHigh) and high alarm is WarnHigh and
                             // above; these strings must match StateDictionary values for Notify to map
                             // their IDs.
-                            if (concentration >= sensor.WarnLow && concentration < sensor.WarnHigh)
+                            if (concentration >= range.WarnLow && concentration < range.WarnHigh)
                             {
                                 message.SensorState = "低报";
                             }
-                            else if (concentration >= sensor.WarnHigh)
+                            else if (concentration >= range.WarnHigh)
                             {
                                 message.SensorState = "高报";
                             }
