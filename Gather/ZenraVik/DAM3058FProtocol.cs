@@ -78,10 +78,10 @@ namespace Gather.ZenraVik
 		/// <returns></returns>
 		public double GetConcentration(byte[] diagram, int lineNumber, double low, double high)
 		{
-			const int tpos = 3;
+			const int firstChannelPos = 3;
 			// The first channel starts at byte 3 and each line is 4 bytes apart; for example line
 			// 2 starts at byte 7. LineNumber is expected to be 1 or more.
-			var pos = tpos + ((lineNumber - 1) * 4);
+			var pos = firstChannelPos + ((lineNumber - 1) * 4);
 			// A frame too short for this line yields 0 instead of throwing.
 			if (pos + 1 >= diagram.Length)
 			{
