@@ -86,9 +86,6 @@ namespace Gather.Calroren
             diagram[diagram.Length - 2] = crcBytes[1];
             diagram[diagram.Length - 1] = crcBytes[0];
 
-            // The hex text is built but never returned or used.
-            var hex = string.Join("-", diagram.Select(b => b.ToString("X2")));
-
             return diagram;
         }
 
@@ -109,8 +106,6 @@ namespace Gather.Calroren
             var crcBytes = BitConverter.GetBytes(crc);
             diagram[diagram.Length - 2] = crcBytes[1];
             diagram[diagram.Length - 1] = crcBytes[0];
-
-            var hex = string.Join("-", diagram.Select(b => b.ToString("X2")));
 
             return diagram;
         }

@@ -88,8 +88,6 @@ namespace Gather.Calroren
             diagram[diagram.Length - 2] = crcBytes[1];
             diagram[diagram.Length - 1] = crcBytes[0];
 
-            var hex = string.Join("-", diagram.Select(b => b.ToString("X2")));
-
             return diagram;
         }
 
