@@ -85,7 +85,7 @@ namespace Gather.Calroren
 
         public int GetAddress(byte[] diagram)
         {
-            return Convert.ToInt32(diagram[4]);
+            return Convert.ToInt32(diagram[AddressIndex]);
         }
 
         public string GetGas(byte[] diagram)

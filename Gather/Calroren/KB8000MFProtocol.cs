@@ -122,7 +122,7 @@ namespace Gather.Calroren
                 if (diagram.Length > dataIndex)
                 {
                     var functionValid = diagram[1] == 0x03;
-                    var lengthValid = diagram[2] + dataIndex == diagram.Length;
+                    var lengthValid = diagram[DataLengthIndex] + dataIndex == diagram.Length;
                     isValid = functionValid && lengthValid;
                 }
             }
@@ -135,7 +135,7 @@ namespace Gather.Calroren
         /// </summary>
         public string GetUnit(byte[] diagram, int sensorIndex)
         {
-            var unitCode = (byte)(diagram[5 + 4 * sensorIndex] >> 4); // 单位
+            var unitCode = (byte)(diagram[UnitIndex + 4 * sensorIndex] >> 4); // 单位
             if (units.ContainsKey(unitCode))
             {
                 return units[unitCode];
@@ -148,7 +148,7 @@ namespace Gather.Calroren
 
         public string GetState(byte[] diagram, int sensorIndex)
         {
-            return GetValue(diagram, 6 + 4 * sensorIndex, states);
+            return GetValue(diagram, StateIndex + 4 * sensorIndex, states);
         }
 
         /// <summary>
@@ -166,7 +166,7 @@ namespace Gather.Calroren
             {
                 dataValue = BitConverter.ToInt16(new byte[] { diagram[4 + 4 * sensorIndex], diagram[3 + 4 * sensorIndex] }, 0);
             }
-            return (1.0 * dataValue) / Math.Pow(10, diagram[5 + 4 * sensorIndex] & 0xF); // 精度
+            return (1.0 * dataValue) / Math.Pow(10, diagram[FractionIndex + 4 * sensorIndex] & 0xF); // 精度
         }
         protected static string GetValue(byte[] diagram, int index, Dictionary<byte, string> source)
         {

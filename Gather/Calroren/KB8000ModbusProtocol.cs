@@ -103,7 +103,7 @@ namespace Gather.Calroren
                 if (diagram.Length > dataIndex)
                 {
                     var functionValid = diagram[1] == 0x03;
-                    var lengthValid = diagram[2] + dataIndex == diagram.Length;
+                    var lengthValid = diagram[DataLengthIndex] + dataIndex == diagram.Length;
                     isValid = functionValid && lengthValid;
                 }
             }
