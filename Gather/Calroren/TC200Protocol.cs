@@ -43,7 +43,7 @@ namespace Gather.Calroren
 		{
 			var command = new byte[ValidDataLength];
 			command[0] = 0xff;
-			command[1] = rs485Address;
+			command[ControllerAddressIndex] = rs485Address;
 			// With every middle byte zero, the checksum reduces to the negated address, for
 			// example address 0x02 gives 0xfe.
 			command[ValidDataLength - 1] = (byte)(~rs485Address + 1);
@@ -80,7 +80,7 @@ namespace Gather.Calroren
 		{
 			var command = new byte[ValidDataLength];
 			command[0] = 0xff;
-			command[1] = rs485Address;
+			command[ControllerAddressIndex] = rs485Address;
 			command[3] = code;
 			var sum = 0;
 			// Bytes 1 to 7 are summed, leaving out the 0xff header and the checksum byte itself;

@@ -43,7 +43,7 @@ namespace Gather.Calroren
 		{
 			var command = new byte[ValidDataLength];
 			command[0] = 0xff;
-			command[1] = rs485Address;
+			command[ControllerAddressIndex] = rs485Address;
 			// Only the address byte is non-zero, so the checksum is its two's complement.
 			command[ValidDataLength - 1] = (byte)(~rs485Address + 1);
 			return command;
@@ -58,7 +58,7 @@ namespace Gather.Calroren
 		{
 			var command = new byte[ValidDataLength];
 			command[0] = 0xff;
-			command[1] = rs485Address;
+			command[ControllerAddressIndex] = rs485Address;
 			command[3] = 0xd0;
 			// Sum of bytes 1 to 7; with only the address and 0xd0 set, address 2 gives 0xd2 and a
 			// checksum of 0x2e.
@@ -76,7 +76,7 @@ namespace Gather.Calroren
 		{
 			var command = new byte[ValidDataLength];
 			command[0] = 0xff;
-			command[1] = rs485Address;
+			command[ControllerAddressIndex] = rs485Address;
 			command[3] = 0xd1;
 			// Same checksum as the silence command with code 0xd1; address 2 gives 0xd3 and a
 			// checksum of 0x2d.

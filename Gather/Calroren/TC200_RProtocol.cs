@@ -43,7 +43,7 @@ namespace Gather.Calroren
 		{
 			var command = new byte[ValidDataLength];
 			command[0] = 0xff;
-			command[1] = rs485Address;
+			command[ControllerAddressIndex] = rs485Address;
 			command[ValidDataLength - 1] = (byte)(~rs485Address + 1);
 			return command;
 		}
@@ -57,7 +57,7 @@ namespace Gather.Calroren
 		{
 			var command = new byte[ValidDataLength];
 			command[0] = 0xff;
-			command[1] = rs485Address;
+			command[ControllerAddressIndex] = rs485Address;
 			command[3] = 0xd0;
 			// Checksum is the two's complement of bytes 1 to 7; address 2 with 0xd0 gives 0x2e.
 			var p = (command[1] + command[2] + command[3] + command[4] + command[5] + command[6] + command[7]);
@@ -74,7 +74,7 @@ namespace Gather.Calroren
 		{
 			var command = new byte[ValidDataLength];
 			command[0] = 0xff;
-			command[1] = rs485Address;
+			command[ControllerAddressIndex] = rs485Address;
 			command[3] = 0xd1;
 			// Same as silence with code 0xd1; address 2 gives a checksum of 0x2d.
 			var p = (command[1] + command[2] + command[3] + command[4] + command[5] + command[6] + command[7]);
