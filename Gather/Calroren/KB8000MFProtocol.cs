@@ -70,9 +70,9 @@ namespace Gather.Calroren
         {
             // Sensor 1 starts at register 10 and sensor 4 at 10 + 3 * 2 = 16; the register count
             // is twice the sensor count.
-            short readAddres = (short)(StartAddress + (sensorAddress - 1) * 2);
+            short readAddres = (short)(StartAddress + (sensorAddress - 1) * RegCount);
             var startAdressBytes = BitConverter.GetBytes(readAddres);
-            var readCountBytes = BitConverter.GetBytes(count * 2);
+            var readCountBytes = BitConverter.GetBytes(count * RegCount);
             byte[] diagram = new byte[] {
                 controllerAddress,
                 0x03,
@@ -92,7 +92,7 @@ namespace Gather.Calroren
         public byte[] GetCommand(byte controllerAddress, byte sensorAddress)
         {
             // Reads six registers starting at this sensor's two-register slot.
-            short readAddres = (short)(StartAddress + (sensorAddress - 1) * 2);
+            short readAddres = (short)(StartAddress + (sensorAddress - 1) * RegCount);
             var bytes = BitConverter.GetBytes(readAddres);
             byte[] diagram = new byte[] {
                 controllerAddress,
