@@ -102,9 +102,9 @@ namespace Infrastructure
         /// </summary>
         public static void SetProperties(this object source, object target)
         {
-            var tplType = source.GetType();
+            var sourceType = source.GetType();
             var targetType = target.GetType();
-            foreach (var property in tplType.GetProperties())
+            foreach (var property in sourceType.GetProperties())
             {
                 var targetProperty = targetType.GetProperty(property.Name);
                 if (targetProperty != null && targetProperty.CanWrite)

@@ -77,8 +77,8 @@ namespace Infrastructure.ViewModels
             }
 
             {
-                List<FileSystemInfo> tempInfos = ExplorerHelper.GetDirectoryChildrenItems(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), false, true, false);         
-                foreach (FileSystemInfo infoItem in tempInfos)
+                List<FileSystemInfo> fileInfos = ExplorerHelper.GetDirectoryChildrenItems(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), false, true, false);         
+                foreach (FileSystemInfo infoItem in fileInfos)
                 {
                     FileAndFolderBrowserItemModel infoModel = new FileAndFolderBrowserItemModel();
                     infoModel.FileName = infoItem.Name;
