@@ -45,22 +45,22 @@ namespace NETVIEWXLib
         /// </summary>
         public int m_dwCookie;
         
-        public void UserChange(int a)
+        public void UserChange(int usernum)
         {
             // Each event method reads its delegate field, tests it for null and then invokes it;
             // if another thread clears the field between the test and the call, the invocation can
             // throw, so handlers should be set and cleared on the thread that raises events.
             if (this.m_UserChangeDelegate != null)
             {
-                this.m_UserChangeDelegate(a);
+                this.m_UserChangeDelegate(usernum);
             }
         }
         
-        public void TalkStatus(int a)
+        public void TalkStatus(int status)
         {
             if (this.m_TalkStatusDelegate != null)
             {
-                this.m_TalkStatusDelegate(a);
+                this.m_TalkStatusDelegate(status);
             }
         }
         
@@ -75,19 +75,19 @@ namespace NETVIEWXLib
             }
         }
         
-        public void Alarm(int a, int b)
+        public void Alarm(int type, int channel)
         {
             if (this.m_AlarmDelegate != null)
             {
-                this.m_AlarmDelegate(a, b);
+                this.m_AlarmDelegate(type, channel);
             }
         }
         
-        public void ClickSel(string a, int b)
+        public void ClickSel(string url, int channel)
         {
             if (this.m_ClickSelDelegate != null)
             {
-                this.m_ClickSelDelegate(a, b);
+                this.m_ClickSelDelegate(url, channel);
             }
         }
         
@@ -95,59 +95,59 @@ namespace NETVIEWXLib
         /// Arguments are passed straight through in the order received; nothing is validated here,
         /// so any range or null check belongs in the handler.
         /// </summary>
-        public void SearchRet(string a, string b, string c, int d, string e)
+        public void SearchRet(string url, string date, string time, int length, string filename)
         {
             if (this.m_SearchRetDelegate != null)
             {
-                this.m_SearchRetDelegate(a, b, c, d, e);
+                this.m_SearchRetDelegate(url, date, time, length, filename);
             }
         }
         
-        public void ExOutPutStatus(int a)
+        public void ExOutPutStatus(int status)
         {
             if (this.m_ExOutPutStatusDelegate != null)
             {
-                this.m_ExOutPutStatusDelegate(a);
+                this.m_ExOutPutStatusDelegate(status);
             }
         }
         
-        public void TempNotify(string a)
+        public void TempNotify(string temp)
         {
             if (this.m_TempNotifyDelegate != null)
             {
-                this.m_TempNotifyDelegate(a);
+                this.m_TempNotifyDelegate(temp);
             }
         }
         
-        public void HumNotify(string a)
+        public void HumNotify(string hum)
         {
             if (this.m_HumNotifyDelegate != null)
             {
-                this.m_HumNotifyDelegate(a);
+                this.m_HumNotifyDelegate(hum);
             }
         }
         
-        public void ServerRecordStatus(int a)
+        public void ServerRecordStatus(int status)
         {
             if (this.m_ServerRecordStatusDelegate != null)
             {
-                this.m_ServerRecordStatusDelegate(a);
+                this.m_ServerRecordStatusDelegate(status);
             }
         }
         
-        public void JPEGEvent(int a)
+        public void JPEGEvent(int status)
         {
             if (this.m_JPEGEventDelegate != null)
             {
-                this.m_JPEGEventDelegate(a);
+                this.m_JPEGEventDelegate(status);
             }
         }
         
-        public void LinkStatus(int a)
+        public void LinkStatus(int status)
         {
             if (this.m_LinkStatusDelegate != null)
             {
-                this.m_LinkStatusDelegate(a);
+                this.m_LinkStatusDelegate(status);
             }
         }
         
@@ -155,19 +155,19 @@ namespace NETVIEWXLib
         /// The first argument is a short, unlike the int used by most other events, and the
         /// delegate must accept it with that width.
         /// </summary>
-        public void RecordFileNotify(short a, string b, string c, int d)
+        public void RecordFileNotify(short channel, string filetime, string filename, int filesize)
         {
             if (this.m_RecordFileNotifyDelegate != null)
             {
-                this.m_RecordFileNotifyDelegate(a, b, c, d);
+                this.m_RecordFileNotifyDelegate(channel, filetime, filename, filesize);
             }
         }
         
-        public void ClientRecordStatus(int a)
+        public void ClientRecordStatus(int status)
         {
             if (this.m_ClientRecordStatusDelegate != null)
             {
-                this.m_ClientRecordStatusDelegate(a);
+                this.m_ClientRecordStatusDelegate(status);
             }
         }
         
@@ -175,22 +175,22 @@ namespace NETVIEWXLib
         /// The string is passed by reference through to the handler, so any value the handler
         /// assigns to it flows back to the caller of this method.
         /// </summary>
-        public void JPEGData(ref string a, int b)
+        public void JPEGData(ref string pbuff, int size)
         {
             if (this.m_JPEGDataDelegate != null)
             {
                 // Forwarding with ref rather than a copy is what lets a handler's change to the
                 // string reach the control; passing it by value would silently discard that
                 // change.
-                this.m_JPEGDataDelegate(ref a, b);
+                this.m_JPEGDataDelegate(ref pbuff, size);
             }
         }
         
-        public void LButtonDblClk(string a, int b)
+        public void LButtonDblClk(string url, int channel)
         {
             if (this.m_LButtonDblClkDelegate != null)
             {
-                this.m_LButtonDblClkDelegate(a, b);
+                this.m_LButtonDblClkDelegate(url, channel);
             }
         }
         
@@ -198,19 +198,19 @@ namespace NETVIEWXLib
         /// Mixed widths here: the first value is an int and the second a short, matching the
         /// delegate's signature.
         /// </summary>
-        public void VideoMaskParam(int a, short b)
+        public void VideoMaskParam(int bmask, short areas)
         {
             if (this.m_VideoMaskParamDelegate != null)
             {
-                this.m_VideoMaskParamDelegate(a, b);
+                this.m_VideoMaskParamDelegate(bmask, areas);
             }
         }
         
-        public void DiskStatus(int a, int b)
+        public void DiskStatus(int disk1status, int disk2status)
         {
             if (this.m_DiskStatusDelegate != null)
             {
-                this.m_DiskStatusDelegate(a, b);
+                this.m_DiskStatusDelegate(disk1status, disk2status);
             }
         }
         
@@ -218,11 +218,11 @@ namespace NETVIEWXLib
         /// Nine strings are forwarded positionally with nothing checked or trimmed, so an empty or
         /// null string from the control reaches the handler unchanged.
         /// </summary>
-        public void SwitchScreenName(string a, string b, string c, string d, string e, string f, string g, string h, string i)
+        public void SwitchScreenName(string name1, string name2, string name3, string name4, string name5, string name6, string name7, string name8, string name9)
         {
             if (this.m_SwitchScreenNameDelegate != null)
             {
-                this.m_SwitchScreenNameDelegate(a, b, c, d, e, f, g, h, i);
+                this.m_SwitchScreenNameDelegate(name1, name2, name3, name4, name5, name6, name7, name8, name9);
             }
         }
         
@@ -230,80 +230,80 @@ namespace NETVIEWXLib
         /// Two of the twelve parameters are ref strings; a handler may replace either one and the
         /// new value flows back through this call, while the short parameters are one-way.
         /// </summary>
-        public void ChannelOsd(short a, short b, short c, short d, short e, short f, ref string g, short h, short i, ref string j, short k, short l)
+        public void ChannelOsd(short timeindex, short timex, short timey, short bitrateindex, short bitratex, short bitratey, ref string title1str, short title1x, short title1y, ref string title2str, short title2x, short title2y)
         {
             if (this.m_ChannelOsdDelegate != null)
             {
                 // Argument order must match the delegate signature exactly, since all the short
                 // parameters share one type and a swap would still compile.
-                this.m_ChannelOsdDelegate(a, b, c, d, e, f, ref g, h, i, ref j, k, l);
+                this.m_ChannelOsdDelegate(timeindex, timex, timey, bitrateindex, bitratex, bitratey, ref title1str, title1x, title1y, ref title2str, title2x, title2y);
             }
         }
         
-        public void ChannelEncParam(short a, short b, short c, short d, short e, short f, short g, short h)
+        public void ChannelEncParam(short encodetype, short bitratetype, short maxbitrate, short maxqueue, short minqueue, short framerate, short streamtype, short iinterval)
         {
             if (this.m_ChannelEncParamDelegate != null)
             {
-                this.m_ChannelEncParamDelegate(a, b, c, d, e, f, g, h);
+                this.m_ChannelEncParamDelegate(encodetype, bitratetype, maxbitrate, maxqueue, minqueue, framerate, streamtype, iinterval);
             }
         }
         
-        public void ViParam(short a, short b, short c, short d)
+        public void ViParam(short bri, short con, short sat, short Hue)
         {
             if (this.m_ViParamDelegate != null)
             {
-                this.m_ViParamDelegate(a, b, c, d);
+                this.m_ViParamDelegate(bri, con, sat, Hue);
             }
         }
         
-        public void UseableWifi(string a)
+        public void UseableWifi(string m_strResult)
         {
             if (this.m_UseableWifiDelegate != null)
             {
-                this.m_UseableWifiDelegate(a);
+                this.m_UseableWifiDelegate(m_strResult);
             }
         }
         
-        public void SerialReceiveString(string a)
+        public void SerialReceiveString(string strReceive)
         {
             if (this.m_SerialReceiveStringDelegate != null)
             {
-                this.m_SerialReceiveStringDelegate(a);
+                this.m_SerialReceiveStringDelegate(strReceive);
             }
         }
         
-        public void RButtonDown(string a, int b)
+        public void RButtonDown(string url, int channel)
         {
             if (this.m_RButtonDownDelegate != null)
             {
-                this.m_RButtonDownDelegate(a, b);
+                this.m_RButtonDownDelegate(url, channel);
             }
         }
         
-        public void RButtonUp(string a, int b)
+        public void RButtonUp(string url, int channel)
         {
             if (this.m_RButtonUpDelegate != null)
             {
-                this.m_RButtonUpDelegate(a, b);
+                this.m_RButtonUpDelegate(url, channel);
             }
         }
         
         /// <summary>
         /// The flag comes in as a managed bool and is forwarded as is.
         /// </summary>
-        public void AudioState(bool a)
+        public void AudioState(bool bAudioOpen)
         {
             if (this.m_AudioStateDelegate != null)
             {
-                this.m_AudioStateDelegate(a);
+                this.m_AudioStateDelegate(bAudioOpen);
             }
         }
         
-        public void ConnectIPAddr(string a)
+        public void ConnectIPAddr(string ip)
         {
             if (this.m_ConnectIPAddrDelegate != null)
             {
-                this.m_ConnectIPAddrDelegate(a);
+                this.m_ConnectIPAddrDelegate(ip);
             }
         }
         
