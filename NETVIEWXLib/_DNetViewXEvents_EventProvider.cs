@@ -45,7 +45,7 @@ namespace NETVIEWXLib {
             // throws, m_ConnectionPoint stays null and the list is not created, so the next add
             // tries the lookup again.
             m_ConnectionPointContainer.FindConnectionPoint(ref tmp, out pConnectionPoint);
-            m_ConnectionPoint = ((IConnectionPoint)(pConnectionPoint));
+            m_ConnectionPoint = pConnectionPoint;
             // Each new connection point starts with an empty list. Sinks from before a release are
             // never carried over, because the list was nulled together with the connection point.
             m_aEventSinkHelpers = new ArrayList();
