@@ -733,8 +733,8 @@ namespace Module.Camera.ViewModels
             // so the message still reaches the control.
             if (msg == 0x0021)
             {
-                PictureBox picturebox = (PictureBox)System.Windows.Forms.Control.FromHandle(hwnd).Controls.OfType<PictureBox>().FirstOrDefault();
-                AxNETVIEWXLib.AxNetViewX axnetviewx = (AxNETVIEWXLib.AxNetViewX)System.Windows.Forms.Control.FromHandle(hwnd).Controls.OfType<AxNETVIEWXLib.AxNetViewX>().FirstOrDefault();
+                PictureBox picturebox = System.Windows.Forms.Control.FromHandle(hwnd).Controls.OfType<PictureBox>().FirstOrDefault();
+                AxNETVIEWXLib.AxNetViewX axnetviewx = System.Windows.Forms.Control.FromHandle(hwnd).Controls.OfType<AxNETVIEWXLib.AxNetViewX>().FirstOrDefault();
                 // The cell number comes from the name of the hosted PictureBox or AxNetViewX
                 // control. Whichever brand fills the host must name its control with the cell
                 // number, or the Convert below throws.
