@@ -62,7 +62,7 @@ namespace Module.Camera.ViewModels
                 // The layout is saved to the configuration file on every set, including the
                 // initial set in the constructor, before the grid is rebuilt.
                 Configuration.Instance.GridViewType = value;
-                InfUtility.Serialize(Configuration.Instance, "Resources\\Config\\CameraConfiguration.xml");
+                InfUtility.Serialize(Configuration.Instance, Configuration.Path);
                 ViewTypeChanged(value);
                 RaisePropertyChanged("CurrentViewType");
             }

@@ -56,7 +56,7 @@ namespace Module.Camera.ViewModels
             {
                 config.GridViewType = value;
                 // Every change of view type is written straight to the configuration file.
-                InfUtility.Serialize(config, "Resources\\Config\\CameraConfiguration.xml");
+                InfUtility.Serialize(config, Configuration.Path);
                 ViewTypeChanged(value);
                 RaisePropertyChanged("CurrentViewType");
             }
