@@ -57,8 +57,8 @@ namespace Module.Camera.ViewModels
 
         public CameraAutoViewModel(IEventAggregator eventAggregator)
         {
-            var container = ServiceLocator.Current.GetInstance<IRegionManager>();
-            cameraAutoRegion = container.Regions[CameraModule.CameraAutoRegionName];
+            var regionManager = ServiceLocator.Current.GetInstance<IRegionManager>();
+            cameraAutoRegion = regionManager.Regions[CameraModule.CameraAutoRegionName];
             GridViewLoadedCommand = new DelegateCommand<DockPanel>(GridViewLoaded);
             MsgPanelLoadedCommand = new DelegateCommand<DockPanel>(MsgPanelLoaded);
             // The close button and CameraAutoCloseEvent both go through CloseWindow, so the
@@ -139,10 +139,10 @@ namespace Module.Camera.ViewModels
             {
                 // The camera turns to its stored preset only after the video starts. A sensor with
                 // no preset entry leaves the camera where it is.
-                CameraSensor ob = CameraMediator.Instance.CameraSensors.FirstOrDefault(v => v.SensorId == SensorInfo.Id && v.CameraId == CurrentCamera.CameraId);
-                if (ob != null)
+                CameraSensor cameraSensor = CameraMediator.Instance.CameraSensors.FirstOrDefault(v => v.SensorId == SensorInfo.Id && v.CameraId == CurrentCamera.CameraId);
+                if (cameraSensor != null)
                 {
-                    CurrentCameraBrand.PTZPreset(CurrentCameraBrand.BrandPTZCommand.GOTO_PRESET, ob.PresetIndex);
+                    CurrentCameraBrand.PTZPreset(CurrentCameraBrand.BrandPTZCommand.GOTO_PRESET, cameraSensor.PresetIndex);
                 }
             }
             else
