@@ -162,8 +162,8 @@ namespace Module.Camera.ViewModels
                 // The brand object is rebuilt by matching the stored brand name against each
                 // factory's ChineseName.
                 case "Update":
-                    var cameraBrand = CameraBrandFactory.GetCameraBrandFactories().FirstOrDefault(b => b.CreateCameraBrand().ChineseName.Equals(SelectedCamera.BrandName));
-                    SelectedCamera.CameraBrand = cameraBrand.CreateCameraBrand();
+                    var brandFactory = CameraBrandFactory.GetCameraBrandFactories().FirstOrDefault(b => b.CreateCameraBrand().ChineseName.Equals(SelectedCamera.BrandName));
+                    SelectedCamera.CameraBrand = brandFactory.CreateCameraBrand();
                     repository.UpdateCamera(SelectedCamera);
                     break;
                 case "Delete":
@@ -384,8 +384,8 @@ namespace Module.Camera.ViewModels
                 var view =this.GridViews.FirstOrDefault(v => v.CameraId == camSensor.CameraId && v.IsView==1);
                 if (view!=null&&view.Camera!=null)
                 {
-                    var bman = view.Camera.CameraBrand;
-                    bman.PTZPreset(bman.BrandPTZCommand.GOTO_PRESET, camSensor.PresetIndex);
+                    var brand = view.Camera.CameraBrand;
+                    brand.PTZPreset(brand.BrandPTZCommand.GOTO_PRESET, camSensor.PresetIndex);
                 }
             }
         }
@@ -405,8 +405,8 @@ namespace Module.Camera.ViewModels
             CurrentCameraGridView = null;
             // A view type of n shows the first n*n cells, e.g. 3 gives 9 cells. If fewer cells
             // exist, only those are shown.
-            var lightweight = CameraGridViews.Take(viewType * viewType);
-            foreach (var item in lightweight)
+            var gridViewsQuery = CameraGridViews.Take(viewType * viewType);
+            foreach (var item in gridViewsQuery)
             {
                 // The panel is cleared so that GridViewLoaded binds the newly loaded DockPanel
                 // without stopping or clearing a panel from the previous layout.
@@ -629,10 +629,10 @@ namespace Module.Camera.ViewModels
             {
                 var dataContext = cameraView.DataContext as ModifyCameraViewModel;
                 var addedCamera = dataContext.SavedCamera;
-                CameraGridView canNotUse = GridViews.FirstOrDefault(v => v.IsView == 0);
-                if (canNotUse != null)
+                CameraGridView freeGridView = GridViews.FirstOrDefault(v => v.IsView == 0);
+                if (freeGridView != null)
                 {
-                    var panel = canNotUse.CameraPanel;
+                    var panel = freeGridView.CameraPanel;
                     Rectangle rect = WPFTreeHelper.FindChild<Rectangle>(panel.Parent);
                     SetSelectedRectangleColor(rect);
                     CurrentCameraGridView.CameraId = addedCamera.CameraId;
