@@ -14,7 +14,7 @@ namespace Module.People.Views
         public UserManageView()
         {
             InitializeComponent();
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
             {
                 //每次显示都会触发Loaded，只载入一次ViewModel
                 if (!(DataContext is UserManageViewModel))
