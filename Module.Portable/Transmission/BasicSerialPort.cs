@@ -16,9 +16,9 @@ namespace Module.Portable.Transmission
         /// <summary>
         /// Both events start with an empty handler, so they can be raised without a null check.
         /// </summary>
-        public event EventHandler<ReceivedEventArgs> DataReceived = (param0, param1) => { };
+        public event EventHandler<ReceivedEventArgs> DataReceived = (sender, e) => { };
 
-        public event EventHandler<ErrorEventArgs> ErrorOccured = (param0, param1) => { };
+        public event EventHandler<ErrorEventArgs> ErrorOccured = (sender, e) => { };
 
         public int BaudRate
         {

@@ -10,9 +10,9 @@ namespace Module.Portable.Transmission
     /// </summary>
     class FileSerialPort : ISerialPort
     {
-        public event EventHandler<ReceivedEventArgs> DataReceived = (param0, param1) => { };
+        public event EventHandler<ReceivedEventArgs> DataReceived = (sender, e) => { };
 
-        public event EventHandler<ErrorEventArgs> ErrorOccured = (param0, param1) => { };
+        public event EventHandler<ErrorEventArgs> ErrorOccured = (sender, e) => { };
 
         public bool IsOpen { get { return true; } }
 

@@ -34,9 +34,9 @@ namespace Module.Portable.Transmission
             get { return _sp.IsOpen; }
         }
 
-        public event EventHandler<ReceivedEventArgs> DataReceived = (param0, param1) => { };
+        public event EventHandler<ReceivedEventArgs> DataReceived = (sender, e) => { };
 
-        public event EventHandler<ErrorEventArgs> ErrorOccured = (param0, param1) => { };
+        public event EventHandler<ErrorEventArgs> ErrorOccured = (sender, e) => { };
 
         public SerialPortDecoratorBase(ISerialPort sp)
         {

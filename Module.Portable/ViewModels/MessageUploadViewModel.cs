@@ -148,7 +148,7 @@ namespace Module.Portable.ViewModels
         public void PortableSave()
         {
             var backgroundWorker = new BackgroundWorker();
-            backgroundWorker.DoWork += (param0, param1) =>
+            backgroundWorker.DoWork += (s, e) =>
                                            {
                                                // With nothing uploaded, "delrecord" is never sent,
                                                // so the instrument keeps its memory.
@@ -205,11 +205,11 @@ namespace Module.Portable.ViewModels
                                            };
             // Runs on the UI thread that started the worker. A failed open, insert or commit is
             // shown; nothing was saved then, so no save is announced.
-            backgroundWorker.RunWorkerCompleted += (param0, param1) =>
+            backgroundWorker.RunWorkerCompleted += (s, e) =>
                                                        {
-                                                           if (param1.Error != null)
+                                                           if (e.Error != null)
                                                            {
-                                                               ShowPrompt(param1.Error.Message);
+                                                               ShowPrompt(e.Error.Message);
                                                                return;
                                                            }
                                                            PortableMediator.Instance.PortableSave();
@@ -239,7 +239,7 @@ namespace Module.Portable.ViewModels
                 msgWin.Show();
 
                 var work = new BackgroundWorker();
-                work.DoWork += (param0, param1) =>
+                work.DoWork += (s, e) =>
                                           {
                                               // Written here, off the UI thread, so the window
                                               // stays responsive. FileFilter doubles as the file
@@ -248,15 +248,15 @@ namespace Module.Portable.ViewModels
                                               var path = fileDlg.SelectedPath + "\\" + fileDlg.FileName + export.FileFilter;
                                               export.Export(path, true, Message.GetExportTitles(), Message.GetExportPropertyNames(), Messages);
                                           };
-                work.RunWorkerCompleted += (param0, param1) =>
+                work.RunWorkerCompleted += (s, e) =>
                                                {
                                                    DispatcherHelper.DispatcherBeginInvoke(() =>
                                                    {
                                                        msgWin.Close();
                                                        // A failed write is shown, not closed as done.
-                                                       if (param1.Error != null)
+                                                       if (e.Error != null)
                                                        {
-                                                           ShowPrompt(param1.Error.Message);
+                                                           ShowPrompt(e.Error.Message);
                                                        }
                                                    });
                                                };

@@ -14,7 +14,7 @@ namespace Module.Portable.Views
         public MessageQueryView()
         {
             InitializeComponent();
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
                                {
                                    // Loaded can fire each time the view is shown. The type check
                                    // keeps an existing view model and avoids adding more language
@@ -24,8 +24,8 @@ namespace Module.Portable.Views
                                        this.LoadDataContext<MessageQueryViewModel>(vm =>
                                        {
                                            vm.InitDGListHeader(dgList);
-                                           btnExport.Click += (v, @as) => vm.ExportMessage();
-                                           btnDelete.Click += (v, @as) => vm.DeleteMessage();
+                                           btnExport.Click += (s, e) => vm.ExportMessage();
+                                           btnDelete.Click += (s, e) => vm.DeleteMessage();
                                            // Headers are re-applied after a language switch
                                            // because column headers are set in code, not bound.
                                            PortableLang.LanguageChanged += (a, b) =>

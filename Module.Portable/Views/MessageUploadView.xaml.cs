@@ -14,7 +14,7 @@ namespace Module.Portable.Views
         public MessageUploadView()
         {
             InitializeComponent();
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
                                {
                                    // Loaded can fire each time the view is shown. The type check
                                    // keeps an existing view model and avoids adding more language
@@ -24,10 +24,10 @@ namespace Module.Portable.Views
                                        this.LoadDataContext<MessageUploadViewModel>(vm =>
                                        {
                                            vm.InitDGListHeader(dgList);
-                                           btnUpload.Click += (v, @as) => vm.PortableUprecord();
-                                           btnSave.Click += (v, @as) => vm.PortableSave();
-                                           btnExport.Click += (v, @as) => vm.PortableExport();
-                                           btnDelete.Click += (v, @as) => vm.DeleteMessage();
+                                           btnUpload.Click += (s, e) => vm.PortableUprecord();
+                                           btnSave.Click += (s, e) => vm.PortableSave();
+                                           btnExport.Click += (s, e) => vm.PortableExport();
+                                           btnDelete.Click += (s, e) => vm.DeleteMessage();
                                            // Headers are re-applied after a language switch
                                            // because column headers are set in code, not bound.
                                            PortableLang.LanguageChanged += (a, b) =>

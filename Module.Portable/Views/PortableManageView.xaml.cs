@@ -10,18 +10,18 @@ namespace Module.Portable.Views
         public PortableManageView()
         {
             InitializeComponent();
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
             {
                 // Creates the view model only on the first load. Later loads keep it.
                 if (!(DataContext is PortableManageViewModel))
                 {
                     this.LoadDataContext<PortableManageViewModel>(vm =>
                     {
-                        btnPortableRead.Click += (v, @as) => vm.PortableRead();
-                        btnPortableSave.Click += (v, @as) => vm.PortableSave();
-                        btnChannelRead.Click += (v, @as) => vm.ChannelRead();
-                        btnChannelUserSave.Click += (v, @as) => vm.ChannelUserSave();
-                        btnChannelAdminSave.Click += (v, @as) => vm.ChannelAdminSave();
+                        btnPortableRead.Click += (s, e) => vm.PortableRead();
+                        btnPortableSave.Click += (s, e) => vm.PortableSave();
+                        btnChannelRead.Click += (s, e) => vm.ChannelRead();
+                        btnChannelUserSave.Click += (s, e) => vm.ChannelUserSave();
+                        btnChannelAdminSave.Click += (s, e) => vm.ChannelAdminSave();
                     });
                 }
             };
