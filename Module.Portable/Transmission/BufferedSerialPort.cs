@@ -91,8 +91,7 @@ namespace Module.Portable.Transmission
             {
                 // The clamp is needed because _busyTime starts at DateTime.MinValue, which is far
                 // beyond int.MaxValue ms. The first write is therefore sent at once.
-                var duration = (int)Math.Min(DateTime.Now.Subtract(_busyTime).TotalMilliseconds, int.MaxValue);
-                return duration;
+                return (int)Math.Min(DateTime.Now.Subtract(_busyTime).TotalMilliseconds, int.MaxValue);
             }
         }
     }

@@ -10,10 +10,7 @@ namespace Module.Portable.Transmission
             var port = new BasicSerialPort();
             var handlingPort = new ExceptionHandlingSerialPort(port);
             var loggedPort = new LoggedSerialPort(handlingPort);
-            var bufferedPort = new BufferedSerialPort(loggedPort);
-
-            return bufferedPort;
-
+            return new BufferedSerialPort(loggedPort);
         }
     }
 }

@@ -1088,8 +1088,7 @@ namespace Module.Portable.ViewModels
                         {
                             dData *= 10.0;
                         }
-                        string command_1 = func.Key.BuildWrite(dData.ToString());
-                        port.WriteLine(command_1);
+                        port.WriteLine(func.Key.BuildWrite(dData.ToString()));
                         continue;
                     }
 
@@ -1102,8 +1101,7 @@ namespace Module.Portable.ViewModels
                         this.UN = this.GasUnit.Value;
                     }
 
-                    string command_2 = func.Key.BuildWrite(func.Value());
-                    port.WriteLine(command_2);
+                    port.WriteLine(func.Key.BuildWrite(func.Value()));
                 }
 
                 this.ShowPrompt(this.InfLang.ProcessingLabel);

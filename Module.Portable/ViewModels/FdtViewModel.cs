@@ -99,8 +99,7 @@ namespace Module.Portable.ViewModels
 
             string[] datetimeStrings = datetime.Select(i => i.ToString("D2")).ToArray();
 
-            string commandText = this.Command.BuildWrite(datetimeStrings);
-            return commandText;
+            return this.Command.BuildWrite(datetimeStrings);
         }
 
         /// <summary>

@@ -47,8 +47,7 @@ namespace Module.Portable.ViewModels
             get
             {
                 ICommandFactory commandFactory = ServiceLocator.Current.GetInstance<ICommandFactory>();
-                ICommand command = commandFactory.Create(this.CommandName);
-                return (Command)command;
+                return (Command)commandFactory.Create(this.CommandName);
             }
         }
         #endregion
@@ -85,8 +84,7 @@ namespace Module.Portable.ViewModels
         /// <returns>命令文本</returns>
         protected virtual string CreateReadCommandText()
         {
-            string commandText = this.Command.BuildRead();
-            return commandText;
+            return this.Command.BuildRead();
         }
 
         /// <summary>
@@ -96,8 +94,7 @@ namespace Module.Portable.ViewModels
         /// <returns>命令文本</returns>
         protected virtual string CreateWriteCommandText()
         {
-            string commandText = this.Command.BuildWrite(this.ConfigItemValue);
-            return commandText;
+            return this.Command.BuildWrite(this.ConfigItemValue);
         }
 
         /// <summary>
@@ -165,12 +162,11 @@ namespace Module.Portable.ViewModels
             CommandSettings settings = ServiceLocator.Current.GetInstance<CommandSettings>();
             // Searches every combo command for an atom whose combo prefix plus atom name equals
             // commandName. The first match wins, and null is returned when none matches.
-            string description = (from co in settings.ComboCommands
-                                  from atom in co.Commands
-                                  select new { co, atom }).Where(a => (a.co.Prefix + a.atom.Name) == commandName)
-                                 .Select(a => a.atom.Description)
-                                 .FirstOrDefault();
-            return description;
+            return (from co in settings.ComboCommands
+                    from atom in co.Commands
+                    select new { co, atom }).Where(a => (a.co.Prefix + a.atom.Name) == commandName)
+                   .Select(a => a.atom.Description)
+                   .FirstOrDefault();
         }
         #endregion
     }

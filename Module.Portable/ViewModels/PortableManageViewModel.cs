@@ -211,9 +211,7 @@ namespace Module.Portable.ViewModels
         private int GetbitValue(byte input, int index)
         {
             // Index k reads bit k-1, e.g. input 5 (0b101), index 3 gives 1. Index 0 reads bit 0.
-            int temp = (index > 0 ? input >> (index - 1) : input);
-            temp = temp & 1;
-            return temp;
+            return (index > 0 ? input >> (index - 1) : input) & 1;
         }
 
         /// <summary>
