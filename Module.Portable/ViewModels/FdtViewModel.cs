@@ -74,7 +74,7 @@ namespace Module.Portable.ViewModels
         {
             // The initial values come from the local clock, so a write before any read sends the
             // computer's current date and time.
-            this.CommandName = "KDT";
+            this.CommandName = FdtCommand.Name;
             this.Description = GetDescription(this.CommandName);
             this.PortableDateTime = DateTime.Now;
             this.Hour = this.PortableDateTime.Hour;
