@@ -419,7 +419,7 @@ namespace Module.Portable.ViewModels
                     {
                         // Only the first chunk creates the file. Later chunks are passed false
                         // and write into the file created by the first.
-                        bool createExcel = i == 1 ? true : false;
+                        bool createExcel = i == 1;
                         export.Export<Message>(path, createExcel, Message.GetExportTitles(), Message.GetExportPropertyNames(), GetMessages(i, pageSize));
                     }
                 };

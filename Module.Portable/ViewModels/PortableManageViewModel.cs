@@ -169,9 +169,9 @@ namespace Module.Portable.ViewModels
             for (int i = 1; i <= Channels.Count(); i++)
             {
                 if (CurrentSelectedChannelId != i)
-                    data = SetbitValue(data, i, GetbitValue(value, i) == 1 ? true : false);
+                    data = SetbitValue(data, i, GetbitValue(value, i) == 1);
                 else
-                    data = SetbitValue(data, i, CurrentChannelItem.IsOpen ? true : false);
+                    data = SetbitValue(data, i, CurrentChannelItem.IsOpen);
             }
             CurrentChannelItem.AdminWrite(data);
         }
