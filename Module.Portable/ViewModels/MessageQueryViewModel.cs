@@ -400,22 +400,22 @@ namespace Module.Portable.ViewModels
                     string path = fileDlg.SelectedPath + "\\" + fileDlg.FileName + export.FileFilter;
 
                     int pageSize = 3000;
-                    int sheetCount;
+                    int chunkCount;
 
-                    // Number of sheets rounded up. For example, 7000 records with 3000 per
+                    // Number of chunks rounded up. For example, 7000 records with 3000 per
                     // chunk gives 7000 / 3000 = 2 remainder 1000, so 3 chunks. Zero records
                     // gives no chunks and no export call.
                     int m = RecordCount % pageSize;
                     if (m != 0)
                     {
-                        sheetCount = RecordCount / pageSize + 1;
+                        chunkCount = RecordCount / pageSize + 1;
                     }
                     else
                     {
-                        sheetCount = RecordCount / pageSize;
+                        chunkCount = RecordCount / pageSize;
                     }
 
-                    for (int i = 1; i <= sheetCount; i++)
+                    for (int i = 1; i <= chunkCount; i++)
                     {
                         // Only the first chunk creates the file. Later chunks are passed false
                         // and write into the file created by the first.
