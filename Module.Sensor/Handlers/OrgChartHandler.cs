@@ -21,7 +21,7 @@ namespace Module.Sensor.Handlers
 
         public static OrgChartHandler Instance { get; private set; }
 
-        public ChzenraVik ChartSensor { get; set; }
+        public ChartControl ChartSensor { get; set; }
 
         static OrgChartHandler()
         {
@@ -76,7 +76,7 @@ namespace Module.Sensor.Handlers
         /// Keeps the first chart ever passed in. Later calls reset that same chart to half the
         /// primary screen width, hidden and empty, and forget all series.
         /// </summary>
-        public void InitChartSensor(ChzenraVik chart)
+        public void InitChartSensor(ChartControl chart)
         {
             if (ChartSensor == null)
                 ChartSensor = chart;

@@ -73,8 +73,8 @@ namespace Module.Sensor.Handlers
             }
         }
 
-        private ChzenraVik chartSensor;
-        public ChzenraVik ChartSensor
+        private ChartControl chartSensor;
+        public ChartControl ChartSensor
         {
             get
             {
@@ -90,7 +90,7 @@ namespace Module.Sensor.Handlers
         /// The first chart passed in is kept; later calls reset size, visibility and series on that
         /// same chart.
         /// </summary>
-        public void InitChartSensor(ChzenraVik chart)
+        public void InitChartSensor(ChartControl chart)
         {
             if (ChartSensor == null)
             {

@@ -26,8 +26,8 @@ namespace Module.Sensor.Views
                 {
                     vm.ShowSensor(sensor);
                     vm.InitDGListHeader(this.dgList);
-                    ChzenraVikHelper.InitChartCtrl(sensor, this.nowChart);
-                    ChzenraVikHelper.InitChartCtrl(sensor, this.historyChart);
+                    ChartControlHelper.InitChartCtrl(sensor, this.nowChart);
+                    ChartControlHelper.InitChartCtrl(sensor, this.historyChart);
 
                     this.btnEdit.Click += (b, e) => vm.EditCurrentSensor();
                     this.btnCancel.Click += (b, e) => vm.CancelEditCurrentSensor();

@@ -40,7 +40,7 @@ namespace Module.Sensor.Views
         /// The lines are named after the low and high alarm states, the third and fourth basic
         /// states; the check box switches between week and month.
         /// </summary>
-        private static void Show(ChzenraVik chart, CheckBox check, IList<SensorState> states, Action change)
+        private static void Show(ChartControl chart, CheckBox check, IList<SensorState> states, Action change)
         {
             chart.Diagram.Series[0].DisplayName = states[2].StateName;
             chart.Diagram.Series[1].DisplayName = states[3].StateName;

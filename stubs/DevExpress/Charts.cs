@@ -1,5 +1,5 @@
 // Stand-in for the chart types of the DevExpress WPF chart library (DevExpress.Xpf.Charts) that the
-// sensor module names, with the chart control under the name the code uses (ChzenraVik). A plain
+// sensor module names, with the chart control under its library name (ChartControl). A plain
 // WPF control: it draws each line series as a polyline over time, and the constant lines of the Y
 // axis as horizontal lines with their titles.
 using System;
@@ -208,12 +208,12 @@ namespace DevExpress.Xpf.Charts
     /// chart's DataContext, so their DataSource can be bound.
     /// </summary>
     [ContentProperty("Diagram")]
-    public class ChzenraVik : Control
+    public class ChartControl : Control
     {
         private static readonly Brush[] palette = { Brushes.SteelBlue, Brushes.SeaGreen, Brushes.DarkOrange, Brushes.MediumPurple, Brushes.Firebrick, Brushes.Teal };
         private Diagram diagram;
 
-        public ChzenraVik()
+        public ChartControl()
         {
             Diagram = new XYDiagram2D();
             DataContextChanged += (s, e) => Refresh(null, null);

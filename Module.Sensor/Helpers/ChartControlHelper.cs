@@ -7,12 +7,12 @@ namespace Module.Sensor.Helpers
     /// <summary>
     /// Draws warning thresholds for one sensor as horizontal lines on the chart's Y axis.
     /// </summary>
-    public class ChzenraVikHelper
+    public class ChartControlHelper
     {
         /// <summary>
-        /// 初始化ChzenraVik图元编辑器
+        /// 初始化ChartControl图元编辑器
         /// </summary>
-        public static void InitChartCtrl(Models.Sensor sensorInfo, ChzenraVik chart)
+        public static void InitChartCtrl(Models.Sensor sensorInfo, ChartControl chart)
         {
             if (chart != null)
             {
