@@ -513,25 +513,25 @@ namespace Module.Sensor.Models
             // current border as it is.
             switch (styleId)
             {
-                case (int)SensorState.Normal: // 正常
+                case SensorState.Normal: // 正常
                     this.NormalOuterVisibility = Visibility.Visible;
                     this.UnNormalOuterVisibility = Visibility.Collapsed;
                     this.LowAlarmOuterVisibility = Visibility.Collapsed;
                     this.HighAlarmOuterVisibility = Visibility.Collapsed;
                     break;
-                case (int)SensorState.Abnormal: // 未定义
+                case SensorState.Abnormal: // 未定义
                     this.NormalOuterVisibility = Visibility.Collapsed;
                     this.UnNormalOuterVisibility = Visibility.Visible;
                     this.LowAlarmOuterVisibility = Visibility.Collapsed;
                     this.HighAlarmOuterVisibility = Visibility.Collapsed;
                     break;
-                case (int)SensorState.Alarm1: // 低警
+                case SensorState.Alarm1: // 低警
                     this.NormalOuterVisibility = Visibility.Collapsed;
                     this.UnNormalOuterVisibility = Visibility.Collapsed;
                     this.LowAlarmOuterVisibility = Visibility.Visible;
                     this.HighAlarmOuterVisibility = Visibility.Collapsed;
                     break;
-                case (int)SensorState.Alarm2: // 高警
+                case SensorState.Alarm2: // 高警
                     this.NormalOuterVisibility = Visibility.Collapsed;
                     this.UnNormalOuterVisibility = Visibility.Collapsed;
                     this.LowAlarmOuterVisibility = Visibility.Collapsed;

@@ -961,16 +961,16 @@ namespace Module.Sensor.Models
                 InfUtility.SetProperties(e.ProtocolMessage, sensor);
                 // A timed-out unit is painted orange and gets its own diagnose button; every other
                 // state is shown as Normal with the Normal color.
-                if (sensor.StateId == (int)SensorState.Timeout)
+                if (sensor.StateId == SensorState.Timeout)
                 {
-                    sensor.SensorState = SensorMediator.Instance.BasicSensorStates[(int)SensorState.Timeout].StateName;
+                    sensor.SensorState = SensorMediator.Instance.BasicSensorStates[SensorState.Timeout].StateName;
                     sensor.BackgroundColor = "#F66E00";
                     sensor.DiagBtnVisibility = Visibility.Visible;
                 }
                 else
                 {
-                    sensor.SensorState = SensorMediator.Instance.BasicSensorStates[(int)SensorState.Normal].StateName;
-                    sensor.BackgroundColor = SensorMediator.Instance.BasicSensorStates[(int)SensorState.Normal].Color;
+                    sensor.SensorState = SensorMediator.Instance.BasicSensorStates[SensorState.Normal].StateName;
+                    sensor.BackgroundColor = SensorMediator.Instance.BasicSensorStates[SensorState.Normal].Color;
                     sensor.DiagBtnVisibility = Visibility.Collapsed;
                 }
                 this.CurrentSensor = sensor;
@@ -994,7 +994,7 @@ namespace Module.Sensor.Models
                 {
                     // Normal is derived as total minus timeouts rather than counted. Example: 8
                     // sensors with 2 timeouts gives 6 normal.
-                    this.DiagTimeoutCount = this.DiagSensors.Where(v => v.StateId == (int)SensorState.Timeout).Count();
+                    this.DiagTimeoutCount = this.DiagSensors.Where(v => v.StateId == SensorState.Timeout).Count();
                     this.DiagNormalCount = this.Sensors.Count - this.DiagTimeoutCount;
                     // Diagnosis polling is stopped before normal gathering restarts, so both never
                     // poll the same link at once.
