@@ -864,7 +864,7 @@ namespace Module.Sensor
                     continue;
                 }
 
-                var map1 = map0.Where(v => v.StateId == 2 || v.StateId == 3);
+                var map1 = map0.Where(v => v.StateId == SensorState.Alarm1 || v.StateId == SensorState.Alarm2);
                 //当前厂区不是绿色且没有高报或者下降
                 if (map1.Count() == 0)
                 {
@@ -874,13 +874,13 @@ namespace Module.Sensor
                     continue;
                 }
 
-                var map2 = map1.Where(v => v.StateId == 3);
+                var map2 = map1.Where(v => v.StateId == SensorState.Alarm2);
                 if (map2.Count() == 0)
                 {
                 
                     Areas[i].StateColor = "#FFF5A623";
                     Areas[i].RefreshBreatheStyle(AreaState.Lower);
-                    Areas[i].AreaStateCount = map1.Where(v => v.StateId == 2).Count();
+                    Areas[i].AreaStateCount = map1.Where(v => v.StateId == SensorState.Alarm1).Count();
                     continue;
                 }
                 //高报

@@ -94,8 +94,8 @@ namespace Module.Sensor.Handlers
                     // state is also written as an alarm.
                     switch (newMessage.StateId)
                     {
-                        case 2:
-                        case 3:
+                        case State.Low:
+                        case State.High:
                             if (oldMessage.StateId != newMessage.StateId)
                                 AddAlarmMessage(newMessage);
                             AddMessage(newMessage);
@@ -116,7 +116,7 @@ namespace Module.Sensor.Handlers
 
                 // A sensor's first message is always written, and it is also logged as an alarm
                 // when its state is 2 or 3.
-                if (newMessage.StateId == 2 || newMessage.StateId == 3)
+                if (newMessage.StateId == State.Low || newMessage.StateId == State.High)
                 {
                     AddAlarmMessage(newMessage);
                 }
