@@ -32,7 +32,7 @@ namespace Module.Sensor
                 if (value != Configuration.Instance.IsTurnOnBell)
                 {
                     Configuration.Instance.IsTurnOnBell = value;
-                    InfUtility.Serialize(Configuration.Instance, "Resources\\Config\\SensorConfiguration.xml");
+                    InfUtility.Serialize(Configuration.Instance, Configuration.Path);
                 }
             }
         }
@@ -467,7 +467,7 @@ namespace Module.Sensor
         private void WriteLastTime()
         {
             Infrastructure.Models.Configuration.Instance.LastPrintTime = DateTime.Now.ToString(InfMediator.Instance.Config.DateTimeFormat);
-            InfUtility.Serialize(Infrastructure.Models.Configuration.Instance, "Resources\\Config\\InfrastructureConfiguration.xml");
+            InfUtility.Serialize(Infrastructure.Models.Configuration.Instance, Infrastructure.Models.Configuration.Path);
             Infrastructure.Models.Configuration.Instance.ConfigChange();
         }
 

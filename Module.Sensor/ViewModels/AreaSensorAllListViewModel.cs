@@ -59,7 +59,7 @@ namespace Module.Sensor.ViewModels
                 // The whole configuration is saved to disk on every change of the integer value,
                 // before the area widths are refreshed.
                 Infrastructure.InfUtility.Serialize(Configuration.Instance,
-                                                    "Resources\\Config\\SensorConfiguration.xml");
+                                                    Configuration.Path);
 
                 foreach (var area in this.Areas)
                 {
@@ -78,7 +78,7 @@ namespace Module.Sensor.ViewModels
             {
                 Configuration.Instance.VerticalZoomLevel = this.VerticalZoomLevel;
                 Infrastructure.InfUtility.Serialize(Configuration.Instance,
-                                                    "Resources\\Config\\SensorConfiguration.xml");
+                                                    Configuration.Path);
 
                 foreach (var area in this.Areas)
                 {

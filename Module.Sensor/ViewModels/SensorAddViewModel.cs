@@ -914,8 +914,8 @@ namespace Module.Sensor.ViewModels
 
             // Both configuration files are rewritten on every save, even if only one of them
             // changed.
-            InfUtility.Serialize(Infrastructure.Models.Configuration.Instance, @"Resources\Config\InfrastructureConfiguration.xml");
-            InfUtility.Serialize(Models.Configuration.Instance, @"Resources\Config\SensorConfiguration.xml");
+            InfUtility.Serialize(Infrastructure.Models.Configuration.Instance, Infrastructure.Models.Configuration.Path);
+            InfUtility.Serialize(Models.Configuration.Instance, Models.Configuration.Path);
 
             msb.Close();
         }
