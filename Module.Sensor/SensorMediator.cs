@@ -327,8 +327,7 @@ namespace Module.Sensor
             // A sensor's alarm is shown only when its state is configured with Notify.
             bool notify = Instance.BasicSensorStates.FirstOrDefault(v => v.StateId == sensor.StateId && v.Notify) != null;
          
-            ObservableCollection<Models.Sensor> oc = Instance.AlarmShowingSensors;
-            lock (oc)
+            lock (Instance.AlarmShowingSensors)
             {
                 // CurrentAlarmAreaId 0 means all areas. Otherwise sensors from other areas, or
                 // with no area, are removed.
@@ -920,8 +919,7 @@ namespace Module.Sensor
             // grouping. Stopped sensors are excluded.
             var map0 = AllSensors.ToList().Where(s => !s.IsStop).Select(s => new { s, state = s.StateId }).GroupBy(b => b.state, b => b.s);
 
-            ObservableCollection<SensorState> oc = BasicSensorStates;
-            lock (oc)
+            lock (BasicSensorStates)
             {
                 try
                 {

@@ -251,9 +251,8 @@ namespace Module.Sensor.Repository
             // Adds one more placeholder, so the argument order below must stay start, end,
             // position, stateId.
             InitQuerySqlState(ref sb, stateId);
-            var ret = ScalarExecuter.Execute<int>(sb.ToString(),
+            return ScalarExecuter.Execute<int>(sb.ToString(),
                                 start, end, position, stateId);
-            return ret;
 
         }
         /// <summary>
@@ -282,12 +281,10 @@ namespace Module.Sensor.Repository
             sb.Append(" order by  sensorid,MessageTime desc");
             sb.Append(" limit ? offset ?) a");
             sb.Append("  join sensor b on a.sensorid=b.sensorid");
-            var result = new Selector<SensorMessage>(config.SensorMessageMaps).Execute(
+            return new Selector<SensorMessage>(config.SensorMessageMaps).Execute(
                 sb.ToString(), start, end, position, stateId,
                 pageSize,
                 (startIndex - 1) * pageSize);
-
-            return result;
         }
         /// <summary>
         /// 获取指定传感器统计总条数
@@ -305,9 +302,8 @@ namespace Module.Sensor.Repository
             // The arguments must stay in the order start, end, sensorId, stateId to match the
             // placeholders.
             InitQuerySqlState(ref sb, stateId);
-            var ret = ScalarExecuter.Execute<int>(sb.ToString(),
+            return ScalarExecuter.Execute<int>(sb.ToString(),
                                 start, end, sensorId, stateId);
-            return ret;
 
         }
 
@@ -330,12 +326,10 @@ namespace Module.Sensor.Repository
             sb.Append(" order by MessageTime desc");
             sb.Append(" limit ? offset ?) a");
             sb.Append("  join sensor b on a.sensorid=b.sensorid");
-            var result = new Selector<SensorMessage>(config.SensorMessageMaps).Execute(
+            return new Selector<SensorMessage>(config.SensorMessageMaps).Execute(
                 sb.ToString(), start, end, sensorId, stateId,
                 pageSize,
                 (startIndex - 1) * pageSize);
-
-            return result;
         }
 
         /// <summary>

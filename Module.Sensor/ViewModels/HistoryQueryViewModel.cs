@@ -177,8 +177,7 @@ namespace Module.Sensor.ViewModels {
         }
 
         private IEnumerable<SensorMessage> GetSensorMessages(int startIndex, int pageSize) {
-            IEnumerable<SensorMessage> allMessages = SensorMediator.Instance.Repository.GetSensorMessages(this.IsBlur, this.SensorPosition, SelectedSensorState.StateId, this.StartDate.Date, this.EndDate.Date.Add(new TimeSpan(23, 59, 59)), startIndex, pageSize);
-            return allMessages;
+            return SensorMediator.Instance.Repository.GetSensorMessages(this.IsBlur, this.SensorPosition, SelectedSensorState.StateId, this.StartDate.Date, this.EndDate.Date.Add(new TimeSpan(23, 59, 59)), startIndex, pageSize);
         }
 
         /// <summary>

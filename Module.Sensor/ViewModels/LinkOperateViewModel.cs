@@ -263,8 +263,7 @@ namespace Module.Sensor.ViewModels
                 if (errorsContainer.HasErrors)
                 {
                     IEnumerable<string> errorList = errorsContainer.GetErrors(columnName);
-                    string errors = String.Join("\n", errorList);
-                    return errors;
+                    return String.Join("\n", errorList);
                 }
                 return String.Empty;
             }

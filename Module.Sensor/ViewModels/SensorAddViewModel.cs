@@ -686,8 +686,7 @@ namespace Module.Sensor.ViewModels
                 if (errorsContainer.HasErrors)
                 {
                     var errors = errorsContainer.GetErrors(columnName);
-                    var info = string.Join("\n", errors);
-                    return info;
+                    return string.Join("\n", errors);
                 }
                 else
                 {

@@ -644,8 +644,7 @@ namespace Module.Sensor.ViewModels
         /// <param name="pageSize">分页大小</param>
         private IEnumerable<SensorMessage> GetSensorMessages(int startIndex, int pageSize)
         {
-            IEnumerable<SensorMessage> sensors = SensorMediator.Instance.Repository.GetSensorMessageBySensorId(this.CurrentSensor.SensorId, this.SelectedSensorState.StateId, this.StartDate, this.EndDate.Date.Add(new TimeSpan(23, 59, 59)), startIndex, pageSize);
-            return sensors;
+            return SensorMediator.Instance.Repository.GetSensorMessageBySensorId(this.CurrentSensor.SensorId, this.SelectedSensorState.StateId, this.StartDate, this.EndDate.Date.Add(new TimeSpan(23, 59, 59)), startIndex, pageSize);
         }
     }
 }
