@@ -52,10 +52,10 @@ namespace Module.Sensor.ViewModels
             // Convert.ToInt32 throws on non-numeric text and gives 0 for null. An id with no
             // matching area opens nothing.
             int areaId = Convert.ToInt32(strAreaId);
-            Area areaq = SensorMediator.Instance.Areas.FirstOrDefault(v => v.AreaId == Convert.ToInt32(areaId));
-            if (areaq != null)
+            Area area = SensorMediator.Instance.Areas.FirstOrDefault(v => v.AreaId == areaId);
+            if (area != null)
             {
-                sensorAreaWindow.ShowWindow(areaq);
+                sensorAreaWindow.ShowWindow(area);
             }
         }
 
