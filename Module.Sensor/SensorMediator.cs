@@ -551,11 +551,11 @@ namespace Module.Sensor
 
                 // Whole minutes since the last print, truncated. Example: 59.9 minutes gives 59. A
                 // negative value means the clock moved back past the stored time.
-                int temp = (int) (DateTime.Now.Subtract(lastMoment).TotalMinutes);
+                int elapsedMinutes = (int) (DateTime.Now.Subtract(lastMoment).TotalMinutes);
                 // If the interval was overshot, for example the app was closed at the due minute,
                 // or the clock went backwards, this restarts the period from now instead of
                 // printing late.
-                if (temp > GetIntervalMinutes() || temp < 0)
+                if (elapsedMinutes > GetIntervalMinutes() || elapsedMinutes < 0)
                 {
                     WriteLastTime();
                 }
@@ -563,7 +563,7 @@ namespace Module.Sensor
                 // Printing fires only while the elapsed minute equals the interval exactly. The
                 // 5-second tick runs about 12 times in that minute, and isPrinted stops all but
                 // the first from printing again.
-                if (temp == GetIntervalMinutes() && !isPrinting &&!isPrinted)
+                if (elapsedMinutes == GetIntervalMinutes() && !isPrinting &&!isPrinted)
                 {
                     isPrinting = true;
                     // A failed query or table build still clears isPrinting, so a later tick can print.
@@ -636,7 +636,7 @@ namespace Module.Sensor
                 }
                 // isPrinted is cleared once the matching minute has passed, so the next period can
                 // print.
-                if (temp != GetIntervalMinutes())
+                if (elapsedMinutes != GetIntervalMinutes())
                 {
                     isPrinted = false;
                 }

@@ -1038,13 +1038,13 @@ namespace Module.Sensor.Models
             // Note that IsDiaged is not reset here, so if it is still true from an earlier run the
             // first tick only stops this new gather.
             DiagGather.Tick += new EventHandler<TickEventArgs>(this.Gather_Tick);
-            foreach (Sensor vm in Sensors)
+            foreach (Sensor sensor in Sensors)
             {
                 // Copies of the sensors are polled so that diagnosis writes states onto the copies
                 // and leaves the live sensors in Sensors untouched.
-                Sensor te = new Sensor();
-                InfUtility.SetProperties(vm, te);
-                DiagGather.Targets.Add(te);
+                Sensor copy = new Sensor();
+                InfUtility.SetProperties(sensor, copy);
+                DiagGather.Targets.Add(copy);
             }
             gather.Run();
         }

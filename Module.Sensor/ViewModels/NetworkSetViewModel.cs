@@ -354,9 +354,9 @@ namespace Module.Sensor.ViewModels
       DSCIHelper.SerialServerSearch();
     }
 
-    public void NetOperate(string opertate)
+    public void NetOperate(string operate)
     {
-      switch (opertate)
+      switch (operate)
       {
         case "Edit":
           NetEditBtnVisibility = Visibility.Collapsed;
