@@ -140,11 +140,11 @@ namespace Module.Sensor
             latestStates = new Dictionary<int, string>();
 
             // Any change to AlarmSensors passes the new alarm total on to InfMediator.
-            AlarmSensors.CollectionChanged += (param0, param1) => InfMediator.Instance.AlarmCountChange(AlarmSensors.Count);
+            AlarmSensors.CollectionChanged += (sender, args) => InfMediator.Instance.AlarmCountChange(AlarmSensors.Count);
 
             // Every link shows its vertical border except the last one. The whole list is
             // recomputed on any change.
-            Links.CollectionChanged += (param0, param1) =>
+            Links.CollectionChanged += (sender, args) =>
             {
                 int i = 0;
                 foreach (var item in Links)
@@ -179,7 +179,7 @@ namespace Module.Sensor
                 PrintStates = PrintStates.Remove(PrintStates.LastIndexOf(','), 1);
             }
 
-            SensorLang.LanguageChanged += (param0, param1) =>
+            SensorLang.LanguageChanged += (sender, args) =>
             {
                 // This relies on SensorStateNames being in the same order and of at least the same
                 // length as BasicSensorStates. It maps by position, not by StateId.
@@ -497,7 +497,7 @@ namespace Module.Sensor
             // days before today's midnight are deleted, then the database is vacuumed so the file
             // shrinks.
             Timer timer = new Timer() { Interval = 1000 * 3600 * 6 };
-            timer.Elapsed += (param0, param1) =>
+            timer.Elapsed += (sender, args) =>
             {
                 Repository.DeleteUnSensorMessage();
                 Repository.DeleteSensorMessage(DateTime.Now.Date.AddDays(-Config.MaxValidSensorMessageDays));
@@ -510,23 +510,23 @@ namespace Module.Sensor
             // These System.Timers callbacks run on thread-pool threads and can overlap with each
             // other and with UI changes to the same collections.
             Timer sensorStateByCountTimer = new Timer() { Interval = 2000 };
-            sensorStateByCountTimer.Elapsed += (param0, param1) => ReSensorStateStatistics();
+            sensorStateByCountTimer.Elapsed += (sender, args) => ReSensorStateStatistics();
             sensorStateByCountTimer.Start();
 
 
             //厂区
             Timer areaStateCountTimer = new Timer() { Interval = 2000 };
-            areaStateCountTimer.Elapsed += (param0, param1) => ReAreaStateStatistics();
+            areaStateCountTimer.Elapsed += (sender, args) => ReAreaStateStatistics();
             areaStateCountTimer.Start();
 
 
             Timer selectedStateCountTimer = new Timer() { Interval = 2000 };
-            selectedStateCountTimer.Elapsed += (param0, param1) => ReSelectedAreaStateStatistics();
+            selectedStateCountTimer.Elapsed += (sender, args) => ReSelectedAreaStateStatistics();
             selectedStateCountTimer.Start();
 
             //统计界面
             Timer alarmCountTimer = new Timer() { Interval = 500 };
-            alarmCountTimer.Elapsed += (param0, param1) => ReAlarmCountStatistics();
+            alarmCountTimer.Elapsed += (sender, args) => ReAlarmCountStatistics();
             alarmCountTimer.Start();
 
            
@@ -535,7 +535,7 @@ namespace Module.Sensor
 
             var isPrinting = false;
             var isPrinted = false;
-            printTimer.Elapsed += (param0, param1) =>
+            printTimer.Elapsed += (sender, args) =>
             {
                 if (!Infrastructure.Models.Configuration.Instance.IsRunPrint)
                 {

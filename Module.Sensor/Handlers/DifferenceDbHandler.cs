@@ -43,11 +43,11 @@ namespace Module.Sensor.Handlers
             var timer = new Timer { Interval = 60000 };
             // The count is taken when the timer fires. Only that many entries are written, so
             // items added during a flush wait for the next minute.
-            timer.Elapsed += (param0, param1) => CheckMsgBuffer(MessageBuffer.Count);
+            timer.Elapsed += (sender, args) => CheckMsgBuffer(MessageBuffer.Count);
             timer.Start();
 
             var tUpdate = new Timer { Interval = 60000 };
-            tUpdate.Elapsed += (param0, param1) => CheckAlarmBuffer(AlarmBuffer.Count);
+            tUpdate.Elapsed += (sender, args) => CheckAlarmBuffer(AlarmBuffer.Count);
             tUpdate.Start();
         }
 

@@ -478,7 +478,7 @@ namespace Module.Sensor.Models
             this.TileContentSources.Add(this);
             // Count follows the sensor collection; replacing the Sensors object would leave Count
             // watching the old one.
-            this.Sensors.CollectionChanged += (param0, param1) => { this.Count = this.Sensors.Count; };
+            this.Sensors.CollectionChanged += (sender, args) => { this.Count = this.Sensors.Count; };
         }
 
         /// <summary>

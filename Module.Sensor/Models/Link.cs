@@ -763,7 +763,7 @@ namespace Module.Sensor.Models
             this.SendStr = "";
             // The link name embeds the sensor count, so it is rebuilt on every add or remove;
             // changes to ports, baud rate or mode alone need RefreshName.
-            this.Sensors.CollectionChanged += (param0, param1) => { this.LinkName = this.GetLinkName(); };
+            this.Sensors.CollectionChanged += (sender, args) => { this.LinkName = this.GetLinkName(); };
         }
 
         /// <summary>

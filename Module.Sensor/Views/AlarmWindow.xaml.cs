@@ -12,7 +12,7 @@ namespace Module.Sensor.Views
         public AlarmWindow()
         {
             InitializeComponent();
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
             {
                 this.LoadDataContext<AlarmViewModel>(vm =>
                 {

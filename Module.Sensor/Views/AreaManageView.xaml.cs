@@ -13,7 +13,7 @@ namespace Module.Sensor.Views
         public AreaManageView()
         {
             InitializeComponent();
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
             {
                 if (!(DataContext is AreaManageViewModel))
                 {

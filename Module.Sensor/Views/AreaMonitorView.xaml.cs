@@ -12,7 +12,7 @@ namespace Module.Sensor.Views
         public AreaMonitorView()
         {
             InitializeComponent();
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
             {
                 if (!(DataContext is AreaMonitorViewModel))
                 {

@@ -33,7 +33,7 @@ namespace Module.Sensor.Views
         /// </summary>
         private void ShowOperateWindow(Area area, string title, string message)
         {
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
             {
                 this.LoadDataContext<AreaOperateViewModel>(vm =>
                 {

@@ -16,7 +16,7 @@ namespace Module.Sensor.Views
         /// </summary>
         public void ShowPic(string imgUrl)
         {
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
             {
                 this.LoadDataContext<AreaPicViewModel>(vm => vm.ImageUrl = imgUrl);
             };

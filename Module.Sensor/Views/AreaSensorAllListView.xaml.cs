@@ -20,7 +20,7 @@ namespace Module.Sensor.Views
         public AreaSensorAllListView()
         {
             InitializeComponent();
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
             {
                 if (!(DataContext is AreaSensorAllListViewModel))
                 {

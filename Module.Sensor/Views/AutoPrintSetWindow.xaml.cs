@@ -19,7 +19,7 @@ namespace Module.Sensor.Views
         /// </summary>
         public void ShowWindow()
         {
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
             {
                 this.LoadDataContext<AutoPrintSetViewModel>(vm =>
                 {

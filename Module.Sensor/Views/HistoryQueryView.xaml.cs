@@ -15,7 +15,7 @@ namespace Module.Sensor.Views
         public HistoryQueryView()
         {
             InitializeComponent();
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
             {
                 if (!(DataContext is HistoryQueryViewModel))
                 {

@@ -14,7 +14,7 @@ namespace Module.Sensor.Views
         public LinkManageView()
         {
             InitializeComponent();
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
             {
                 if (!(DataContext is LinkManageViewModel))
                 {

@@ -23,7 +23,7 @@ namespace Module.Sensor.Views
         {
             // Setup waits for Loaded, which fires after ShowDialog starts, so the view model and
             // Save handler exist only while the window is open.
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
             {
                 this.LoadDataContext<LinkOperateViewModel>(vm =>
                 {
@@ -51,7 +51,7 @@ namespace Module.Sensor.Views
         /// </summary>
         public void ShowEditWindow(Module.Sensor.Models.Link Link)
         {
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
             {
                 this.LoadDataContext<LinkOperateViewModel>(vm =>
                 {

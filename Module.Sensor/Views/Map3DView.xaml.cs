@@ -12,7 +12,7 @@ namespace Module.Sensor.Views
         public Map3DView()
         {
             InitializeComponent();
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
             {
                 if (!(DataContext is Map3DViewModel))
                 {

@@ -18,7 +18,7 @@ namespace Module.Sensor.Views
         public void ShowWindow(Window parentWindow)
         {
             this.ParentWindow = parentWindow;
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
             {
                 this.LoadDataContext<SafeProductHistoryViewModel>(vm =>
                 {

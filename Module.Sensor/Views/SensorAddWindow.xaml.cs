@@ -14,7 +14,7 @@ namespace Module.Sensor.Views
         public SensorAddWindow()
         {
             InitializeComponent();
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
             {
                 this.LoadDataContext<SensorAddViewModel>(vm =>
                 {

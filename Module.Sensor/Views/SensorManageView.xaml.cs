@@ -15,7 +15,7 @@ namespace Module.Sensor.Views
         public SensorManageView()
         {
             InitializeComponent();
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
             {
                 if (!(DataContext is SensorManageViewModel))
                 {

@@ -20,7 +20,7 @@ namespace Module.Sensor.Views
         public void ShowWindow(Models.Sensor sensor, Window owner)
         {
             this.ParentWindow = owner;
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
             {
                 this.LoadDataContext<SensorOperateViewModel>(vm =>
                 {

@@ -27,7 +27,7 @@ namespace Module.Sensor.Views
             }
             mediator.ReSelectedAreaStateStatistics();
 
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
             {
                 this.LoadDataContext<SensorStateViewModel>(vm =>
                 {

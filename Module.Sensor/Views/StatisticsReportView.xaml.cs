@@ -17,7 +17,7 @@ namespace Module.Sensor.Views
         public StatisticsReportView()
         {
             InitializeComponent();
-            this.Loaded += (param0, param1) =>
+            this.Loaded += (sender, args) =>
             {
                 // The statistics are read again, once, each time the view is shown.
                 SensorMediator.Instance.ReStatisticsReport();
