@@ -934,7 +934,7 @@ namespace Module.Sensor.Models
             // again instead of counting a sensor twice.
             if (IsDiaged)
             {
-                if ((this.DiagGather != null))
+                if (this.DiagGather != null)
                 {
                     this.DiagGather.Controller = null;
                     this.DiagGather.Targets.Clear();
