@@ -140,10 +140,10 @@ namespace Transmission
         private static extern UInt32 GetLastError();
 
         /// <summary>
-        /// -1 equals INVALID_HANDLE_VALUE, so Read, Write and Close treat an instance that was
+        /// Starting at INVALID_HANDLE_VALUE, Read, Write and Close treat an instance that was
         /// never opened as closed.
         /// </summary>
-        private int hComm = -1;
+        private int hComm = INVALID_HANDLE_VALUE;
 
         #endregion
 
