@@ -289,10 +289,9 @@ namespace Transmission
 
         public void Dispose()
         {
-            var counter = GprsTransmitter.Counter;
             // Decrementing to zero releases the socket and the pool entry. Calling Dispose again
             // after removal throws, because the key is gone.
-            if ((--counter[this]) == 0)
+            if (--Counter[this] == 0)
             {
                 GprsTransmitter.Counter.Remove(this);
                 // A listening socket is never connected and Shutdown would throw on it; closing it

@@ -195,10 +195,9 @@ namespace Transmission
 
         public void Dispose()
         {
-            var counter = SerialPortTransmitter.Counter;
             // The port closes only when the count reaches zero. Every Dispose still completes the
             // observers.
-            if ((--counter[this]) == 0)
+            if (--Counter[this] == 0)
             {
                 SerialPortTransmitter.Counter.Remove(this);
                 this.serialPort.Close();
