@@ -112,10 +112,10 @@ namespace Transmission
 
                     // This empty buffer is what reaches observers if Read throws, the same empty
                     // reply a read that times out gives.
-                    byte[] rstR = new byte[0];
+                    byte[] reply = new byte[0];
                     try
                     {
-                        rstR = this.serialPort.Read(packLength);
+                        reply = this.serialPort.Read(packLength);
                     }
                     catch (Exception e1)
                     {
@@ -124,10 +124,10 @@ namespace Transmission
 
                     // Every Send produces one OnNext, even when the reply is empty. Source is the
                     // transmitter, not an endpoint.
-                    var message = new TransmissionMessage { Diagram = rstR, Source = this };
+                    var message = new TransmissionMessage { Diagram = reply, Source = this };
 
-                    string recStr = string.Join(string.Empty, rstR.Select(b => b.ToString("X2")));
-                    TransmissionUtility.WriteLog(TransmissionMode.SerialPort, "接收数据：" + recStr + ";长度：" + rstR.Length);
+                    string recStr = string.Join(string.Empty, reply.Select(b => b.ToString("X2")));
+                    TransmissionUtility.WriteLog(TransmissionMode.SerialPort, "接收数据：" + recStr + ";长度：" + reply.Length);
 
                     foreach (var observer in observers.ToList())
                     {
@@ -154,10 +154,10 @@ namespace Transmission
                     if (this.serialPort.Opened)
                     {
                         Thread.Sleep(100);
-                        byte[] rstRbyte = new byte[packLength];
+                        byte[] received = new byte[packLength];
                         try
                         {
-                            rstRbyte = this.serialPort.Read(packLength);
+                            received = this.serialPort.Read(packLength);
                         }
                         catch (Exception e1)
                         {
@@ -167,14 +167,14 @@ namespace Transmission
                         // Empty reads are skipped. A read that fills all packLength bytes is also
                         // dropped, so a 250-byte read is discarded and a 249-byte read is
                         // delivered.
-                        if (rstRbyte.Length <= 0 || rstRbyte.Length == packLength)
+                        if (received.Length <= 0 || received.Length == packLength)
                         {
                             continue;
                         }
 
-                        var message = new TransmissionMessage { Diagram = rstRbyte, Source = this };
+                        var message = new TransmissionMessage { Diagram = received, Source = this };
 
-                        string recStr = string.Join(string.Empty, rstRbyte.Select(b => b.ToString("X2")));
+                        string recStr = string.Join(string.Empty, received.Select(b => b.ToString("X2")));
                         TransmissionUtility.WriteLog(TransmissionMode.SerialPort, "接收数据" + recStr);
 
                         foreach (var observer in observers.ToList())

@@ -129,7 +129,7 @@ namespace Transmission
             var transmitter = SerialPortTransmitter.Counter.Keys.FirstOrDefault(sp => sp.PortName == portName);
             if (transmitter == null)
             {
-                var serialPort1 = new SerialPortCom
+                var serialPort = new SerialPortCom
                 {
                     PortNum = portName,
                     BaudRate = baudRate,
@@ -139,8 +139,8 @@ namespace Transmission
                 };
                 // The 200 ms read timeout becomes ReadTotalTimeoutConstant when the port opens,
                 // which limits how long each Read waits.
-                serialPort1.ReadTimeout = 200;
-                transmitter = new SerialPortTransmitter(serialPort1);
+                serialPort.ReadTimeout = 200;
+                transmitter = new SerialPortTransmitter(serialPort);
             }
             else
             {
