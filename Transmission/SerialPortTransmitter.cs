@@ -238,8 +238,8 @@ namespace Transmission
                 do
                 {
                     comparand = handler;
-                    EventHandler<DiganoseEventArgs> value2 = (EventHandler<DiganoseEventArgs>)Delegate.Combine(comparand, value);
-                    handler = Interlocked.CompareExchange<EventHandler<DiganoseEventArgs>>(ref this.tick, value2, comparand);
+                    EventHandler<DiganoseEventArgs> combined = (EventHandler<DiganoseEventArgs>)Delegate.Combine(comparand, value);
+                    handler = Interlocked.CompareExchange<EventHandler<DiganoseEventArgs>>(ref this.tick, combined, comparand);
                 }
                 while (!object.ReferenceEquals(handler, comparand));
             }
@@ -250,8 +250,8 @@ namespace Transmission
                 do
                 {
                     comparand = handler;
-                    EventHandler<DiganoseEventArgs> value2 = (EventHandler<DiganoseEventArgs>)Delegate.Remove(comparand, value);
-                    handler = Interlocked.CompareExchange<EventHandler<DiganoseEventArgs>>(ref this.tick, value2, comparand);
+                    EventHandler<DiganoseEventArgs> remaining = (EventHandler<DiganoseEventArgs>)Delegate.Remove(comparand, value);
+                    handler = Interlocked.CompareExchange<EventHandler<DiganoseEventArgs>>(ref this.tick, remaining, comparand);
                 }
                 while (!object.ReferenceEquals(handler, comparand));
             }
