@@ -142,8 +142,8 @@ namespace Transmission
         }
 
         /// <summary>
-        /// Polling loop guarded by isReceive. The shown code never sets that flag, so this loop
-        /// only runs if it is set elsewhere.
+        /// Polling loop guarded by isReceive. Nothing sets that flag and nothing calls this
+        /// method, so the loop does not run.
         /// </summary>
         private void Receive()
         {
