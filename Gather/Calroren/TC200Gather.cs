@@ -27,18 +27,21 @@ namespace Gather.Calroren
 					index = (index + 1) % Targets.Count;
 
 					var target = Targets[index];
-					sentBytes = protocol.GetCommandBytes(target);
+					var command = protocol.GetCommandBytes(target);
 
 					var time = DateTime.Now;
 					var isResponse = false;
 					var i = 0;
 					// 如果探测数据时，需要重试时间应该小于发送间隔，以便于进行下一个探头发送
 					var count = IsSearch ? 1 : 5;
-					var message = new ProtocolMessage { SendDiagram = sentBytes };
+					var message = new ProtocolMessage { SendDiagram = command };
 					// Each attempt waits up to SendInterval, so one target can take as long as 6 ×
 					// SendInterval before the loop moves on.
 					lock (exchangeLock)
 					{
+						// The reply filter in OnNext reads sentBytes, so it is set only under the lock a
+						// manual read holds while it names its own sensor there.
+						sentBytes = command;
 						while (!isResponse && i <= count)
 						{
 							receiveEvent.Reset();
